@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum ArrayType
+{
+	Float = 0,
+	Int32 = 1,
+	Bool = 2,
+	String = 3,
+	Vector2 = 4,
+	Vector3 = 5,
+	Quaternion = 6,
+	Color = 7
+}
