@@ -1789,6 +1789,68 @@ public class scrCrusader : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The lock-on button in free movement. A ghost or save point tagged "item" is read when its
+	/// "itemCue" child passes the item test (within 1 unit, and within 0.3 of a point 0.3 ahead):
+	/// the cue becomes the target, so phase 6 finds the reader on its parent. Otherwise the nearest
+	/// object tagged "enemy" within enemyDist is locked on. A timer of 5 keeps the same press from
+	/// releasing either at once.
+	/// </summary>
+	public virtual void ActionB()
+	{
+		int num = 0;
+		GameObject[] array = GameObject.FindGameObjectsWithTag("item");
+		int num2 = array.Length;
+		while (num < num2)
+		{
+			Transform transform = array[num].transform.Find("itemCue");
+			if ((bool)transform && ((bool)array[num].GetComponent(typeof(scrGhost)) || (bool)array[num].GetComponent(typeof(scrSave))))
+			{
+				Vector3 position = transform.position;
+				position.y = base.transform.position.y;
+				if (!(Vector3.Distance(position, base.transform.position + base.transform.rotation * new Vector3(0f, 0f, 0.3f)) >= 0.3f) && !(Vector3.Distance(transform.position, base.transform.position) >= 1f))
+				{
+					lockonTarget = transform;
+					lockonToggle = true;
+					AIPhase = 1;
+					attackPhase = 6;
+					attackTimer = 5f;
+					moveDir = Vector3.zero;
+					if ((bool)((scrGhost)array[num].GetComponent(typeof(scrGhost))))
+					{
+						((scrGhost)array[num].GetComponent(typeof(scrGhost))).StartRead();
+					}
+					else
+					{
+						((scrSave)array[num].GetComponent(typeof(scrSave))).StartRead();
+					}
+					return;
+				}
+			}
+			num++;
+		}
+		Transform transform2 = null;
+		float num3 = enemyDist;
+		GameObject[] array2 = GameObject.FindGameObjectsWithTag("enemy");
+		for (num = 0; num < array2.Length; num++)
+		{
+			if (!(Vector3.Distance(array2[num].transform.position, base.transform.position) >= num3))
+			{
+				num3 = Vector3.Distance(array2[num].transform.position, base.transform.position);
+				transform2 = array2[num].transform;
+			}
+		}
+		if ((bool)transform2)
+		{
+			lockonTarget = transform2;
+			lockonToggle = true;
+			AIPhase = 1;
+			attackPhase = 0;
+			attackTimer = 5f;
+			moveDir = Vector3.zero;
+		}
+	}
+
+	/// <summary>
 	/// The torch strike is only possible from lock-on idle. Its timer of 25 at the 1.2 rate lasts
 	/// about 0.69 s.
 	/// </summary>
@@ -1847,6 +1909,21 @@ public class scrCrusader : MonoBehaviour
 		lockonToggle = false;
 		gamePaused = true;
 		Debug.Log("fall asleep");
+	}
+
+	/// <summary>
+	/// A cutscene NPC's blow, started every frame by scrCutsceneEvent scenes 3 and 4: an
+	/// unblockable stagger (strength 1, damage 0.21) through GetHurt, skipped while the player is
+	/// still in a hurt phase. A player held asleep by the scene keeps the stagger until the next
+	/// stage's FallAsleep, so each stage lands one blow.
+	/// </summary>
+	public virtual IEnumerator AttackMe()
+	{
+		if (AIPhase != 2)
+		{
+			GetHurt(0.21f, base.transform, 1, true);
+		}
+		yield break;
 	}
 
 	/// <summary>

@@ -1303,6 +1303,36 @@ public partial class scrCrusaderAlt : MonoBehaviour
     }
 
     /// <summary>
+    /// The lock-on button in free roam: the nearest object tagged "enemy" within enemyDist becomes
+    /// the target. A timer of 5 keeps the same press from releasing it at once. This player has no
+    /// reading phase, so ghosts and save points are not picked.
+    /// </summary>
+    public virtual void ActionB()
+    {
+        Transform nearest = null;
+        var nearestDist = enemyDist;
+
+        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("enemy"))
+        {
+            if (Vector3.Distance(enemy.transform.position, transform.position) < nearestDist)
+            {
+                nearestDist = Vector3.Distance(enemy.transform.position, transform.position);
+                nearest = enemy.transform;
+            }
+        }
+
+        if (nearest)
+        {
+            lockonTarget = nearest;
+            lockonToggle = true;
+            AIPhase = 1;
+            attackPhase = 0;
+            attackTimer = 5;
+            moveDir = Vector3.zero;
+        }
+    }
+
+    /// <summary>
     /// Puts the player into the sleeping state (attackPhase -2) and sets gamePaused, so Update
     /// stops reading input until something clears that flag.
     /// </summary>
@@ -1316,6 +1346,21 @@ public partial class scrCrusaderAlt : MonoBehaviour
         lockonTarget = null;
         lockonToggle = false;
         gamePaused = true;
+    }
+
+    /// <summary>
+    /// A cutscene NPC's blow, started every frame by scrCutsceneEvent scenes 3 and 4: an
+    /// unblockable stagger (strength 1, damage 0.21) through GetHurt, skipped while the player is
+    /// still in a hurt phase.
+    /// </summary>
+    public virtual System.Collections.IEnumerator AttackMe()
+    {
+        if (AIPhase != 2)
+        {
+            GetHurt(0.21f, transform, 1, true);
+        }
+
+        yield break;
     }
 
     /// <summary>

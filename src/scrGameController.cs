@@ -26,6 +26,8 @@ public class scrGameController : MonoBehaviour
 
 	public int gameLoaded;
 
+	public bool isConsole;
+
 	public Vector2 cursorPos;
 
 	public float gammaMod;
@@ -47,6 +49,8 @@ public class scrGameController : MonoBehaviour
 	public float camMod2;
 
 	public float controlMod;
+
+	public float diffMod;
 
 	private bool invertMod1Toggle;
 

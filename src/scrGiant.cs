@@ -925,7 +925,7 @@ public class scrGiant : MonoBehaviour {
                     giantFootR.tag = "Untagged";
                     giantFootL.tag = "Untagged";
                     giantFootR.collider.enabled = false;
-                    giantFootR.collider.enabled = false;
+                    giantFootL.collider.enabled = false;
                     giantHandR.tag = "Untagged";
                     giantHandL.tag = "Untagged";
                     // Widens the controller radius for the fallen body. Nothing shown sets it back

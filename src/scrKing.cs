@@ -383,7 +383,7 @@ public class scrKing : MonoBehaviour {
 				}
 				
 				moveDir.x = 0;
-				moveDir.z = 0;
+				if (attackTimer >= 30) moveDir.z = 0;
 				
 				moveSpeed = 0.01f;
 					

@@ -216,8 +216,7 @@ public class scrPlayerPrefsExt : MonoBehaviour
 		bool[] tempFoo7 = temp.GetComponent<scrMapIcons>().CheckIcons();
 		for (i = 0; i < tempFoo7.Length; i++)
 		{
-			// LoadGame sizes icons at 20 but tests indices up to 29, so an icon element numbered
-			// 20 to 29 throws an index error on load.
+			// LoadGame sizes icons at 30, the same as CheckIcons, and reads indices 0 to 29 back.
 			xmlw.WriteStartElement("MapIcons" + i);
 			xmlw.WriteValue(tempFoo7[i]);
 			xmlw.WriteEndElement();
@@ -264,7 +263,7 @@ public class scrPlayerPrefsExt : MonoBehaviour
 		Vector3[] loadsceneF = new Vector3[10];
 
 		bool[] loadmaps = new bool[30];
-		bool[] loadicons = new bool[20];
+		bool[] loadicons = new bool[30];
 		
 		float[] loadoptions = new float[10];
 		

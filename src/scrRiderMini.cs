@@ -161,7 +161,7 @@ public class scrRiderMini : MonoBehaviour
                     AIPhase = -1;
                     attackPhase = -1;
                     riderUnit1.animation.Rewind("StaggerR");
-                    riderUnit2.animation.Rewind("StaggerR");
+                    riderUnit2.animation.Rewind("Stagger");
 
                     // Untagging every child removes the "weapon", "weapon2" and "enemy" tags. The
                     // dying rider can then neither deal nor take hits.
@@ -322,8 +322,8 @@ public class scrRiderMini : MonoBehaviour
                         AIPhase = 1;
                         attackPhase = 0;
                         attackTimer = 50;
-                        riderUnit1.animation.Rewind("Attack1");
-                        riderUnit2.animation.Rewind("AttackR1");
+                        riderUnit1.animation.Rewind("AttackR1");
+                        riderUnit2.animation.Rewind("Attack1");
                         return;
                     }
                     else
@@ -333,8 +333,8 @@ public class scrRiderMini : MonoBehaviour
                             AIPhase = 1;
                             attackPhase = 1;
                             attackTimer = 50;
-                            riderUnit1.animation.Rewind("Attack2");
-                            riderUnit2.animation.Rewind("AttackR2");
+                            riderUnit1.animation.Rewind("AttackR2");
+                            riderUnit2.animation.Rewind("Attack2");
                             return;
                         }
                         else
@@ -440,8 +440,8 @@ public class scrRiderMini : MonoBehaviour
                         AIPhase = 1;
                         attackPhase = 0;
                         attackTimer = 50;
-                        riderUnit1.animation.Rewind("Attack1");
-                        riderUnit2.animation.Rewind("AttackR1");
+                        riderUnit1.animation.Rewind("AttackR1");
+                        riderUnit2.animation.Rewind("Attack1");
                         return;
                     }
                     else
@@ -451,8 +451,8 @@ public class scrRiderMini : MonoBehaviour
                             AIPhase = 1;
                             attackPhase = 1;
                             attackTimer = 50;
-                            riderUnit1.animation.Rewind("Attack2");
-                            riderUnit2.animation.Rewind("AttackR2");
+                            riderUnit1.animation.Rewind("AttackR2");
+                            riderUnit2.animation.Rewind("Attack2");
                             return;
                         }
                         else

@@ -87,12 +87,15 @@ namespace UnityEngine {
 		public static float volume = 1;
 	}
 
-	public class Shader : Object { }
+	public class Shader : Object {
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
 
 	public class Material : Object {
 		public Color color = Color.white;
 		public Shader shader;
 		public Material() { }
+		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source) { color = source.color; shader = source.shader; name = source.name; }
 	}
 
@@ -113,6 +116,9 @@ namespace UnityEngine {
 		}
 	}
 
+	public class MeshRenderer : Renderer { }
+
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 	public enum RenderingPath { UsePlayerSettings, VertexLit, Forward, DeferredLighting }
 	public enum TransparencySortMode { Default, Perspective, Orthographic }
 
@@ -122,6 +128,7 @@ namespace UnityEngine {
 		public bool orthographic;
 		public int cullingMask = -1;
 		public RenderingPath renderingPath;
+		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public TransparencySortMode transparencySortMode;
 		public static Camera main {
 			get {
@@ -171,6 +178,8 @@ namespace UnityEngine {
 
 	public class Mesh : Object {
 		public Vector3[] vertices = new Vector3[0];
+		public Color[] colors = new Color[0];
+		public int[] triangles = new int[0];
 		public int vertexCount { get { return vertices.Length; } }
 		public void CombineMeshes(CombineInstance[] combine) {
 			List<Vector3> all = new List<Vector3>();

@@ -164,7 +164,7 @@ namespace UnityEngine {
 			if (obj.destroyed) return;
 			if (obj is GameObject go) {
 				foreach (Transform child in go.transform.children.ToArray()) Kill(child.gameObject);
-				foreach (Component c in go.components.ToArray()) Kill(c);
+				foreach (Component c in go.components.ToArray()) if (c is Transform) c.destroyed = true; else Kill(c);
 				go.destroyed = true;
 				objects.Remove(go);
 				if (go.transform.parent) go.transform.parent.children.Remove(go.transform);

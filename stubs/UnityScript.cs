@@ -146,7 +146,8 @@ namespace UnityScript.Lang {
 		public class MemberValueTypeChange : ValueTypeChange {
 			readonly object target, value; readonly string member;
 			public MemberValueTypeChange(object target, string member, object value) { this.target = target; this.member = member; this.value = value; }
-			public override void Propagate() { RuntimeServices.SetProperty(target, member, value); }
+			// Only a changed value-type copy needs writing back; a reference (obj.transform) already is the member.
+			public override void Propagate() { if (value is ValueType) RuntimeServices.SetProperty(target, member, value); }
 		}
 		public class SliceValueTypeChange : ValueTypeChange {
 			readonly object target, value; readonly object index;

@@ -1,0 +1,209 @@
+// The PlayerPrefs save point (scrSave_old): answering Yes to its prompt saves through scrPlayerPrefs, and
+// DoLoad in a fresh start of the level puts the saved state back.
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+
+public class PlayerPrefsSaveTests : Scene {
+	// The scene each controller's event starts in: pickup scenes, which reach phase 1 once their
+	// pickup (sceneObj1) is gone.
+	static readonly Vector3[] scenes = {
+		new Vector3(1, 3, 0), new Vector3(1, 7, 0), new Vector3(3, 2, 0),
+		new Vector3(4, 6, 0), new Vector3(6, 2, 0), new Vector3(6, 5, 0) };
+	const string letters = "ABCDEF";
+
+	GameObject player, savePoint, mapController, gameController, timeController;
+	readonly GameObject[] pickups = new GameObject[6];
+	readonly scrSceneController[] sceneControllers = new scrSceneController[6];
+
+	// The level as the editor sets it up, before any progress.
+	void Build() {
+		Floor();
+		GameObject mainCam = Obj("Main Camera", null, typeof(Camera), typeof(scrMouseOrbit), typeof(scrGradientCamera));
+		mainCam.tag = "MainCamera";
+
+		player = Obj("Player", null, typeof(CharacterController), typeof(Animation));
+		player.tag = "Player";
+		CharacterController cc = player.GetComponent<CharacterController>();
+		cc.center = new Vector3(0, 1, 0);
+		Child(player, "Armature/Master/Heel_r");
+		Child(player, "Armature/Master/Heel_l");
+		GameObject torch = Obj("Torch", player, typeof(Light), typeof(scrTorchlight));
+		torch.GetComponent<scrTorchlight>().torchLight = torch;
+		GameObject halberd = Obj("Halberd", player, typeof(MeshRenderer));
+		halberd.active = false;
+		GameObject cape = Obj("Cape", player, typeof(Animation), typeof(scrCape));
+		GameObject playerLight = Obj("PlayerLight", player, typeof(Light));
+		scrCrusader crusader = Add<scrCrusader>(player);
+		crusader.charController = cc;
+		crusader.torchObj = torch;
+		crusader.halberdObj = halberd;
+		crusader.capeObj = cape;
+		crusader.torchHealth = 1;
+		crusader.powMod = 1;
+
+		timeController = Obj("TimeController");
+		scrTimeController time = Add<scrTimeController>(timeController);
+		time.mainCamera = mainCam;
+		time.playerCharLight = playerLight.GetComponent<Light>();
+		time.gammaMod = 1;
+		time.timeZone = 1;
+
+		GameObject mapCam = Obj("MapCamera");
+		gameController = Obj("GameController", null, typeof(AudioSource));
+		scrGameController game = Add<scrGameController>(gameController);
+		game.mapCam = mapCam;
+		game.playerChar = player;
+		game.timeController = timeController;
+		game.mainCam = mainCam;
+		game.cantoStyle = new GUIStyle();
+		game.cantoBG = new GUIStyle();
+		game.loadProgress = 11;
+		game.scaleMod = 1;
+		game.gammaMod = 1;
+		game.volumeMod = 1;
+		game.targetMod = 1;
+		game.invertMod1 = -1;
+		game.invertMod2 = -1;
+		game.invertModx1 = -1;
+		game.invertModx2 = -1;
+
+		for (int i = 0; i < 6; i++) {
+			GameObject controller = Obj("SceneController" + letters[i], null, typeof(scrSceneController));
+			sceneControllers[i] = controller.GetComponent<scrSceneController>();
+			GameObject sceneEvent = Obj("SceneEvent" + letters[i], controller, typeof(scrSceneEvent));
+			sceneEvent.GetComponent<scrSceneEvent>().currentScene = scenes[i];
+			pickups[i] = Obj("Pickup" + letters[i], sceneEvent);
+			sceneEvent.GetComponent<scrSceneEvent>().sceneObj1 = pickups[i];
+			// Each controller uses a different slot, so the order within the array matters.
+			typeof(scrSceneController).GetField("sceneObj" + (i + 1)).SetValue(sceneControllers[i], sceneEvent);
+		}
+
+		mapController = Obj("MapController");
+		scrMap map = Add<scrMap>(mapController);
+		map.mapCam = mapCam;
+		map.cantoStyle = new GUIStyle();
+		map.cantoBG = new GUIStyle();
+		map.scaleFactor = 20;
+		map.textTimeDefault = 100;
+		map.mapLow = 3;
+		map.mapHigh = 3;
+		for (int n = 1; n <= 28; n++) {
+			GameObject room = Obj("MapTrigger" + n, mapController, typeof(scrMapTrigger));
+			room.GetComponent<scrMapTrigger>().mapObjInt = Obj("MapInterior" + n, room);
+			typeof(scrMap).GetField("mapObj" + n).SetValue(map, room);
+		}
+		GameObject mapModel = Obj("MapModel", mapController, typeof(MeshRenderer));
+		scrMapIcons icons = Add<scrMapIcons>(mapController);
+		for (int n = 1; n <= 30; n++) {
+			GameObject icon = Obj("MapIcon" + n, mapController, typeof(MeshRenderer), typeof(scrMapIcon));
+			scrMapIcon mapIcon = icon.GetComponent<scrMapIcon>();
+			mapIcon.iconObj = Obj("IconSpot" + n);
+			mapIcon.iconObj.transform.position = new Vector3(100 + 3 * n, 0, 100);
+			mapIcon.rendObj = icon.GetComponent<MeshRenderer>();
+			mapIcon.timeController = timeController;
+			mapIcon.mapObj = mapModel;
+			mapIcon.mapMesh = mapModel;
+			mapIcon.checkDist = 2;
+			mapIcon.timeZone = -1;
+			typeof(scrMapIcons).GetField("iconObj" + n).SetValue(icons, icon);
+		}
+
+		savePoint = Obj("SavePoint", null, typeof(AudioSource));
+		savePoint.transform.position = new Vector3(12.3f, 0, -4.7f);
+		savePoint.transform.rotation = Quaternion.Euler(0, 37.5f, 0);
+		scrSave_old save = Add<scrSave_old>(savePoint);
+		save.cantoStyle = new GUIStyle();
+		save.cantoBG = new GUIStyle();
+		save.sfx_menu1 = new AudioClip();
+		save.sfx_bell1 = new AudioClip();
+	}
+
+	static float[] F(Vector3 v) { return new[] { v.x, v.y, v.z }; }
+	static float[] F(Quaternion q) { return new[] { q.x, q.y, q.z, q.w }; }
+
+	[Fact]
+	public void YesSavesAndDoLoadInAFreshStartPutsEverythingBack() {
+		Build();
+		Frames(2);
+		// Progress: pickups taken, rooms and icons seen, a later hour, a stronger player, changed options.
+		foreach (GameObject pickup in pickups) Object.Destroy(pickup);
+		scrMapTrigger[] rooms = mapController.GetComponentsInChildren<scrMapTrigger>();
+		foreach (int n in new[] { 1, 2, 5, 9, 16, 28 }) rooms[n - 1].hasChecked = true;
+		scrMapIcon[] marks = mapController.GetComponentsInChildren<scrMapIcon>();
+		foreach (int n in new[] { 1, 4, 20, 30 }) marks[n - 1].hasChecked = true;
+		timeController.GetComponent<scrTimeController>().timeZone = 3;
+		player.GetComponent<scrCrusader>().powMod = 1.3f;
+		gameController.GetComponent<scrGameController>().SetOptions(new[] { 1.1f, 0.45f, 0, 1, -1, 1, 1, 1, 1, -1 });
+		Frames(2);
+
+		scrSave_old save = savePoint.GetComponent<scrSave_old>();
+		save.StartRead();
+		Frames(1);
+		Assert.Contains("Save?", ScreenText());
+		Assert.Equal(3, gameController.GetComponent<scrGameController>().gamePaused);
+		Input.SetAxis("Horizontal", 1);
+		Frames(1);
+		Input.SetAxis("Horizontal", 0);
+		Assert.Equal(1, save.cursorPos);
+		Press("return");
+		Assert.False(save.isReading);
+		Assert.Equal(2, PlayerPrefs.GetInt("SaveData"));
+
+		// What the save holds: the spot in front of the save point facing it, and the state as it was.
+		Vector3 spot = savePoint.transform.position + savePoint.transform.rotation * new Vector3(0, 0.1f, 0.5f);
+		Quaternion facing = savePoint.transform.rotation * Quaternion.Euler(0, 180, 0);
+		Vector3[][] sceneState = new Vector3[6][];
+		for (int i = 0; i < 6; i++) sceneState[i] = sceneControllers[i].CheckScene();
+		Assert.Equal(new Vector3(1, 3, 1), sceneState[0][0]);
+		bool[] mapState = mapController.GetComponent<scrMap>().CheckMap();
+		bool[] iconState = mapController.GetComponent<scrMapIcons>().CheckIcons();
+		float[] options = gameController.GetComponent<scrGameController>().GetOptions();
+
+		Engine.Reset();
+		Build();
+		Frames(2);
+		savePoint.GetComponent<scrSave_old>().DoLoad();
+
+		Assert.Equal(F(spot), F(player.transform.position));
+		Assert.Equal(F(facing), F(player.transform.rotation));
+		Assert.Equal(1.3f, player.GetComponent<scrCrusader>().powMod);
+		Assert.Equal(3f, timeController.GetComponent<scrTimeController>().timeZone);
+		for (int i = 0; i < 6; i++) {
+			Vector3[] now = sceneControllers[i].CheckScene();
+			Assert.Equal(sceneState[i].Length, now.Length);
+			for (int k = 0; k < now.Length; k++) Assert.Equal(F(sceneState[i][k]), F(now[k]));
+		}
+		Assert.Equal(mapState, mapController.GetComponent<scrMap>().CheckMap());
+		Assert.Equal(iconState, mapController.GetComponent<scrMapIcons>().CheckIcons());
+		Assert.Equal(options, gameController.GetComponent<scrGameController>().GetOptions());
+
+		// The restored level plays on: the pickups are gone again and nothing reverts.
+		Frames(2);
+		foreach (GameObject pickup in pickups) Assert.False(pickup);
+		for (int i = 0; i < 6; i++) Assert.Equal(F(scenes[i] + new Vector3(0, 0, 1)), F(sceneControllers[i].CheckScene()[i]));
+		Assert.True(mapController.GetComponentsInChildren<scrMapTrigger>()[4].mapObjInt.active);
+		Assert.Equal(mapState, mapController.GetComponent<scrMap>().CheckMap());
+		Assert.Equal(iconState, mapController.GetComponent<scrMapIcons>().CheckIcons());
+		Assert.Equal(3f, timeController.GetComponent<scrTimeController>().timeZone);
+	}
+
+	// A save outlives the machine's number format: one written where the decimal mark is a comma reads
+	// back the same where it is a point.
+	[Fact]
+	public void ASaveReadsBackTheSameUnderAnotherNumberFormat() {
+		CultureInfo was = CultureInfo.CurrentCulture;
+		Vector3 spot = new Vector3(12.6043806f, 0.1f, -4.30332327f);
+		float[] options = { 1.1f, 0.45f, 0, 1, -1, 1, 1, 1, 1, -1 };
+		try {
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			scrPlayerPrefs.SetVector3("PlayerPos", spot);
+			scrPlayerPrefs.SetFloatArray("Options", options);
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Assert.Equal(F(spot), F(scrPlayerPrefs.GetVector3("PlayerPos")));
+			Assert.Equal(options, scrPlayerPrefs.GetFloatArray("Options"));
+		} finally {
+			CultureInfo.CurrentCulture = was;
+		}
+	}
+}
