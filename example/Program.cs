@@ -49,7 +49,8 @@ static class Program {
 
 	static void Say(string what) { Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "[{0,6:0.00}s] {1}", Time.time, what)); }
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
-	static string Round(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0}, {2:0.0})", v.x, v.y, v.z); }
+	static string Round(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})", Round(v.x), Round(v.y), Round(v.z)); }
+	static string Round(float f) { return ((float)Math.Round(f, 1) + 0f).ToString("0.0", CultureInfo.InvariantCulture); }
 
 	// Runs frames, printing the screen's text when it changes and each level the game asks for.
 	static void Frames(int n) {

@@ -151,7 +151,6 @@ public class PlayerActionTests : Scene {
 			bool idle = p.AIPhase == 1 && p.attackPhase == 0 && p.attackTimer <= 0;
 			Input.SetAxis("Vertical", idle && Vector3.Distance(player.transform.position, lockon.transform.position) > 0.85f ? 1 : 0);
 			if (idle && Input.GetAxis("Vertical") == 0) Press("q"); else Frames(1);
-			Console.WriteLine("DBG " + i + " p" + player.transform.position + " g" + g.transform.position + " " + g.AIPhase + "/" + g.attackPhase + " hp" + g.hitPoints + " sc" + g.scared + " ht" + g.hurtTimer + " | " + p.AIPhase + "/" + p.attackPhase + " t" + p.attackTimer + " w" + p.weaponEquip + " tag" + p.halberdObj.tag + " tp" + t.talkProgress);
 		}
 		Assert.Equal(9, t.talkProgress);
 		Seconds(3);

@@ -55,6 +55,34 @@ public class StoryTests : Scene {
 		Assert.Equal(-21, player.transform.position.z, 1);
 	}
 
+	[Fact]
+	public void LockedOnGhost_TalksALineAPress_AndEndsAfterTalkLim() {
+		World.Floor();
+		Core();
+		GameObject ghost = Obj("Ghost");
+		ghost.tag = "item";
+		ghost.transform.position = new Vector3(0, 0.5f, 0.3f);
+		Child(ghost, "itemCue").AddComponent<Renderer>();
+		scrGhost talker = Add<scrGhost>(ghost);
+		talker.ghostID = 111; talker.talkLim = 6;
+		Frames(2);
+		Tap("mouse 1");
+		Assert.True(talker.isReading);
+		Assert.Equal(6, Knight().attackPhase);
+		Assert.Contains("Sir!", ScreenText());
+		foreach (string line in new[] { "You... You're here as well now.", "Ah, how long has it been?", "Don't tell me, my Lord.",
+				"Be on your guard, Sir...", "I saw some foul beast wander off with a key.", "Those ogres think they rule here." }) {
+			Tap("mouse 0");
+			Assert.Contains(line, ScreenText());
+		}
+		Tap("mouse 0");
+		Frames(1);
+		Assert.False(talker.isReading);
+		Assert.DoesNotContain("Those ogres", ScreenText());
+		Assert.Null(Knight().lockonTarget);
+		Assert.Equal(0, Knight().AIPhase);
+	}
+
 	// Room 1's scene 9 starts a two-stage cutscene when its warden dies: stage 1 runs 4 s after a 2 s
 	// fade, stage 2 runs 2 s after a 1 s fade, and the closing fade takes 2 s.
 	scrCutsceneEvent Cutscene(out GameObject shot1, out GameObject shot2) {
@@ -197,34 +225,6 @@ public class StoryTests : Scene {
 		Assert.Equal(0, Knight().currentKey);
 		Assert.Equal(1f, Knight().haveWeapon.x);
 		Assert.Equal(1f, Find<scrGameController>("GameController").diffMod);
-	}
-
-	[Fact]
-	public void LockedOnGhost_TalksALineAPress_AndEndsAfterTalkLim() {
-		World.Floor();
-		Core();
-		GameObject ghost = Obj("Ghost");
-		ghost.tag = "item";
-		ghost.transform.position = new Vector3(0, 0.5f, 0.3f);
-		Child(ghost, "itemCue").AddComponent<Renderer>();
-		scrGhost talker = Add<scrGhost>(ghost);
-		talker.ghostID = 111; talker.talkLim = 6;
-		Frames(2);
-		Tap("mouse 1");
-		Assert.True(talker.isReading);
-		Assert.Equal(6, Knight().attackPhase);
-		Assert.Contains("Sir!", ScreenText());
-		foreach (string line in new[] { "You... You're here as well now.", "Ah, how long has it been?", "Don't tell me, my Lord.",
-				"Be on your guard, Sir...", "I saw some foul beast wander off with a key.", "Those ogres think they rule here." }) {
-			Tap("mouse 0");
-			Assert.Contains(line, ScreenText());
-		}
-		Tap("mouse 0");
-		Frames(1);
-		Assert.False(talker.isReading);
-		Assert.DoesNotContain("Those ogres", ScreenText());
-		Assert.Null(Knight().lockonTarget);
-		Assert.Equal(0, Knight().AIPhase);
 	}
 
 	[Fact]

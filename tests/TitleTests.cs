@@ -45,11 +45,11 @@ public class TitleTests : Scene {
 		Assert.Equal(new[] { Palace }, Engine.levelsRequested);
 		Assert.True(GameObject.Find("Shrine").active);
 
-		// The loaded level waits while the ghoul of the intro fight stands.
+		// The loaded level waits while the ghoul of the intro fight stands, and comes once it is gone.
 		Seconds(3);
 		Assert.Equal("", Application.loadedLevelName);
-		GameObject.Find("Ghoul").GetComponent<scrGhoul>().hitPoints = 0;
-		Seconds(4);
+		Object.Destroy(GameObject.Find("Ghoul"));
+		Seconds(2);
 		Assert.Equal(Palace, Application.loadedLevelName);
 	}
 
