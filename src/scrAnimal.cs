@@ -12,6 +12,7 @@ public class scrAnimal : UnityEngine.MonoBehaviour {
 
     public virtual void Start() {
         SetAnimation();
+        StartCoroutine(FindDove());
     }
 
     /// <summary>

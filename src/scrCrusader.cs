@@ -121,6 +121,17 @@ public class scrCrusader : MonoBehaviour
 		doorKeys = new UnityScript.Lang.Array();
 	}
 
+	// Sets up the clips, and on Continue (SaveData 2) restores the save once the palace starts.
+	public virtual void Start()
+	{
+		SetAnimation();
+		Component savePoint = (Component)(UnityEngine.Object.FindObjectOfType(typeof(scrSave)) ?? UnityEngine.Object.FindObjectOfType(typeof(scrSave_old)));
+		if ((bool)savePoint)
+		{
+			savePoint.SendMessage("DoLoad");
+		}
+	}
+
 	public virtual void SetAnimation()
 	{
 		base.animation["Blank"].wrapMode = WrapMode.Loop;

@@ -53,6 +53,11 @@ public partial class scrCrusaderAlt : MonoBehaviour
     /// actions stay posed until the state machine crossfades away. Those clips are rewound before
     /// reuse.
     /// </summary>
+    public virtual void Start()
+    {
+        SetAnimation();
+    }
+
     public virtual void SetAnimation()
     {
         animation["Blank"].wrapMode = WrapMode.Loop;

@@ -23,7 +23,7 @@ public class scrMapIcon : MonoBehaviour  {
 		if (playerChar == null) {
 			playerChar = GameObject.FindWithTag("Player");
 		}
-		if (!Equals(((scrTimeController)timeController.GetComponent(typeof(scrTimeController))).timeZone,this.timeZone) && !(Equals(this.timeZone,-1))) {
+		if (((scrTimeController)timeController.GetComponent(typeof(scrTimeController))).timeZone != this.timeZone && !(Equals(this.timeZone,-1))) {
 			rendObj.enabled = false;
 		}
 		else if (!(bool)iconObj) {

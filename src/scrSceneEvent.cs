@@ -980,6 +980,7 @@ public class scrSceneEvent : MonoBehaviour
 				playerChar.transform.localEulerAngles = Vector3.zero;
 			}
 		}
+		if (timeInc) DoTimeInc();
 	}
 	
 	/// <summary>

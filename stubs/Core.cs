@@ -26,6 +26,10 @@ namespace UnityEngine {
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go) go.transform.root.gameObject.keepOnLoad = true;
 		}
+		public static Object FindObjectOfType(Type type) {
+			foreach (GameObject go in Engine.objects) if (go.active) { Component c = go.GetComponent(type); if (c) return c; }
+			return null;
+		}
 		public static Object Instantiate(Object original) {
 			if (original is Component c) return Engine.Clone(c.gameObject, c);
 			return Engine.Clone((GameObject)original, null);

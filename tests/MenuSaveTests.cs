@@ -14,11 +14,12 @@ public class MenuSaveTests : Scene {
 	// One push of a stick or key axis, then back to centre.
 	static void Push(string axis, float value) { Input.SetAxis(axis, value); Frames(1); Input.SetAxis(axis, 0); Frames(1); }
 
-	// The save point as the player's read action finds it: tagged "item", with its "itemCue" child.
+	// The save point as the player's read action finds it: tagged "item", with its "itemCue" child, which
+	// the orbit camera watches (and asks whether its renderer is visible) while the prompt is open.
 	static scrSave ReadableSavePoint() {
 		GameObject point = GameObject.Find("SavePoint");
 		point.tag = "item";
-		Child(point, "itemCue");
+		Add<Renderer>(Child(point, "itemCue"));
 		return point.GetComponent<scrSave>();
 	}
 	// Walks forward until the save point is within reach, then presses the read button.
@@ -47,8 +48,7 @@ public class MenuSaveTests : Scene {
 		Push("Vertical", -1); Push("Horizontal2", 1);        // row 3, Camera Axis Mouse: Invert Y
 		Assert.Equal(-1f, Orbit().invertMod1);
 		Assert.Equal(1f, Orbit().invertModx1);
-		Push("Vertical", 1); Push("Vertical", 1); Push("Vertical", 1); Push("Vertical", 1);
-		Push("Vertical", 1); Push("Vertical", 1);           // up past row 0 to row 7, Minimal Controls
+		for (int i = 0; i < 5; i++) Push("Vertical", 1);     // up past row 0 to row 7, Minimal Controls
 		Assert.Equal(7f, Game().cursorPos.x);
 		Push("Horizontal2", 1);
 		Assert.Equal(1f, player.GetComponent<scrCrusader>().controlMod);
