@@ -15,6 +15,7 @@ static class Program {
 
 	static void Main() {
 		Engine.levels = new[] { TitleLevel, PalaceLevel };
+		Engine.logErrors = true;
 		Engine.levelBuilder = name => {
 			Say("loaded " + name);
 			if (name == PalaceLevel) World.Palace();
@@ -27,6 +28,7 @@ static class Program {
 		World.Title();
 		Application.loadedLevelName = TitleLevel;
 		Frames(3);
+		Stands();
 		string line;
 		while (!Application.quit && (line = Console.ReadLine()) != null) {
 			string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -40,17 +42,22 @@ static class Program {
 			else if (w[0] == "wait" && w.Length > 1) Frames((int)Math.Ceiling(Number(w[1]) / Time.fixedDeltaTime));
 			else Console.WriteLine("? press|hold|release <name>, axis <name> <value>, wait <seconds>, quit");
 			Frames(3);
-			GameObject player = GameObject.FindWithTag("Player");
-			string at = player == null ? "" : Round(player.transform.position);
-			if (at != stands) { stands = at; Say("player at " + at); }
+			Stands();
 		}
 		if (Application.quit) Say("quit");
 	}
 
 	static void Say(string what) { Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "[{0,6:0.00}s] {1}", Time.time, what)); }
-	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+	static float Number(string s) { return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : 0; }
 	static string Round(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})", Round(v.x), Round(v.y), Round(v.z)); }
 	static string Round(float f) { return ((float)Math.Round(f, 1) + 0f).ToString("0.0", CultureInfo.InvariantCulture); }
+
+	// Where the player stands, when that changed, in place of a renderer.
+	static void Stands() {
+		GameObject player = GameObject.FindWithTag("Player");
+		string at = player == null ? "" : Round(player.transform.position);
+		if (at != stands) { stands = at; Say("player at " + at); }
+	}
 
 	// Runs frames, printing the screen's text when it changes and each level the game asks for.
 	static void Frames(int n) {

@@ -37,7 +37,7 @@ public static class World {
 		go.AddComponent<scrEffectAudio>().sAudio = go.AddComponent<AudioSource>();
 		return Engine.MakePrefab(go);
 	}
-	// A mesh with as many blank materials as the code indexes.
+	// A model with as many blank materials as the code indexes.
 	static GameObject Model(string name, GameObject parent, int materials) {
 		GameObject go = Obj(name, parent);
 		Material[] m = new Material[materials];
@@ -91,6 +91,7 @@ public static class World {
 		GameObject torch = Obj("aTorch1", Child(p, HandL));
 		Light light = torch.AddComponent<Light>();
 		torch.AddComponent<scrTorchlight>().torchLight = torch;
+		Trigger(torch, new Vector3(0.2f, 0.2f, 0.2f), new Vector3(0, 0, 0.5f));
 		scrCrusader c = p.AddComponent<scrCrusader>();
 		AudioSource[] audio = p.GetComponentsInChildren<AudioSource>();
 		c.charController = p.GetComponent<CharacterController>();
@@ -225,10 +226,11 @@ public static class World {
 		return first;
 	}
 
-	// One save point, a little ahead of the player.
+	// One save point, a little ahead of the player; the lock-on button reads it through its "itemCue".
 	public static GameObject SavePoint() {
-		GameObject go = Obj("SavePoint");
+		GameObject go = Obj("SavePoint", null, "item");
 		go.transform.position = new Vector3(0, 0.5f, 3);
+		Model("itemCue", go, 1);
 		go.AddComponent<AudioSource>();
 		scrSave s = go.AddComponent<scrSave>();
 		s.cantoStyle = new GUIStyle(); s.cantoBG = new GUIStyle();

@@ -185,7 +185,7 @@ public class scrGargoyleInf : MonoBehaviour {
 		if (hitPoints <= 0)
 		if (AIPhase == 0) {
 			AIPhase = 1;
-			attackPhase = 2;
+			attackPhase = 3;
 			attackTimer = 52;
 			Sparkle();
 		}
@@ -666,7 +666,7 @@ public class scrGargoyleInf : MonoBehaviour {
 		//phase 2
 		if (AIPhase == 1) {
 		
-			// Phase 1 only reaches attackPhase 2 and 3 from the AI, so Attack1 to Attack3 play
+			// Phase 1 only reaches attackPhase 3 from the AI, so Attack1 to Attack3 play
 			// only if other code sets those states.
 			if (attackPhase == 0)
 				animation.CrossFade("Attack1");

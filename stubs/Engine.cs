@@ -16,6 +16,8 @@ namespace UnityEngine {
 		// The host's list of levels, so that a level's index can be told.
 		public static string[] levels = new string[0];
 		public static int frameCount;
+		// As Unity does, the host may log a message's exception and go on, in place of stopping.
+		public static bool logErrors;
 
 		internal class Routine {
 			public MonoBehaviour owner;
@@ -60,7 +62,10 @@ namespace UnityEngine {
 			if (m == null) return false;
 			object[] pass = m.GetParameters().Length == 0 ? new object[0] : args;
 			object result;
-			try { result = m.Invoke(c, pass); } catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+			try { result = m.Invoke(c, pass); } catch (TargetInvocationException e) {
+				if (logErrors) { Debug.Log(e.InnerException); return true; }
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw;
+			}
 			if (result is IEnumerator routine) StartCoroutine((MonoBehaviour)c, routine);
 			return true;
 		}
@@ -95,7 +100,9 @@ namespace UnityEngine {
 			r.waitUntil = -1; r.waitFor = null;
 			while (r.stack.Count > 0) {
 				IEnumerator top = r.stack.Peek();
-				if (!top.MoveNext()) { r.stack.Pop(); continue; }
+				bool more;
+				try { more = top.MoveNext(); } catch (Exception e) when (logErrors) { Debug.Log(e); r.stack.Clear(); break; }
+				if (!more) { r.stack.Pop(); continue; }
 				object y = top.Current;
 				if (y is IEnumerator nested) { r.stack.Push(nested); continue; }
 				if (y is WaitForSeconds w) r.waitUntil = Time.time + w.seconds;
@@ -259,7 +266,13 @@ namespace UnityEngine {
 		}
 		static string Key(KeyCode key) { return key.ToString().ToLowerInvariant(); }
 
-		public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0; }
+		public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) && v != 0 ? v : KeyAxis(name); }
+		// Unity's default input manager: WASD and the arrow keys drive "Horizontal" and "Vertical".
+		static float KeyAxis(string name) {
+			string[] keys = name == "Horizontal" ? new[] { "d", "right", "a", "left" } : name == "Vertical" ? new[] { "w", "up", "s", "down" } : null;
+			if (keys == null) return 0;
+			return (held.Contains(keys[0]) || held.Contains(keys[1]) ? 1 : 0) - (held.Contains(keys[2]) || held.Contains(keys[3]) ? 1 : 0);
+		}
 		public static float GetAxisRaw(string name) { float v = GetAxis(name); return v > 0 ? 1 : v < 0 ? -1 : 0; }
 		public static bool GetButton(string name) { return held.Contains(name); }
 		public static bool GetButtonDown(string name) { return down.Contains(name); }

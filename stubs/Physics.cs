@@ -76,9 +76,11 @@ namespace UnityEngine {
 		public bool isGrounded;
 		public Vector3 velocity;
 		protected override Vector3 LocalSize { get { return new Vector3(radius * 2, height, radius * 2); } }
-		// Moves by the motion; a solid collider below stops the fall and grounds the controller.
+		// Moves by the motion; a solid collider below, whose top is at most a step above the controller's
+		// foot, stops the fall and grounds the controller.
 		public int Move(Vector3 motion) {
 			Vector3 start = transform.position;
+			float startBottom = bounds.min.y;
 			transform.position = start + motion;
 			isGrounded = false;
 			Bounds me = bounds;
@@ -86,7 +88,7 @@ namespace UnityEngine {
 				if (c == this || !c.Solid || c.transform.IsChildOf(transform)) continue;
 				Bounds b = c.bounds;
 				bool over = me.min.x < b.max.x && me.max.x > b.min.x && me.min.z < b.max.z && me.max.z > b.min.z;
-				if (!over || motion.y > 0 || me.min.y > b.max.y + 0.01f || me.max.y < b.max.y) continue;
+				if (!over || motion.y > 0 || me.min.y > b.max.y + 0.01f || startBottom < b.max.y - stepOffset) continue;
 				Vector3 p = transform.position;
 				p.y += b.max.y - me.min.y;
 				transform.position = p;

@@ -14,13 +14,27 @@ public class MenuSaveTests : Scene {
 	// One push of a stick or key axis, then back to centre.
 	static void Push(string axis, float value) { Input.SetAxis(axis, value); Frames(1); Input.SetAxis(axis, 0); Frames(1); }
 
-	// The save point as the player's read action finds it: tagged "item", with its "itemCue" child, which
-	// the orbit camera watches (and asks whether its renderer is visible) while the prompt is open.
-	static scrSave ReadableSavePoint() {
-		GameObject point = GameObject.Find("SavePoint");
-		point.tag = "item";
-		Add<Renderer>(Child(point, "itemCue"));
-		return point.GetComponent<scrSave>();
+	// Map icon n of the icon list, its spot far from the player, shown in every time zone.
+	static scrMapIcon Icon(int n) {
+		GameObject map = GameObject.Find("MapController");
+		GameObject go = Obj("mapIcon" + n, map, typeof(Renderer), typeof(scrMapIcon));
+		scrMapIcon icon = go.GetComponent<scrMapIcon>();
+		icon.rendObj = go.renderer; icon.mapObj = icon.mapMesh = go;
+		icon.iconObj = Obj("iconSpot" + n);
+		icon.iconObj.transform.position = new Vector3(50, 0, 50);
+		icon.timeController = GameObject.Find("TimeController");
+		icon.timeZone = -1; icon.checkDist = 1;
+		typeof(scrMapIcons).GetField("iconObj" + n).SetValue(map.GetComponent<scrMapIcons>(), go);
+		return icon;
+	}
+	// A pickup scene held by SceneControllerF: scene (3,2) moves to phase 1 once its pickup is gone, and
+	// restoring phase 1 removes the pickup.
+	static scrSceneEvent PickupScene() {
+		scrSceneEvent scene = Add<scrSceneEvent>(Obj("SceneEvent"));
+		scene.currentScene = new Vector3(3, 2, 0);
+		scene.sceneObj1 = Obj("Pickup");
+		GameObject.Find("SceneControllerF").GetComponent<scrSceneController>().sceneObj9 = scene.gameObject;
+		return scene;
 	}
 	// Walks forward until the save point is within reach, then presses the read button.
 	static void WalkUpAndRead(GameObject player) {
@@ -63,7 +77,7 @@ public class MenuSaveTests : Scene {
 	[Fact]
 	public void AtTheSavePointNoSavesNothingAndYesWritesTheSaveFile() {
 		GameObject player = World.Palace();
-		scrSave save = ReadableSavePoint();
+		scrSave save = GameObject.Find("SavePoint").GetComponent<scrSave>();
 		Frames(5);
 		WalkUpAndRead(player);
 		Frames(1);
@@ -93,5 +107,143 @@ public class MenuSaveTests : Scene {
 		Assert.Equal(30, root.Element("MapController").Elements().Count(e => e.Name.LocalName.StartsWith("Maps")));
 		Assert.Equal(30, root.Element("MapController").Elements().Count(e => e.Name.LocalName.StartsWith("MapIcons")));
 		Assert.Equal(10, root.Element("Options").Elements().Count());
+	}
+
+	[Fact]
+	public void ContinueInAFreshPalaceRestoresTheSave() {
+		GameObject player = World.Palace();
+		scrSceneEvent scene = PickupScene();
+		scrMapIcon icon = Icon(1);
+		Frames(2);
+		Object.Destroy(scene.sceneObj1);
+		GameObject.Find("MapController").GetComponent<scrMap>().mapObj5.GetComponent<scrMapTrigger>().hasChecked = true;
+		icon.hasChecked = true;
+		GameObject.Find("TimeController").GetComponent<scrTimeController>().timeZone = 3;
+		player.GetComponent<scrCrusader>().powMod = 1.3f;
+		float[] options = { 1.5f, 0.4f, 1, 1, -1, 1, 1, 1, -1, 1 };
+		Game().SetOptions(options);
+		Frames(2);
+		Assert.Equal(new Vector3(3, 2, 1), scene.currentScene);
+		GameObject.Find("SavePoint").GetComponent<scrSave>().DoSave();
+
+		// A restart, and Continue: SaveData 2 and a fresh palace, whose player's Start calls DoLoad.
+		Engine.Reset();
+		PlayerPrefs.SetInt("SaveData", 2);
+		player = World.Palace();
+		scene = PickupScene();
+		icon = Icon(1);
+		GameObject pickup = scene.sceneObj1;
+		Frames(1);
+		Assert.Equal("(0.0, 3.5)", new Vector2(player.transform.position.x, player.transform.position.z).ToString());
+		Assert.Equal(180f, player.transform.eulerAngles.y, 3);
+		Assert.Equal(1.3f, player.GetComponent<scrCrusader>().powMod);
+		Assert.Equal(3f, GameObject.Find("TimeController").GetComponent<scrTimeController>().timeZone);
+		Assert.Equal(new Vector3(3, 2, 1), scene.currentScene);
+		Assert.False(pickup);
+		Assert.True(GameObject.Find("MapController").GetComponent<scrMap>().mapObj5.GetComponent<scrMapTrigger>().hasChecked);
+		Assert.True(icon.hasChecked);
+		Assert.Equal(options, Game().GetOptions());
+		Assert.Equal(0.4f, AudioListener.volume);
+	}
+
+	// The rules the save rests on.
+	[Fact]
+	public void ContinueWithTheSaveFileGoneResetsTheFlagAndRestoresNothing() {
+		PlayerPrefs.SetInt("SaveData", 2);
+		GameObject player = World.Palace();
+		Frames(1);
+		Assert.Equal(0, PlayerPrefs.GetInt("SaveData"));
+		Assert.Equal(0f, player.transform.position.z);
+	}
+
+	[Fact]
+	public void TheFarSavePointSavesByItselfOnceTheFirstTenSecondsArePast() {
+		GameObject player = World.Palace();
+		GameObject point = GameObject.Find("SavePoint");
+		player.transform.position = new Vector3(0, 0.5f, 499);
+		point.transform.position = new Vector3(0, 0.5f, 500.5f);
+		Seconds(9.9f);
+		Assert.False(File.Exists(SaveFile));
+		Seconds(0.2f);
+		Assert.True(File.Exists(SaveFile));
+		Assert.Equal(2, PlayerPrefs.GetInt("SaveData"));
+		Assert.Equal("(0.0, 0.6, 501.0)", XDocument.Load(SaveFile).Root.Element("PlayerChar").Element("PlayerPos").Value);
+		Assert.False(point);
+	}
+
+	[Fact]
+	public void DebugKeysUAndOSaveAndLoadTheSameFile() {
+		GameObject player = World.Palace();
+		Add<scrPlayerPrefsExt>(Obj("DebugSave"));
+		scrSceneEvent scene = PickupScene();
+		scrMapIcon icon = Icon(25);
+		Frames(2);
+		player.transform.position = new Vector3(1.23f, 0.5f, 2);
+		player.GetComponent<scrCrusader>().powMod = 1.3f;
+		Object.Destroy(scene.sceneObj1);
+		icon.hasChecked = true;
+		float[] options = { 2, 0.5f, 1, -1, 1, 0, 1, 0, 1, -1 };
+		Game().SetOptions(options);
+		Frames(1);
+		Press("u");
+		Assert.True(File.Exists(SaveFile));
+
+		player.transform.position = new Vector3(5, 0.5f, 5);
+		player.GetComponent<scrCrusader>().powMod = 1;
+		scene.currentScene = new Vector3(3, 2, 0);
+		icon.hasChecked = false;
+		Game().SetOptions(new float[] { 1, 1, 0, -1, -1, 0, 0, 0, -1, -1 });
+		Press("o");
+		Assert.Equal("(1.2, 2.0)", new Vector2(player.transform.position.x, player.transform.position.z).ToString());
+		Assert.Equal(1.3f, player.GetComponent<scrCrusader>().powMod);
+		Assert.Equal(new Vector3(3, 2, 1), scene.currentScene);
+		Assert.True(icon.hasChecked);
+		Assert.Equal(options, Game().GetOptions());
+	}
+
+	// The rules the menu rests on.
+	[Fact]
+	public void SetOptionsPushesEachValueAndTheMenuKeepsThem() {
+		GameObject player = World.Palace();
+		Frames(2);
+		float[] options = { 2, 0.3f, 1, 1, -1, 1, 1, 1, -1, 1 };
+		Game().SetOptions(options);
+		Assert.Equal(0.3f, AudioListener.volume);
+		Assert.Equal(2f, GameObject.Find("TimeController").GetComponent<scrTimeController>().gammaMod);
+		Assert.Equal(new[] { 0f, -1, 1, 1, -1, 0 }, new[] { Orbit().targetMod, Orbit().invertMod1, Orbit().invertMod2, Orbit().invertModx1, Orbit().invertModx2, Orbit().followCam });
+		Assert.Equal(1f, player.GetComponent<scrCrusader>().controlMod);
+		Assert.Equal(RenderingPath.Forward, Orbit().camera.renderingPath);
+		Press("escape");
+		Frames(1);
+		Assert.Equal(options, Game().GetOptions());
+	}
+
+	[Fact]
+	public void TabOpensTheMapWithItsCameraAndClosesIt() {
+		World.Palace();
+		Frames(2);
+		GameObject mapCam = Game().mapCam;
+		Assert.False(mapCam.active);
+		Press("tab");
+		Assert.Equal(2, Game().gamePaused);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(mapCam.active);
+		Assert.Contains("Cycle floors", ScreenText());
+		Press("tab");
+		Assert.Equal(0, Game().gamePaused);
+		Assert.False(mapCam.active);
+	}
+
+	[Fact]
+	public void TheScreenshotKeyWritesANewFileEachPress() {
+		World.Palace();
+		Frames(2);
+		Press("n");
+		Frames(1);
+		Press("n");
+		string[] shots = Directory.GetFiles(".", "Malebolgia_*.png").Select(Path.GetFileName).OrderBy(f => f).ToArray();
+		Assert.Equal(2, shots.Length);
+		Assert.EndsWith("_0.png", shots[0]);
+		Assert.EndsWith("_1.png", shots[1]);
 	}
 }
