@@ -110,7 +110,7 @@ public static class World {
 	}
 
 	// The title scene's player (scrCrusaderAlt), armed for the intro fight.
-	static GameObject PlayerAlt() {
+	public static GameObject PlayerAlt() {
 		GameObject p = Knight(out GameObject halberd, out GameObject cape);
 		scrCrusaderAlt c = p.AddComponent<scrCrusaderAlt>();
 		AudioSource[] audio = p.GetComponentsInChildren<AudioSource>();
@@ -262,6 +262,7 @@ public static class World {
 		CharacterController cc = g.AddComponent<CharacterController>();
 		cc.height = 1; cc.radius = 0.2f;
 		g.AddComponent<Animation>();
+		g.AddComponent<Renderer>(); // the camera watches a locked-on target's renderer
 		scrGhoul s = g.AddComponent<scrGhoul>();
 		s.charController = cc;
 		s.stepAudio = g.AddComponent<AudioSource>(); s.effectAudio = g.AddComponent<AudioSource>();

@@ -159,7 +159,11 @@ namespace UnityEngine {
 		public void Play() { isPlaying = true; time = 0; }
 		public void Stop() { isPlaying = false; }
 		public void Clear() { particleCount = 0; }
-		public bool IsAlive() { return isPlaying || time < duration + startLifetime; }
+		// As Unity's IsAlive(withChildren: true): the systems below this one count too.
+		public bool IsAlive() {
+			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) if (p.isPlaying || p.time < p.duration + p.startLifetime) return true;
+			return false;
+		}
 		internal void Advance(float dt) {
 			time += dt;
 			if (isPlaying && !loop && time >= duration) isPlaying = false;

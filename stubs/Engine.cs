@@ -273,7 +273,8 @@ namespace UnityEngine {
 			if (keys == null) return 0;
 			return (held.Contains(keys[0]) || held.Contains(keys[1]) ? 1 : 0) - (held.Contains(keys[2]) || held.Contains(keys[3]) ? 1 : 0);
 		}
-		public static float GetAxisRaw(string name) { float v = GetAxis(name); return v > 0 ? 1 : v < 0 ? -1 : 0; }
+		// Unsmoothed: keys give -1, 0 or 1, a stick its own deflection.
+		public static float GetAxisRaw(string name) { return GetAxis(name); }
 		public static bool GetButton(string name) { return held.Contains(name); }
 		public static bool GetButtonDown(string name) { return down.Contains(name); }
 		public static bool GetButtonUp(string name) { return up.Contains(name); }

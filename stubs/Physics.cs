@@ -88,6 +88,9 @@ namespace UnityEngine {
 				if (c == this || !c.Solid || c.transform.IsChildOf(transform)) continue;
 				Bounds b = c.bounds;
 				bool over = me.min.x < b.max.x && me.max.x > b.min.x && me.min.z < b.max.z && me.max.z > b.min.z;
+				// A body too tall to step on, met while moving sideways, is reported (not blocked).
+				if (over && startBottom < b.max.y - stepOffset && me.max.y > b.min.y && (motion.x != 0 || motion.z != 0))
+					gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = c, controller = this, moveDirection = motion.normalized, point = b.center });
 				if (!over || motion.y > 0 || me.min.y > b.max.y + 0.01f || startBottom < b.max.y - stepOffset) continue;
 				Vector3 p = transform.position;
 				p.y += b.max.y - me.min.y;
