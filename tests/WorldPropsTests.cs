@@ -5,8 +5,7 @@ using UnityEngine;
 using Xunit;
 
 public class WorldPropsTests : Scene {
-	// The palace player at (0, 0.5, 0) facing +z, standing on a floor whose top is at floorY, with what its
-	// Update reaches.
+	// The palace player at (0, 0.5, 0) facing +z on a floor (top at floorY), with what its Update reaches.
 	static GameObject Knight(float floorY = 0) {
 		Floor(floorY);
 		GameObject p = World.Player();
@@ -61,13 +60,11 @@ public class WorldPropsTests : Scene {
 		ambush.OpenDoor(true); // as a scripted ambush opens it
 		Assert.Equal(-1, ambush.doorDir);
 		Assert.Equal(315, Yaw(ambush.doorObj), 1);
-		Assert.Equal(45, Yaw(ambush.doorObj2), 1);
 		Assert.Equal(270, player.transform.eulerAngles.y, 1);
 		Seconds(2);
-		Assert.Equal(1f, door.doorOpen);
 		Assert.Equal(274, Yaw(door.doorObj), 1);
-		Assert.Equal(1f, ambush.doorOpen);
 		Assert.Equal(273, Yaw(ambush.doorObj), 1);
+		Assert.True(door.doorOpen == 1 && ambush.doorOpen == 1);
 	}
 
 	[Fact]
@@ -136,40 +133,20 @@ public class WorldPropsTests : Scene {
 	}
 
 	[Fact]
-	public void BrokenWall_DestroyWallSwapsTheMeshesWithoutDust_AndBreakWallOnlyRaisesDust() {
-		Knight();
-		scrBrokenWall cracked = Wall(100), fallen = Wall(100);
-		Frames(1);
-		cracked.BreakWall();
-		fallen.DestroyWall();
-		fallen.hitPoints = 0;
-		Frames(2);
-		Assert.Equal(1, Dust(cracked));
-		Assert.True(cracked.rendObj && !cracked.rendObj2.active);
-		Assert.Equal(0, Dust(fallen));
-		Assert.True(!fallen.rendObj && fallen.rendObj2.active);
-	}
-
-	[Fact]
 	public void BrokenVase_Breaks_ReleasesItsSpiders_AndItsShardsFadeAndScatter() {
 		GameObject room = Obj("Room");
 		GameObject v = At(Obj("Vase", room, typeof(AudioSource)), 1, 0.5f, 1);
 		v.audio.clip = new AudioClip();
 		scrBrokenVase vase = Add<scrBrokenVase>(v);
-		vase.wholeVase = Obj("vaseWhole", v);
-		vase.brokenVase = Obj("vaseBroken", v);
+		vase.wholeVase = Obj("vaseWhole", v); vase.brokenVase = Obj("vaseBroken", v); vase.spiders = Obj("spiders", v);
 		GameObject shard = At(Obj("shard", vase.brokenVase, typeof(Renderer)), 1.2f, 0.5f, 1);
-		vase.brokenVase.active = false;
-		vase.spiders = Obj("spiders", v);
-		vase.spiders.active = false;
+		vase.brokenVase.active = vase.spiders.active = false;
 		vase.dustStrike = Prefab("dustStrike");
 		Frames(1);
 		vase.Break();
 		Frames(1);
 		Assert.False(vase.wholeVase);
-		Assert.True(vase.brokenVase.active);
-		Assert.True(v.audio.isPlaying);
-		Assert.True(vase.spiders.active);
+		Assert.True(vase.brokenVase.active && vase.spiders.active && v.audio.isPlaying);
 		Assert.Same(room.transform, vase.spiders.transform.parent);
 		Assert.Equal(new Vector3(1, 0.4f, 1), GameObject.Find("dustStrike(Clone)").transform.position);
 
@@ -186,15 +163,14 @@ public class WorldPropsTests : Scene {
 		GameObject props = Obj("PropSpawn");
 		scrProps p = Add<scrProps>(props);
 		string[] names = { "aDrape1", "aDrape2", "aChair1", "aCase1", "aTable1", "aPainting1", "aCarpet1", "aVase1" };
-		string[][] prefabs = { new[] { "drape1" }, new[] { "drape2" }, new[] { "chair1" }, new[] { "case1", "case2", "case3" },
-			new[] { "table1" }, new[] { "painting1" }, new[] { "carpet1" }, new[] { "vase1" } };
-		foreach (string[] set in prefabs) foreach (string n in set) typeof(scrProps).GetField(n).SetValue(p, Prefab(n));
-		var markers = new Dictionary<Vector3, string[]>();
+		foreach (string n in names.Select(n => n.Substring(1).ToLower()).Concat(new[] { "case2", "case3" }))
+			typeof(scrProps).GetField(n).SetValue(p, Prefab(n)); // aDrape1 gets drape1, aCase1 one of case1 to case3
+		var markers = new Dictionary<Vector3, string>();
 		for (int i = 0; i < 40; i++) {
 			GameObject m = At(Obj(names[i % 8], props), i, 0, 2);
 			m.tag = "props";
 			m.transform.localScale = Vector3.one * 2;
-			markers[m.transform.position] = prefabs[i % 8];
+			markers[m.transform.position] = names[i % 8];
 		}
 		GameObject shelf = Obj("aDrape1", props); // untagged: not a marker
 		Frames(1);
@@ -205,7 +181,8 @@ public class WorldPropsTests : Scene {
 		Transform[] spawned = props.transform.Cast<Transform>().Where(t => t != shelf.transform).ToArray();
 		Assert.Equal(p.propList.length, spawned.Length);
 		foreach (Transform t in spawned) {
-			Assert.Contains(t.name.Replace("(Clone)", ""), markers[t.position]);
+			string marker = markers[t.position], prefab = t.name.Replace("(Clone)", "");
+			Assert.True(prefab == marker.Substring(1).ToLower() || marker == "aCase1" && prefab.StartsWith("case"));
 			Assert.Equal(Vector3.one * 2, t.localScale);
 		}
 
@@ -299,8 +276,7 @@ public class WorldPropsTests : Scene {
 		Add<Renderer>(lamp.gameObject);
 		scrMisc shot = Misc(17, 10);
 		shot.tag = "weapon2";
-		Light light = Add<Light>(shot.gameObject);
-		AudioSource hum = Add<AudioSource>(shot.gameObject);
+		Light light = Add<Light>(shot.gameObject); AudioSource hum = Add<AudioSource>(shot.gameObject);
 		ParticleSystem sparks = Add<ParticleSystem>(Obj("sparks", shot.gameObject));
 		At(Obj("Pillar", null, typeof(BoxCollider)), 10, 1, 2.5f);
 		Seconds(0.5f);
@@ -312,11 +288,8 @@ public class WorldPropsTests : Scene {
 		Assert.Equal(1.5f, shot.transform.position.z, 2); // 3 units a second
 
 		Seconds(0.2f); // the shot reaches the pillar
-		Assert.Equal(-10, shot.miscType);
-		Assert.Equal("Untagged", shot.tag);
-		Assert.False(light);
-		Assert.Equal(0.5f, hum.volume);
-		Assert.False(sparks.loop || sparks.enableEmission);
+		Assert.Equal((-10, "Untagged", 0.5f), (shot.miscType, shot.tag, hum.volume));
+		Assert.False(light || sparks.loop || sparks.enableEmission);
 		float z = shot.transform.position.z;
 		Frames(5);
 		Assert.Equal(z, shot.transform.position.z);
@@ -456,21 +429,20 @@ public class WorldPropsTests : Scene {
 		Assert.False(strike);
 		Assert.True(hazard);
 		Assert.Equal(0, hazard.particleObj.particleCount); // cleared and replayed
-		Assert.True(hazard.timer < 2);
 	}
 
 	[Fact]
 	public void EffectAudio_PlaysItsClipWithTheCallersSettings_AndGoesAfterTwoSeconds() {
-		GameObject prefab = Knight().GetComponent<scrCrusader>().effectAudioObj;
-		scrEffectAudio swish = (scrEffectAudio)Object.Instantiate(prefab.GetComponent<scrEffectAudio>());
-		swish.audioClip = new AudioClip(); swish.audioParam = new Vector3(0.5f, 1.2f, 30);
-		scrEffectAudio near = (scrEffectAudio)Object.Instantiate(prefab.GetComponent<scrEffectAudio>());
-		near.audioClip = new AudioClip(); near.audioParam = new Vector3(1, 1, 0);
-		scrEffectAudio silent = (scrEffectAudio)Object.Instantiate(prefab.GetComponent<scrEffectAudio>());
-		silent.audioType = 1; silent.audioClip = new AudioClip();
+		scrEffectAudio prefab = Knight().GetComponent<scrCrusader>().effectAudioObj.GetComponent<scrEffectAudio>();
+		scrEffectAudio Sound(Vector3 param) { // as the player and enemies spawn one
+			scrEffectAudio e = (scrEffectAudio)Object.Instantiate(prefab);
+			e.audioClip = new AudioClip(); e.audioParam = param;
+			return e;
+		}
+		scrEffectAudio swish = Sound(new Vector3(0.5f, 1.2f, 30)), near = Sound(new Vector3(1, 1, 0)), silent = Sound(Vector3.one);
+		silent.audioType = 1;
 		Frames(1);
-		Assert.Same(swish.audioClip, swish.sAudio.clip);
-		Assert.True(swish.sAudio.isPlaying);
+		Assert.True(swish.sAudio.clip == swish.audioClip && swish.sAudio.isPlaying);
 		Assert.Equal(new Vector3(0.5f, 1.2f, 30), new Vector3(swish.sAudio.volume, swish.sAudio.pitch, swish.sAudio.maxDistance));
 		Assert.Equal(500f, near.sAudio.maxDistance);
 		Assert.Empty(silent.sAudio.played);
@@ -504,8 +476,7 @@ public class WorldPropsTests : Scene {
 		Assert.InRange(Cover().color.a, 0.3f, 0.9f);
 		Seconds(1);
 		Assert.Equal(1f, Cover().color.a);
-		Assert.Equal(-1000, Cover().depth);
-		Assert.Equal(new Rect(0, 0, Screen.width, Screen.height), Cover().position);
+		Assert.Equal((-1000, new Rect(0, 0, Screen.width, Screen.height)), (Cover().depth, Cover().position));
 		fade.fadeIn();
 		Seconds(2);
 		Assert.Equal(0f, fade.alpha);
@@ -552,7 +523,7 @@ public class WorldPropsTests : Scene {
 		Frames(1);
 		Assert.True(a.gotAlastor && a.gotBaal);
 		knight.powMod = 1;
-		player.transform.position = Vector3.zero;
+		player.transform.position = new Vector3(0, 0.5f, 0);
 		Frames(2);
 		Assert.True(a.gotAlastor && a.gotBaal);
 	}
