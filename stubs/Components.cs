@@ -21,14 +21,13 @@ namespace UnityEngine {
 	public class Animation : Behaviour {
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public WrapMode wrapMode;
-		// Every clip name has a state; the host gives a clip its length with AddClip.
+		// Every clip name has a state, of length 1 until the host sets another.
 		public AnimationState this[string name] {
 			get {
 				if (!states.TryGetValue(name, out AnimationState s)) states[name] = s = new AnimationState { name = name };
 				return s;
 			}
 		}
-		public void AddClip(string name, float length) { this[name].length = length; }
 		public bool isPlaying { get { foreach (AnimationState s in states.Values) if (s.enabled) return true; return false; } }
 		public bool IsPlaying(string name) { return states.TryGetValue(name, out AnimationState s) && s.enabled; }
 		public bool Play() { return true; }
@@ -41,7 +40,6 @@ namespace UnityEngine {
 		}
 		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fadeLength) { Play(name); }
-		public void Blend(string name, float targetWeight, float fadeLength) { AnimationState s = this[name]; s.enabled = true; s.weight = targetWeight; }
 		public void Rewind(string name) { if (states.TryGetValue(name, out AnimationState s)) s.time = 0; }
 		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } }
 		public void Stop(string name) { if (states.TryGetValue(name, out AnimationState s)) { s.enabled = false; s.time = 0; } }
@@ -101,7 +99,7 @@ namespace UnityEngine {
 
 	public class Renderer : Component {
 		Material[] shared = new Material[0];
-		public bool enabled = true, castShadows = true, receiveShadows = true, isVisible = true;
+		public bool enabled = true, castShadows = true, isVisible = true;
 		// The same Material instances on every call; an empty renderer gets one material.
 		public Material[] materials {
 			get { if (shared.Length == 0) shared = new[] { new Material() }; return shared; }
@@ -124,7 +122,7 @@ namespace UnityEngine {
 
 	public class Camera : Behaviour {
 		public Color backgroundColor;
-		public float farClipPlane = 1000, nearClipPlane = 0.3f, fieldOfView = 60, orthographicSize = 5, depth, aspect = 16f / 9f;
+		public float farClipPlane = 1000, fieldOfView = 60, orthographicSize = 5, depth, aspect = 16f / 9f;
 		public bool orthographic;
 		public int cullingMask = -1;
 		public RenderingPath renderingPath;
@@ -153,7 +151,7 @@ namespace UnityEngine {
 	}
 
 	public class ParticleSystem : Component {
-		public bool loop = true, enableEmission = true, isPlaying = true, playOnAwake = true;
+		public bool loop = true, enableEmission = true, isPlaying = true;
 		public float emissionRate = 10, startSize = 1, duration = 1, startLifetime = 1, time;
 		public int particleCount;
 		public void Play() { isPlaying = true; time = 0; }
@@ -172,7 +170,7 @@ namespace UnityEngine {
 
 	public class Rigidbody : Component {
 		public Vector3 velocity;
-		public bool isKinematic, freezeRotation, useGravity = true;
+		public bool isKinematic, freezeRotation;
 	}
 
 	public struct Matrix4x4 {
@@ -184,7 +182,6 @@ namespace UnityEngine {
 		public Vector3[] vertices = new Vector3[0];
 		public Color[] colors = new Color[0];
 		public int[] triangles = new int[0];
-		public int vertexCount { get { return vertices.Length; } }
 		public void CombineMeshes(CombineInstance[] combine) {
 			List<Vector3> all = new List<Vector3>();
 			foreach (CombineInstance c in combine) if (c.mesh != null) foreach (Vector3 v in c.mesh.vertices) all.Add(c.transform.MultiplyPoint(v));

@@ -110,8 +110,6 @@ namespace UnityEngine {
 		public Light light { get { return GetComponent<Light>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value) {
@@ -136,7 +134,6 @@ namespace UnityEngine {
 			foreach (GameObject go in Engine.objects) if (go.active && go.tag == tag) return go;
 			return null;
 		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) {
 			return Engine.objects.FindAll(go => go.active && go.tag == tag).ToArray();
 		}
@@ -164,8 +161,6 @@ namespace UnityEngine {
 		public Light light { get { return gameObject.light; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
-		public GUITexture guiTexture { get { return gameObject.guiTexture; } }
-		public GUIText guiText { get { return gameObject.guiText; } }
 		// Called on a fresh copy made by Instantiate, after its fields were copied.
 		internal virtual void Cloned() { }
 	}
@@ -188,7 +183,6 @@ namespace UnityEngine {
 		internal readonly List<Engine.Routine> routines = new List<Engine.Routine>();
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-		public void StopAllCoroutines() { routines.Clear(); }
 		public static void print(object message) { Debug.Log(message); }
 		internal override void Cloned() { started = awoken = false; routines.Clear(); }
 	}
@@ -240,7 +234,6 @@ namespace UnityEngine {
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		public void LookAt(Vector3 target) {
 			if (target != position) rotation = Quaternion.LookRotation(target - position);
 		}
@@ -267,7 +260,6 @@ namespace UnityEngine {
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
 		public bool IsChildOf(Transform other) { for (Transform t = this; t != null; t = t.parentTransform) if (t == other) return true; return false; }
 	}
 }

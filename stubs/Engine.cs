@@ -15,7 +15,6 @@ namespace UnityEngine {
 		public static readonly List<string> levelsRequested = new List<string>();
 		// The host's list of levels, so that a level's index can be told.
 		public static string[] levels = new string[0];
-		public static int frameCount;
 		// As Unity does, the host may log a message's exception and go on, in place of stopping.
 		public static bool logErrors;
 
@@ -35,7 +34,7 @@ namespace UnityEngine {
 		public static void Reset() {
 			foreach (GameObject go in objects) go.destroyed = true;
 			objects.Clear(); doomed.Clear(); loading.Clear(); levelsRequested.Clear();
-			pendingLevel = null; levelBuilder = null; frameCount = 0;
+			pendingLevel = null; levelBuilder = null;
 			Time.time = 0; Time.timeScale = 1; Application.loadedLevelName = ""; Application.quit = false;
 			Input.Reset(); GUI.Reset(); Physics.Reset(); AudioListener.volume = 1;
 		}
@@ -150,7 +149,6 @@ namespace UnityEngine {
 			}
 			GUI.EndFrame();
 			Time.time += Time.deltaTime;
-			frameCount++;
 			EndOfFrame();
 		}
 		public static void Run(int frames) { for (int i = 0; i < frames; i++) Step(); }
@@ -246,22 +244,21 @@ namespace UnityEngine {
 		public static float timeScale = 1;
 	}
 
-	public enum KeyCode { None, Escape, Tab, Return, Space }
+	public enum KeyCode { Escape, Tab }
 
-	// Input set by the host: axes, buttons, keys and mouse; Down/Up hold only on the frame they change.
+	// Input set by the host: axes, buttons, keys and mouse; Down holds only on the frame a press starts.
 	public static class Input {
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly HashSet<string> held = new HashSet<string>(), last = new HashSet<string>();
-		static HashSet<string> down = new HashSet<string>(), up = new HashSet<string>();
+		static HashSet<string> down = new HashSet<string>();
 		public static Vector3 mousePosition;
 
-		internal static void Reset() { axes.Clear(); held.Clear(); last.Clear(); down.Clear(); up.Clear(); mousePosition = Vector3.zero; }
+		internal static void Reset() { axes.Clear(); held.Clear(); last.Clear(); down.Clear(); mousePosition = Vector3.zero; }
 		public static void SetAxis(string name, float value) { axes[name] = value; }
 		// Holds or releases a key ("w", "space", "escape"), a button ("AButton") or a mouse button ("mouse 0").
 		public static void Set(string name, bool pressed) { if (pressed) held.Add(name); else held.Remove(name); }
 		internal static void BeginFrame() {
 			down = new HashSet<string>(held.Except(last));
-			up = new HashSet<string>(last.Except(held));
 			last.Clear(); last.UnionWith(held);
 		}
 		static string Key(KeyCode key) { return key.ToString().ToLowerInvariant(); }
@@ -277,13 +274,9 @@ namespace UnityEngine {
 		public static float GetAxisRaw(string name) { return GetAxis(name); }
 		public static bool GetButton(string name) { return held.Contains(name); }
 		public static bool GetButtonDown(string name) { return down.Contains(name); }
-		public static bool GetButtonUp(string name) { return up.Contains(name); }
 		public static bool GetKey(string name) { return held.Contains(name); }
-		public static bool GetKey(KeyCode key) { return GetKey(Key(key)); }
 		public static bool GetKeyDown(string name) { return down.Contains(name); }
 		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(Key(key)); }
-		public static bool GetKeyUp(string name) { return up.Contains(name); }
-		public static bool GetMouseButton(int button) { return held.Contains("mouse " + button); }
 		public static bool GetMouseButtonDown(int button) { return down.Contains("mouse " + button); }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
 		public static void ResetInputAxes() { axes.Clear(); held.Clear(); last.Clear(); down.Clear(); }
@@ -300,7 +293,6 @@ namespace UnityEngine {
 		public static int targetFrameRate;
 		public static bool quit;
 		public static int loadedLevel { get { return Array.IndexOf(Engine.levels, loadedLevelName); } }
-		public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
 		public static void LoadLevel(string name) { Engine.RequestLevel(name); }
 		public static void LoadLevel(int index) { LoadLevel(Engine.levels[index]); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLevelAsync(name, false); }
@@ -345,8 +337,6 @@ namespace UnityEngine {
 		}
 		public static void SetString(string key, string value) { Write(key, value); }
 		public static string GetString(string key) { return Get(key) ?? ""; }
-		public static bool HasKey(string key) { return Get(key) != null; }
-		public static void DeleteAll() { if (File.Exists(path)) File.Delete(path); }
 	}
 
 	public static class Debug {

@@ -132,7 +132,6 @@ namespace UnityScript.Lang {
 	// Built-in functions of UnityScript, called late-bound.
 	public class UnityBuiltins {
 		public static float parseFloat(string value) { return float.Parse(value, CultureInfo.InvariantCulture); }
-		public static int parseInt(string value) { return int.Parse(value, CultureInfo.InvariantCulture); }
 	}
 
 	public static class UnityRuntimeServices {
