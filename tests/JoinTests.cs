@@ -1,5 +1,5 @@
 // Parts that nothing started in the first commit and that the game now joins: the time switch of a scene's
-// fade, and the gradient sky that follows the time zone.
+// fade, the gradient sky that follows the time zone, and the dove spots picked when a level starts.
 using UnityEngine;
 using Xunit;
 
@@ -34,5 +34,15 @@ public class JoinTests : Scene {
 		Camera sky = GameObject.Find("GradientCamera").GetComponent<Camera>();
 		Assert.Equal(1 << plane.layer, sky.cullingMask);
 		Assert.Equal(0, Camera.main.cullingMask & (1 << plane.layer));
+	}
+
+	[Fact]
+	public void DoveSpotsArePickedWhenTheLevelStarts() {
+		scrAnimal spots = Add<scrAnimal>(Obj("Doves"));
+		spots.dovePrefab = Engine.MakePrefab(Obj("dove"));
+		for (int i = 0; i < 12; i++) Obj("spot" + i).tag = "dove";
+		Seconds(3.2f);
+		Assert.Equal(9, spots.transform.childCount);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("dove"));
 	}
 }
