@@ -56,9 +56,10 @@ public static class World {
 		return t;
 	}
 
-	public static GameObject Floor() {
+	// A wide floor whose top is at the given height.
+	public static GameObject Floor(float top = 0) {
 		GameObject f = Obj("Floor");
-		f.transform.position = new Vector3(0, -0.5f, 0);
+		f.transform.position = new Vector3(0, top - 0.5f, 0);
 		f.AddComponent<BoxCollider>().size = new Vector3(1000, 1, 1000);
 		return f;
 	}
@@ -254,8 +255,10 @@ public static class World {
 	}
 
 	// The ghoul of the intro fight: horned and chainless, so that it is pinned at 5 hit points before the
-	// finishing blow; it waits for the player, facing the origin.
-	static GameObject Ghoul() {
+	// finishing blow; it waits for the player, facing the origin. Its chest ("Armature/Master/Spine1") is the
+	// lock-on point, untagged until something makes it a target: a little ahead of its feet, so that it is the
+	// nearest "enemy" to a player in front.
+	public static GameObject Ghoul() {
 		GameObject g = Obj("Ghoul", null, "enemy");
 		g.transform.position = new Vector3(0, 0.5f, 3);
 		g.transform.rotation = Quaternion.Euler(0, 180, 0);
@@ -279,6 +282,7 @@ public static class World {
 		s.dustStrike3Prefab = Prefab("dustStrike3");
 		s.ghoulInf = Prefab("ghoulInf");
 		s.hitPoints = 30; s.scared = -1; s.checkDist = 1.2f; s.attackPhase = -1;
+		Model("Spine1", Child(g, "Armature/Master"), 1).transform.localPosition = new Vector3(0, 0.3f, 0.2f);
 		return g;
 	}
 
@@ -296,10 +300,8 @@ public static class World {
 		boss.AddComponent<AudioSource>();
 		boss.AddComponent<scrBossSpawn>().cantoStyle = new GUIStyle();
 		GameObject ghoul = Ghoul();
-		// The lock-on point, tagged "enemy" by the tutorial once the player comes near: the chest, a little
-		// ahead of the ghoul's feet so that it is the nearest "enemy" to a player in front.
-		GameObject lockon = Model("Spine1", Child(ghoul, "Armature/Master"), 1);
-		lockon.transform.localPosition = new Vector3(0, 0.3f, 0.2f);
+		// The lock-on point, tagged "enemy" by the tutorial once the player comes near.
+		GameObject lockon = Child(ghoul, "Armature/Master/Spine1");
 
 		GameObject tutorial = Obj("TutorialController");
 		scrTutorialScript t = tutorial.AddComponent<scrTutorialScript>();

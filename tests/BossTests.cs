@@ -18,12 +18,11 @@ public class BossTests : Scene {
 	class Fight { public GameObject boss; public MonoBehaviour ai; public GameObject[] weapons; public bool refills; }
 
 	public BossTests() {
-		World.Floor();
-		player = World.Player();
-		World.MainCamera();
-		World.GameController();
+		player = PalacePlayer();
 		hero = player.GetComponent<scrCrusader>();
-		hero.powMod = 1; hero.weaponEquip = 2; hero.torchHealth = 1; hero.soulHealth = 0;
+		hero.soulHealth = 0;
+		// A short blade by the halberd's name, held away until a strike: the player's own is untagged by its
+		// code outside a swing and reaches 1.2 ahead.
 		halberd = Obj("aHalberd1");
 		halberd.tag = "weapon";
 		Trigger(halberd, 0.2f);
@@ -226,7 +225,6 @@ public class BossTests : Scene {
 	[InlineData(-4, "Spider", 1f)]
 	[InlineData(-5, "Rider,Rider,Rider,Rider", 0.5f)]
 	public void EncounterStartsOnEntryWakesShowsTheBarAndEnds(int type, string bosses, float barPerHp) {
-		World.TimeController();
 		player.transform.position = new Vector3(0, 0.5f, -3);
 		GameObject arena = Obj("arena", null, typeof(AudioSource));
 		arena.transform.position = new Vector3(0, 1, -1);

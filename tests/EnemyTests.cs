@@ -12,9 +12,7 @@ public class EnemyTests : Scene {
 	readonly scrCrusader hero;
 
 	public EnemyTests() {
-		World.Floor();
-		player = World.Player();
-		World.MainCamera(); World.TimeController(); World.GameController();
+		player = PalacePlayer();
 		hero = player.GetComponent<scrCrusader>();
 		halberd = hero.halberdObj;
 		torch = hero.torchObj;
@@ -309,6 +307,17 @@ public class EnemyTests : Scene {
 		Seconds(3);
 		Assert.InRange(hunt.currentHunt, 48, 52);
 		Assert.Equal(0.015f * (2 - hunt.currentHunt / 50), RenderSettings.ambientLight.r, 4);
+	}
+
+	// The dove spots of a level: three seconds after it starts, nine of the tagged spots get a dove and the rest go.
+	[Fact]
+	public void DoveSpotsArePickedWhenTheLevelStarts() {
+		scrAnimal spots = Obj("Doves").AddComponent<scrAnimal>();
+		spots.dovePrefab = Engine.MakePrefab(new GameObject("dove"));
+		for (int i = 0; i < 12; i++) Obj("spot" + i).tag = "dove";
+		Seconds(3.2f);
+		Assert.Equal(9, spots.transform.childCount);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("dove"));
 	}
 
 	// ---- job 7 ----

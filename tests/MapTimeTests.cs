@@ -1,5 +1,6 @@
 // The map (scrMap, scrMapTrigger, scrMapFloor, scrMapIcon(s), scrMapCam, scrMapController) and the time of
-// day (scrTimeController, scrClockFace, scrExtEffect, scrLitRoom, scrSkybox), driven in the palace World builds.
+// day (scrTimeController, scrClockFace, scrExtEffect, scrLitRoom, scrSkybox, scrGradientCamera, and the time
+// switch of a scene's fade), driven in the palace World builds.
 using System;
 using UnityEngine;
 using Xunit;
@@ -33,17 +34,8 @@ public class MapTimeTests : Scene {
 		floors.mapIntA_F2a = Obj("mapIntA_F2a", map.gameObject, typeof(Renderer));
 		GameObject fountain = Obj("Fountain");
 		fountain.transform.position = new Vector3(1.5f, 0.5f, 1.5f);
-		map.GetComponent<scrMapIcons>().iconObj1 = Icon(fountain, -1);
+		MapIcon(1, fountain);
 		return player;
-	}
-	static GameObject Icon(GameObject near, int timeZone) {
-		scrMap map = Map();
-		GameObject go = Obj("icon", map.gameObject, typeof(Renderer));
-		scrMapIcon icon = Add<scrMapIcon>(go);
-		icon.iconObj = near; icon.rendObj = go.renderer; icon.timeController = GameObject.Find("TimeController");
-		icon.mapObj = map.mapCam; icon.mapMesh = map.mapObj7.GetComponent<scrMapTrigger>().mapObjInt;
-		icon.checkDist = 2; icon.timeZone = timeZone;
-		return go;
 	}
 	static void WalkTo(GameObject player, float z) {
 		Input.SetAxis("Vertical", 1);
@@ -102,30 +94,9 @@ public class MapTimeTests : Scene {
 	}
 
 	[Fact]
-	public void ARevealedAreaAndAFoundIconStayAfterASaveAndLoad() {
-		GameObject player = MapPalace();
-		Frames(5);
-		WalkTo(player, 5.5f);
-		Assert.True(Map().mapObj7.GetComponent<scrMapTrigger>().hasChecked);
-		GameObject.Find("SavePoint").GetComponent<scrSave>().DoSave();
-
-		Engine.Reset();                                               // Continue: the palace starts again
-		MapPalace();
-		Frames(2);
-		scrMap map = Map();
-		Assert.True(map.mapObj7.GetComponent<scrMapTrigger>().hasChecked);
-		Assert.True(map.mapObj7.GetComponent<scrMapTrigger>().mapObjInt.active);
-		Assert.False(map.mapObj9.GetComponent<scrMapTrigger>().mapObjInt.active);
-		Assert.Equal(4, map.mapHigh);                                 // the hall opens floor 4
-		GameObject icon = map.GetComponent<scrMapIcons>().iconObj1;
-		Assert.True(icon.GetComponent<scrMapIcon>().hasChecked);
-		Assert.True(icon.renderer.enabled);
-	}
-
-	[Fact]
 	public void AnIconTiedToATimeZoneShowsOnlyInThatZone() {
 		GameObject player = World.Palace();
-		scrMapIcon icon = Icon(player, 4).GetComponent<scrMapIcon>();
+		scrMapIcon icon = MapIcon(1, player, 4);
 		Frames(3);
 		Assert.False(icon.rendObj.enabled);
 		Assert.False(icon.hasChecked);
@@ -166,6 +137,20 @@ public class MapTimeTests : Scene {
 		Assert.True(items.mapItem2 && items.mapItem5);
 		Assert.Equal(0.7f, Alpha(GameObject.Find("mapA1_1")), 3);
 		Assert.Equal(1f, Alpha(GameObject.Find("mapB1_2")), 3);
+	}
+
+	// A scene whose fade passes timeInc (the chest room's (1,1,2)) moves the time zone on, with the chime.
+	[Fact]
+	public void TimeSwitchSceneMovesTheTimeZoneOn() {
+		World.Palace();
+		scrSceneEvent room = Add<scrSceneEvent>(Obj("ChestRoom"));
+		room.currentScene = new Vector3(1, 1, 2);
+		room.sceneObj6 = Obj("Cutscene");
+		Add<scrCutsceneEvent>(room.sceneObj6).enabled = false;
+		Frames(2);
+		Assert.Equal(new Vector3(1, 1, 3), room.currentScene);
+		Assert.Equal(2f, TimeController().timeZone);
+		Assert.Single(TimeController().audio.played); // the chime
 	}
 
 	static scrTimeController Colours() {
@@ -209,9 +194,6 @@ public class MapTimeTests : Scene {
 		for (int i = 0; i < 120; i++) { Frames(1); brightest = Math.Max(brightest, storm.lightning.light.intensity); }
 		Assert.Equal(bottoms[3], cam.camera.backgroundColor);
 		Assert.Equal(bottoms[3], RenderSettings.fogColor);
-		Assert.Equal(50f, RenderSettings.fogEndDistance);
-		Assert.Equal(tops[3], cam.GetComponent<scrGradientCamera>().topColor);
-		Assert.Equal(bottoms[3], cam.GetComponent<scrGradientCamera>().bottomColor);
 		Assert.Equal(9f, time.playerCharLight.range);
 		Assert.True(face.clockTime4.active && !face.clockTime1.active && !face.clockTime5.active);
 		Assert.True(brightest > 0);
@@ -232,16 +214,20 @@ public class MapTimeTests : Scene {
 		Assert.Equal(-15 + Mathf.PingPong(t, 30), Signed(sky.transform.localEulerAngles.x), 1);
 	}
 
+	// The sky is the gradient plane behind the main camera: bottomColor at its foot and topColor at its top,
+	// seen only by the gradient camera.
 	[Fact]
 	public void EachTimeZoneSetsItsOwnBackgroundFogAndSkyColours() {
 		World.Palace();
 		scrTimeController time = Colours();
 		Camera cam = GameObject.Find("Main Camera").camera;
-		scrGradientCamera gradient = cam.GetComponent<scrGradientCamera>();
 		var zones = new (float zone, Color sky, float fogEnd, int gradient)[] {
 			(1, tops[0], 150, 0), (2, bottoms[1], 60, 1), (3, bottoms[2], 100, 2), (4, bottoms[3], 50, 3),
 			(5, bottoms[3], 50, 3), (6, bottoms[0], 66, -1), (-1, bottoms[0], 12, -1) };
 		Frames(1);
+		GameObject plane = GameObject.Find("GradientPlane");
+		Assert.Equal(1 << plane.layer, GameObject.Find("GradientCamera").camera.cullingMask);
+		Assert.Equal(0, cam.cullingMask & (1 << plane.layer));
 		foreach (var z in zones) {
 			time.timeZone = z.zone;
 			Frames(1);
@@ -250,8 +236,8 @@ public class MapTimeTests : Scene {
 			Assert.Equal(z.fogEnd, RenderSettings.fogEndDistance);
 			Assert.Equal(1f, RenderSettings.fogStartDistance);
 			if (z.gradient < 0) continue;
-			Assert.Equal(tops[z.gradient], gradient.topColor);
-			Assert.Equal(bottoms[z.gradient], gradient.bottomColor);
+			Color top = tops[z.gradient], bottom = bottoms[z.gradient];
+			Assert.Equal(new[] { bottom, bottom, top, top }, plane.GetComponent<MeshFilter>().mesh.colors);
 		}
 		Assert.Equal(new Color(0.3f, 0.3f, 0.3f, 1), RenderSettings.ambientLight);   // set by zone 6
 		Assert.Equal(80f, cam.farClipPlane);

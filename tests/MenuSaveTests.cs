@@ -11,31 +11,16 @@ public class MenuSaveTests : Scene {
 
 	static scrGameController Game() { return GameObject.Find("GameController").GetComponent<scrGameController>(); }
 	static scrMouseOrbit Orbit() { return GameObject.Find("Main Camera").GetComponent<scrMouseOrbit>(); }
-	// One push of a stick or key axis, then back to centre.
-	static void Push(string axis, float value) { Input.SetAxis(axis, value); Frames(1); Input.SetAxis(axis, 0); Frames(1); }
 
 	// Map icon n of the icon list, its spot far from the player, shown in every time zone.
 	static scrMapIcon Icon(int n) {
-		GameObject map = GameObject.Find("MapController");
-		GameObject go = Obj("mapIcon" + n, map, typeof(Renderer), typeof(scrMapIcon));
-		scrMapIcon icon = go.GetComponent<scrMapIcon>();
-		icon.rendObj = go.renderer; icon.mapObj = icon.mapMesh = go;
-		icon.iconObj = Obj("iconSpot" + n);
-		icon.iconObj.transform.position = new Vector3(50, 0, 50);
-		icon.timeController = GameObject.Find("TimeController");
-		icon.timeZone = -1; icon.checkDist = 1;
-		typeof(scrMapIcons).GetField("iconObj" + n).SetValue(map.GetComponent<scrMapIcons>(), go);
-		return icon;
+		GameObject spot = Obj("iconSpot" + n);
+		spot.transform.position = new Vector3(50, 0, 50);
+		return MapIcon(n, spot);
 	}
 	// A pickup scene held by SceneControllerF: scene (3,2) moves to phase 1 once its pickup is gone, and
 	// restoring phase 1 removes the pickup.
-	static scrSceneEvent PickupScene() {
-		scrSceneEvent scene = Add<scrSceneEvent>(Obj("SceneEvent"));
-		scene.currentScene = new Vector3(3, 2, 0);
-		scene.sceneObj1 = Obj("Pickup");
-		GameObject.Find("SceneControllerF").GetComponent<scrSceneController>().sceneObj9 = scene.gameObject;
-		return scene;
-	}
+	static scrSceneEvent PickupScene() { return PickupScene('F', 9, new Vector3(3, 2, 0), Obj("Pickup")); }
 	// Walks forward until the save point is within reach, then presses the read button.
 	static void WalkUpAndRead(GameObject player) {
 		Input.SetAxis("Vertical", 1);
@@ -83,6 +68,7 @@ public class MenuSaveTests : Scene {
 		Frames(1);
 		Assert.True(save.isReading);
 		Assert.Contains("Save?", ScreenText());
+		Assert.Equal(3, Game().gamePaused);
 		Press("return");                                     // the cursor starts on No
 		Frames(1);
 		Assert.False(save.isReading);
@@ -109,6 +95,8 @@ public class MenuSaveTests : Scene {
 		Assert.Equal(10, root.Element("Options").Elements().Count());
 	}
 
+	// Continue puts back the player, the time zone, the scenes, the options and the map: a revealed area (the
+	// Entrance Hall, mapObj7) shows its piece again and opens floor 4, and a found icon shows.
 	[Fact]
 	public void ContinueInAFreshPalaceRestoresTheSave() {
 		GameObject player = World.Palace();
@@ -116,7 +104,7 @@ public class MenuSaveTests : Scene {
 		scrMapIcon icon = Icon(1);
 		Frames(2);
 		Object.Destroy(scene.sceneObj1);
-		GameObject.Find("MapController").GetComponent<scrMap>().mapObj5.GetComponent<scrMapTrigger>().hasChecked = true;
+		GameObject.Find("MapController").GetComponent<scrMap>().mapObj7.GetComponent<scrMapTrigger>().hasChecked = true;
 		icon.hasChecked = true;
 		GameObject.Find("TimeController").GetComponent<scrTimeController>().timeZone = 3;
 		player.GetComponent<scrCrusader>().powMod = 1.3f;
@@ -140,8 +128,13 @@ public class MenuSaveTests : Scene {
 		Assert.Equal(3f, GameObject.Find("TimeController").GetComponent<scrTimeController>().timeZone);
 		Assert.Equal(new Vector3(3, 2, 1), scene.currentScene);
 		Assert.False(pickup);
-		Assert.True(GameObject.Find("MapController").GetComponent<scrMap>().mapObj5.GetComponent<scrMapTrigger>().hasChecked);
+		scrMap map = GameObject.Find("MapController").GetComponent<scrMap>();
+		Assert.True(map.mapObj7.GetComponent<scrMapTrigger>().hasChecked);
+		Assert.True(map.mapObj7.GetComponent<scrMapTrigger>().mapObjInt.active);
+		Assert.False(map.mapObj9.GetComponent<scrMapTrigger>().mapObjInt.active);
+		Assert.Equal(4, map.mapHigh);
 		Assert.True(icon.hasChecked);
+		Assert.True(icon.rendObj.enabled);
 		Assert.Equal(options, Game().GetOptions());
 		Assert.Equal(0.4f, AudioListener.volume);
 	}

@@ -17,97 +17,26 @@ public class PlayerPrefsSaveTests : Scene {
 	readonly GameObject[] pickups = new GameObject[6];
 	readonly scrSceneController[] sceneControllers = new scrSceneController[6];
 
-	// The level as the editor sets it up, before any progress.
+	// The palace core without its XML save point, as the editor sets it up before any progress: a pickup scene
+	// in each scene controller, each in a slot of its own so that the order within the array matters, thirty
+	// map icons far from the player, and the PlayerPrefs save point.
 	void Build() {
-		Floor();
-		GameObject mainCam = Obj("Main Camera", null, typeof(Camera), typeof(scrMouseOrbit), typeof(scrGradientCamera));
-		mainCam.tag = "MainCamera";
-
-		player = Obj("Player", null, typeof(CharacterController), typeof(Animation));
-		player.tag = "Player";
-		CharacterController cc = player.GetComponent<CharacterController>();
-		cc.center = new Vector3(0, 1, 0);
-		Child(player, "Armature/Master/Heel_r");
-		Child(player, "Armature/Master/Heel_l");
-		GameObject torch = Obj("Torch", player, typeof(Light), typeof(scrTorchlight));
-		torch.GetComponent<scrTorchlight>().torchLight = torch;
-		GameObject halberd = Obj("Halberd", player, typeof(MeshRenderer));
-		halberd.active = false;
-		GameObject cape = Obj("Cape", player, typeof(Animation), typeof(scrCape));
-		GameObject playerLight = Obj("PlayerLight", player, typeof(Light));
-		scrCrusader crusader = Add<scrCrusader>(player);
-		crusader.charController = cc;
-		crusader.torchObj = torch;
-		crusader.halberdObj = halberd;
-		crusader.capeObj = cape;
-		crusader.torchHealth = 1;
-		crusader.powMod = 1;
-
-		timeController = Obj("TimeController");
-		scrTimeController time = Add<scrTimeController>(timeController);
-		time.mainCamera = mainCam;
-		time.playerCharLight = playerLight.GetComponent<Light>();
-		time.gammaMod = 1;
-		time.timeZone = 1;
-
-		GameObject mapCam = Obj("MapCamera");
-		gameController = Obj("GameController", null, typeof(AudioSource));
-		scrGameController game = Add<scrGameController>(gameController);
-		game.mapCam = mapCam;
-		game.playerChar = player;
-		game.timeController = timeController;
-		game.mainCam = mainCam;
-		game.cantoStyle = new GUIStyle();
-		game.cantoBG = new GUIStyle();
-		game.loadProgress = 11;
-		game.scaleMod = 1;
-		game.gammaMod = 1;
-		game.volumeMod = 1;
-		game.targetMod = 1;
-		game.invertMod1 = -1;
-		game.invertMod2 = -1;
-		game.invertModx1 = -1;
-		game.invertModx2 = -1;
-
+		World.Floor();
+		player = World.Player();
+		World.MainCamera();
+		timeController = World.TimeController();
+		mapController = World.MapController();
+		gameController = World.GameController();
+		World.SceneControllers();
 		for (int i = 0; i < 6; i++) {
-			GameObject controller = Obj("SceneController" + letters[i], null, typeof(scrSceneController));
-			sceneControllers[i] = controller.GetComponent<scrSceneController>();
-			GameObject sceneEvent = Obj("SceneEvent" + letters[i], controller, typeof(scrSceneEvent));
-			sceneEvent.GetComponent<scrSceneEvent>().currentScene = scenes[i];
-			pickups[i] = Obj("Pickup" + letters[i], sceneEvent);
-			sceneEvent.GetComponent<scrSceneEvent>().sceneObj1 = pickups[i];
-			// Each controller uses a different slot, so the order within the array matters.
-			typeof(scrSceneController).GetField("sceneObj" + (i + 1)).SetValue(sceneControllers[i], sceneEvent);
+			pickups[i] = Obj("Pickup" + letters[i]);
+			PickupScene(letters[i], i + 1, scenes[i], pickups[i]);
+			sceneControllers[i] = GameObject.Find("SceneController" + letters[i]).GetComponent<scrSceneController>();
 		}
-
-		mapController = Obj("MapController");
-		scrMap map = Add<scrMap>(mapController);
-		map.mapCam = mapCam;
-		map.cantoStyle = new GUIStyle();
-		map.cantoBG = new GUIStyle();
-		map.scaleFactor = 20;
-		map.textTimeDefault = 100;
-		map.mapLow = 3;
-		map.mapHigh = 3;
-		for (int n = 1; n <= 28; n++) {
-			GameObject room = Obj("MapTrigger" + n, mapController, typeof(scrMapTrigger));
-			room.GetComponent<scrMapTrigger>().mapObjInt = Obj("MapInterior" + n, room);
-			typeof(scrMap).GetField("mapObj" + n).SetValue(map, room);
-		}
-		GameObject mapModel = Obj("MapModel", mapController, typeof(MeshRenderer));
-		scrMapIcons icons = Add<scrMapIcons>(mapController);
 		for (int n = 1; n <= 30; n++) {
-			GameObject icon = Obj("MapIcon" + n, mapController, typeof(MeshRenderer), typeof(scrMapIcon));
-			scrMapIcon mapIcon = icon.GetComponent<scrMapIcon>();
-			mapIcon.iconObj = Obj("IconSpot" + n);
-			mapIcon.iconObj.transform.position = new Vector3(100 + 3 * n, 0, 100);
-			mapIcon.rendObj = icon.GetComponent<MeshRenderer>();
-			mapIcon.timeController = timeController;
-			mapIcon.mapObj = mapModel;
-			mapIcon.mapMesh = mapModel;
-			mapIcon.checkDist = 2;
-			mapIcon.timeZone = -1;
-			typeof(scrMapIcons).GetField("iconObj" + n).SetValue(icons, icon);
+			GameObject spot = Obj("IconSpot" + n);
+			spot.transform.position = new Vector3(100 + 3 * n, 0, 100);
+			MapIcon(n, spot);
 		}
 
 		savePoint = Obj("SavePoint", null, typeof(AudioSource));
@@ -129,8 +58,8 @@ public class PlayerPrefsSaveTests : Scene {
 		Frames(2);
 		// Progress: pickups taken, rooms and icons seen, a later hour, a stronger player, changed options.
 		foreach (GameObject pickup in pickups) Object.Destroy(pickup);
-		scrMapTrigger[] rooms = mapController.GetComponentsInChildren<scrMapTrigger>();
-		foreach (int n in new[] { 1, 2, 5, 9, 16, 28 }) rooms[n - 1].hasChecked = true;
+		scrMap map = mapController.GetComponent<scrMap>();
+		foreach (GameObject room in new[] { map.mapObj5, map.mapObj9, map.mapObj16 }) room.GetComponent<scrMapTrigger>().hasChecked = true;
 		scrMapIcon[] marks = mapController.GetComponentsInChildren<scrMapIcon>();
 		foreach (int n in new[] { 1, 4, 20, 30 }) marks[n - 1].hasChecked = true;
 		timeController.GetComponent<scrTimeController>().timeZone = 3;
@@ -143,9 +72,7 @@ public class PlayerPrefsSaveTests : Scene {
 		Frames(1);
 		Assert.Contains("Save?", ScreenText());
 		Assert.Equal(3, gameController.GetComponent<scrGameController>().gamePaused);
-		Input.SetAxis("Horizontal", 1);
-		Frames(1);
-		Input.SetAxis("Horizontal", 0);
+		Push("Horizontal", 1);
 		Assert.Equal(1, save.cursorPos);
 		Press("return");
 		Assert.False(save.isReading);
@@ -182,7 +109,7 @@ public class PlayerPrefsSaveTests : Scene {
 		Frames(2);
 		foreach (GameObject pickup in pickups) Assert.False(pickup);
 		for (int i = 0; i < 6; i++) Assert.Equal(F(scenes[i] + new Vector3(0, 0, 1)), F(sceneControllers[i].CheckScene()[i]));
-		Assert.True(mapController.GetComponentsInChildren<scrMapTrigger>()[4].mapObjInt.active);
+		Assert.True(mapController.GetComponent<scrMap>().mapObj5.GetComponent<scrMapTrigger>().mapObjInt.active);
 		Assert.Equal(mapState, mapController.GetComponent<scrMap>().CheckMap());
 		Assert.Equal(iconState, mapController.GetComponent<scrMapIcons>().CheckIcons());
 		Assert.Equal(3f, timeController.GetComponent<scrTimeController>().timeZone);

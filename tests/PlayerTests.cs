@@ -10,44 +10,22 @@ using Xunit;
 public class PlayerTests : Scene {
 	GameObject player;
 
-	// The palace player on a floor, with its camera, game and time controllers.
+	// The palace player, kept in `player`, on its floor with its camera, time and game controllers.
 	scrCrusader Palace() {
-		World.Floor();
-		player = World.Player();
-		World.MainCamera(); World.GameController(); World.TimeController();
+		player = PalacePlayer();
 		return player.GetComponent<scrCrusader>();
 	}
 
-	// A ghoul z ahead, facing the player, holding its attack; its chest (Spine1) is the lock-on point.
+	// The title's ghoul z ahead, facing the player, holding its attack, never dodging (slowMod 0.8) and
+	// hornless, so that the torch burns it; its chest (Spine1) is the lock-on point.
 	static scrGhoul Ghoul(float z) {
-		GameObject g = Obj("theGhoul", null, typeof(Animation), typeof(AudioSource));
-		g.tag = "enemy";
-		g.transform.position = new Vector3(0, 0, z);
-		g.transform.rotation = Quaternion.Euler(0, 180, 0);
-		CharacterController cc = Add<CharacterController>(g);
-		cc.radius = 0.25f; cc.height = 0.9f; cc.center = new Vector3(0, 0.45f, 0);
-		GameObject spine = Child(g, "Armature/Master/Spine1");
-		spine.tag = "enemy"; spine.transform.localPosition = new Vector3(0, 0.5f, 0);
-		Add<Renderer>(spine);
-		scrGhoul s = Add<scrGhoul>(g);
-		s.charController = cc; s.hitPoints = 300; s.attackTimer = 1000; s.slowMod = 0.8f;
-		s.hand1 = Obj("ghoulHand", g); s.hand2 = Obj("ghoulHand", g);
-		s.stepAudio = s.effectAudio = g.GetComponent<AudioSource>();
-		s.rendObj = Obj("body", g, typeof(Renderer));
-		s.rendObj.renderer.materials = Enumerable.Range(0, 6).Select(i => new Material()).ToArray();
-		s.enemyHit1Prefab = s.enemyHitFire1Prefab = Engine.MakePrefab(new GameObject("hit"));
-		return s;
+		scrGhoul g = World.Ghoul().GetComponent<scrGhoul>();
+		g.transform.position = new Vector3(0, 0.5f, z);
+		g.transform.Find("Armature/Master/Spine1").tag = "enemy";
+		g.hitPoints = 300; g.attackTimer = 1000; g.slowMod = 0.8f; g.attackPhase = 0; g.horns = null;
+		return g;
 	}
 
-	// Once the code arms the blade (tags it), it is lifted out of the enemy and brought down through it.
-	static void Swing(GameObject blade, string armed) {
-		for (int i = 0; i < 60 && blade.tag != armed; i++) Frames(1);
-		Vector3 at = blade.transform.localPosition;
-		blade.transform.localPosition = at + Vector3.up;
-		Frames(1);
-		blade.transform.localPosition = at;
-		Frames(1);
-	}
 	// An enemy's weapon, known to the player by name and tag, put on the player for a frame, a little ahead.
 	void Blow(string name, string tag = "weapon") {
 		GameObject w = new GameObject(name) { tag = tag };
@@ -69,15 +47,11 @@ public class PlayerTests : Scene {
 		foreach (string c in children) Child(go, c);
 		return go;
 	}
-	// A door 0.2 ahead (its two leaves, its sounds) with a lock on it.
+	// A door 0.2 ahead, tagged for the action button, with a lock on it.
 	static scrDoor LockedDoor() {
-		GameObject go = new GameObject("door") { tag = "door" };
-		go.transform.position = new Vector3(0, 0.5f, 0.2f);
-		go.AddComponent<AudioSource>();
-		scrDoor d = go.AddComponent<scrDoor>();
-		d.doorObj = Child(go, "leaf1").transform; d.doorObj2 = Child(go, "leaf2").transform;
-		d.sfx_door1 = new AudioClip(); d.sfx_door2 = new AudioClip(); d.sfx_door3 = new AudioClip();
-		new GameObject("lock") { tag = "lock" }.transform.position = go.transform.position;
+		scrDoor d = Door(0, 0.2f);
+		d.tag = "door";
+		new GameObject("lock") { tag = "lock" }.transform.position = d.transform.position;
 		return d;
 	}
 
@@ -129,7 +103,7 @@ public class PlayerTests : Scene {
 	}
 
 	[Fact]
-	public void TheHalberdComboAndTheTorchStrikeHitAGhoulThenBlockAndDash() {
+	public void LockedOnToAGhoulTheHalberdComboAndTheTorchStrikeHitItThenBlockAndDash() {
 		scrCrusader c = Palace();
 		c.haveWeapon = new Vector3(0, 0, 1);
 		scrGhoul g = Ghoul(1);
@@ -137,20 +111,14 @@ public class PlayerTests : Scene {
 		Press("mouse 1");
 		Frames(6);
 		// The combo: 2.2, then 2.4 and 2.5 chained by the attack button in each swing's last part.
-		Press("mouse 0");
-		Assert.Equal(2.2f, c.weaponEquip);
-		Swing(c.halberdObj, "weapon");
-		Assert.Equal(260, g.hitPoints);
-		for (int i = 0; i < 60 && c.attackTimer >= 14; i++) Frames(1);
-		Press("mouse 0");
-		Assert.Equal(2.4f, c.weaponEquip);
-		Swing(c.halberdObj, "weapon");
-		Assert.Equal(220, g.hitPoints);
-		for (int i = 0; i < 60 && c.attackTimer >= 14; i++) Frames(1);
-		Press("mouse 0");
-		Assert.Equal(2.5f, c.weaponEquip);
-		Swing(c.halberdObj, "weapon");
-		Assert.Equal(160, g.hitPoints);
+		float[] combo = { 2.2f, 2.4f, 2.5f }, left = { 260, 220, 160 };
+		for (int k = 0; k < 3; k++) {
+			for (int i = 0; i < 60 && c.attackTimer >= 14; i++) Frames(1);
+			Press("mouse 0");
+			Assert.Equal(combo[k], c.weaponEquip);
+			Swing(c.halberdObj, "weapon");
+			Assert.Equal(left[k], g.hitPoints);
+		}
 		Idle(c);
 		Assert.Equal(2f, c.weaponEquip);
 
@@ -222,11 +190,6 @@ public class PlayerTests : Scene {
 		Seconds(2);
 		Assert.Equal(1f, door.doorOpen);
 		Assert.Contains(door.sfx_door1, door.audio.played);
-		// Once the player is more than a unit away, it swings shut.
-		Hold("w", 30);
-		Seconds(1);
-		Assert.Equal(0f, door.doorOpen);
-		Assert.Equal(0f, door.doorObj.localEulerAngles.y);
 	}
 
 	[Fact]

@@ -1,6 +1,6 @@
 // Story and cutscenes (job 9) and dialogue and reading (job 10): a room's scene event, a cutscene's stages,
-// the scene state a save keeps and replays, the event and lock bookkeeping, a talking ghost, an item's
-// prompt and the canto reader.
+// scene 3's blow on the player, the scene state a save keeps and replays, the event and lock bookkeeping, a
+// talking ghost, an item's prompt and the canto reader.
 using UnityEngine;
 using Xunit;
 
@@ -8,11 +8,11 @@ public class StoryTests : Scene {
 	static void Tap(string name) { Press(name); Frames(1); }
 	static scrCrusader Knight() { return GameObject.FindWithTag("Player").GetComponent<scrCrusader>(); }
 	static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
-	// What the scene scripts look up around a room: the player, "Main Camera", "TimeController",
+	// What the scene scripts look up around a room: the player on its floor, "Main Camera", "TimeController",
 	// "GameController" and "TextController".
-	static GameObject Core() {
-		GameObject player = World.Player();
-		World.MainCamera(); World.TimeController(); World.GameController(); World.TextController();
+	static GameObject Core(float floorTop = 0) {
+		GameObject player = PalacePlayer(floorTop);
+		World.TextController();
 		return player;
 	}
 	// A pickup tagged "item" right in front of the player at the origin, holding a key.
@@ -26,8 +26,7 @@ public class StoryTests : Scene {
 
 	[Fact]
 	public void SceneEvent_MovesOnWhenItsObjectDies_ThenFadesAndLeadsThePlayerBackFromItsPoint() {
-		Floor(-5);
-		GameObject player = Core();
+		GameObject player = Core(-5);
 		player.transform.position = new Vector3(-38, -4.5f, -24);
 		scrSceneEvent room = Add<scrSceneEvent>(Obj("AlphaRoom"));
 		room.currentScene = new Vector3(5, 2, 0);
@@ -55,9 +54,10 @@ public class StoryTests : Scene {
 		Assert.Equal(-21, player.transform.position.z, 1);
 	}
 
+	// Locked on, a ghost talks a line a press and ends after talkLim; locked on again, the lock-on button ends
+	// the read.
 	[Fact]
-	public void LockedOnGhost_TalksALineAPress_AndEndsAfterTalkLim() {
-		World.Floor();
+	public void LockedOnGhost_TalksALineAPress_AndEndsAfterTalkLimOrOnTheLockOnButton() {
 		Core();
 		GameObject ghost = Obj("Ghost");
 		ghost.tag = "item";
@@ -81,12 +81,22 @@ public class StoryTests : Scene {
 		Assert.DoesNotContain("Those ogres", ScreenText());
 		Assert.Null(Knight().lockonTarget);
 		Assert.Equal(0, Knight().AIPhase);
+
+		Frames(10);
+		Tap("mouse 1");
+		Assert.True(talker.isReading);
+		Tap("mouse 0");
+		Assert.Contains("You... You're here as well now.", ScreenText());
+		Press("mouse 1");
+		Frames(1);
+		Assert.False(talker.isReading);
+		Assert.Equal(0, Knight().AIPhase);
+		Assert.DoesNotContain("You're here", ScreenText());
 	}
 
 	// Room 1's scene 9 starts a two-stage cutscene when its warden dies: stage 1 runs 4 s after a 2 s
 	// fade, stage 2 runs 2 s after a 1 s fade, and the closing fade takes 2 s.
 	scrCutsceneEvent Cutscene(out GameObject shot1, out GameObject shot2) {
-		World.Floor();
 		Core();
 		scrSceneEvent room = Add<scrSceneEvent>(Obj("NatureRoom"));
 		room.currentScene = new Vector3(1, 9, 0);
@@ -136,21 +146,33 @@ public class StoryTests : Scene {
 		AssertControlBack(cut, shot1, shot2);
 	}
 
+	// Scene 3: the angry one turns on the player, who takes its blow (AttackMe).
+	[Fact]
+	public void CutsceneThreeMakesThePlayerTakeTheBlow() {
+		Core();
+		Knight().soulHealth = 0;
+		scrCutsceneEvent scene = Add<scrCutsceneEvent>(Obj("Cutscene"));
+		scene.sceneID = 3; scene.doScene = scene.sceneActive = scene.quickStart = true;
+		scene.sceneTimer1 = 60;
+		scene.sceneObj1 = Obj("angry");
+		scene.sceneObj1.active = false;
+		Frames(10);
+		Assert.Equal(2, Knight().AIPhase);
+		Assert.Equal(0.79f, Knight().torchHealth, 4);
+		Assert.Equal(5, Find<scrGameController>("GameController").gamePaused);
+	}
+
 	// The palace with one room whose scene waits for its key to be taken (1,4,0), then for its gate (1,4,1).
 	static void KeyRoomLevel() {
 		World.Palace();
-		scrSceneEvent room = Add<scrSceneEvent>(Obj("KeyRoom"));
-		room.currentScene = new Vector3(1, 4, 0);
-		room.sceneObj1 = KeyPickup("KeyPickup");
-		room.sceneObj2 = Obj("KeyGate");
-		Find<scrSceneController>("SceneControllerA").sceneObj1 = room.gameObject;
+		PickupScene('A', 1, new Vector3(1, 4, 0), KeyPickup("KeyPickup")).sceneObj2 = Obj("KeyGate");
 	}
 
 	[Fact]
 	public void SceneReplayedAfterALoad_ReachesTheSamePhase() {
 		Engine.levelBuilder = name => KeyRoomLevel();
 		KeyRoomLevel();
-		scrSceneEvent room = Find<scrSceneEvent>("KeyRoom");
+		scrSceneEvent room = Find<scrSceneEvent>("SceneEventA1");
 		Frames(2);
 		Tap("mouse 0");
 		Frames(1);
@@ -159,7 +181,7 @@ public class StoryTests : Scene {
 
 		Application.LoadLevel("palace");
 		Frames(1);
-		scrSceneEvent again = Find<scrSceneEvent>("KeyRoom");
+		scrSceneEvent again = Find<scrSceneEvent>("SceneEventA1");
 		Assert.NotSame(room, again);
 		Find<scrSceneController>("SceneControllerA").DoScene(saved);
 		Frames(3);
@@ -229,7 +251,6 @@ public class StoryTests : Scene {
 
 	[Fact]
 	public void ItemCue_ShowsItsPromptNearItsItem_AndDropsItAwayOrOnceTaken() {
-		World.Floor();
 		GameObject player = Core();
 		GameObject pickup = KeyPickup("KeyPickup");
 		scrItemCue cue = Add<scrItemCue>(Child(pickup, "itemCue"));

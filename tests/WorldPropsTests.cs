@@ -5,31 +5,16 @@ using UnityEngine;
 using Xunit;
 
 public class WorldPropsTests : Scene {
-	// The palace player at (0, 0.5, 0) facing +z on a floor (top at floorY), with what its Update reaches.
-	static GameObject Knight(float floorY = 0) {
-		Floor(floorY);
-		GameObject p = World.Player();
-		p.transform.position = new Vector3(0, floorY + 0.5f, 0);
-		World.MainCamera(); World.TimeController(); World.GameController();
-		return p;
-	}
 	static GameObject Prefab(string name, params System.Type[] components) { return Engine.MakePrefab(Obj(name, null, components)); }
 	static GameObject At(GameObject go, float x, float y, float z) { go.transform.position = new Vector3(x, y, z); return go; }
-	static scrDoor Door(float x) {
-		GameObject d = At(Obj("Door", null, typeof(AudioSource)), x, 0.5f, 0);
-		scrDoor door = Add<scrDoor>(d);
-		door.doorObj = Obj("LeafL", d).transform; door.doorObj2 = Obj("LeafR", d).transform;
-		door.sfx_door1 = new AudioClip(); door.sfx_door2 = new AudioClip();
-		return door;
-	}
 	static float Yaw(Component c) { return c.transform.localEulerAngles.y; }
 
 	// ---- Job 13: world props ----
 
 	[Fact]
 	public void Job13_Door_SwingsOpenAwayFromThePlayer_StaysOpenWhileNear_AndClosesBehind() {
-		GameObject player = Knight();
-		scrDoor door = Door(0.8f);
+		GameObject player = PalacePlayer();
+		scrDoor door = Door(0.8f, 0);
 		Frames(1);
 		door.OpenDoor(false);
 		Assert.Equal(1, door.doorDir); // the player stands on the door's -x side: the leaves swing to +x
@@ -51,8 +36,8 @@ public class WorldPropsTests : Scene {
 
 	[Fact]
 	public void Door_FromTheOtherSideSwingsTheOtherWay_AndInverseStartsHalfOpenWithoutTurningThePlayer() {
-		GameObject player = Knight();
-		scrDoor door = Door(-0.8f), ambush = Door(0.8f);
+		GameObject player = PalacePlayer();
+		scrDoor door = Door(-0.8f, 0), ambush = Door(0.8f, 0);
 		Frames(1);
 		door.OpenDoor(false);
 		Assert.Equal(-1, door.doorDir);
@@ -69,7 +54,7 @@ public class WorldPropsTests : Scene {
 
 	[Fact]
 	public void Stairs_PutThePlayerOnTheOtherBlock_FacingAwayFromIt() {
-		GameObject player = Knight();
+		GameObject player = PalacePlayer();
 		GameObject top = At(Obj("StairsTop"), 5, 3, 2);
 		top.transform.rotation = Quaternion.Euler(0, 90, 0);
 		scrStairs stairs = Add<scrStairs>(Obj("StairsBottom"));
@@ -112,7 +97,7 @@ public class WorldPropsTests : Scene {
 
 	[Fact]
 	public void BrokenWall_BreaksAfterItsHits_AndShowsTheBrokenMesh() {
-		scrCrusader knight = Knight().GetComponent<scrCrusader>();
+		scrCrusader knight = PalacePlayer().GetComponent<scrCrusader>();
 		knight.haveWeapon = new Vector3(0, 0, 1);
 		scrBrokenWall wall = Wall(80);
 		wall.tag = "enemy"; // for the lock-on that attacks need
@@ -195,7 +180,7 @@ public class WorldPropsTests : Scene {
 
 	[Fact]
 	public void GhostProp_FadesInNearThePlayer_FacesThemAndDriftsBack_AndFadesOutAway() {
-		GameObject player = Knight();
+		GameObject player = PalacePlayer();
 		GameObject g = At(Obj("GhostProp", null, typeof(Renderer)), 0, 0.5f, 0.8f);
 		g.renderer.materials = new[] { new Material { color = new Color(1, 1, 1, 0) }, new Material { color = new Color(1, 1, 1, 0) } };
 		Add<scrGhostProp>(g).propType = 1;
@@ -236,7 +221,7 @@ public class WorldPropsTests : Scene {
 	[InlineData(18, 1f)]
 	[InlineData(19, 3f)]
 	public void Misc_TimedTypesRemoveThemselves(int type, float seconds) {
-		Knight();
+		PalacePlayer();
 		scrMisc m = Misc(type);
 		Seconds(seconds - 0.1f);
 		Assert.True(m);
@@ -246,7 +231,7 @@ public class WorldPropsTests : Scene {
 
 	[Fact]
 	public void Misc_StartTypes_HideAtOnce_SlowTimeBriefly_OrAreAWeaponFrom03To08Seconds() {
-		Knight();
+		PalacePlayer();
 		scrMisc hidden = Misc(1), blade = Misc(11);
 		Frames(1);
 		Assert.False(hidden.gameObject.active);
@@ -269,7 +254,7 @@ public class WorldPropsTests : Scene {
 
 	[Fact]
 	public void Misc_Shots_DriftFlyStraightAndFizzleOnContact_Home_Spin_AndHideFarFromThePlayer() {
-		GameObject player = Knight();
+		GameObject player = PalacePlayer();
 		scrMisc ember = Misc(16, 3), spinner = Misc(20, 6), lamp = Misc(15, 4), homing = Misc(19, -2);
 		homing.transform.position = new Vector3(-2, 0.5f, -2);
 		homing.transform.rotation = Quaternion.Euler(0, 90, 0);
@@ -302,7 +287,7 @@ public class WorldPropsTests : Scene {
 
 	[Fact]
 	public void ItemCue_StaysHiddenWhenThePlayerFacesAway_AndHidesAtOnceWhenPaused() {
-		GameObject player = Knight();
+		GameObject player = PalacePlayer();
 		scrItemCue back = Add<scrItemCue>(At(Obj("itemCue"), 0, 0.5f, -0.3f)), front = Add<scrItemCue>(At(Obj("itemCue"), 0, 0.5f, 0.3f));
 		foreach (scrItemCue c in new[] { back, front }) { c.cueRadius = 1; c.lockOn = new Texture2D(); }
 		Frames(10);
@@ -338,7 +323,7 @@ public class WorldPropsTests : Scene {
 
 	[Fact]
 	public void MeshLoad_StartsAtTheSpawnPoint_AndStreamsThePalacePartsOneAfterAnotherInItsOrder() {
-		GameObject player = Knight(0.3f);
+		GameObject player = PalacePlayer(0.3f);
 		scrMeshLoad load = Add<scrMeshLoad>(Obj("MeshLoad"));
 		load.loadPhase = -1;
 		load.savePos[7] = new Vector3(-12, 0.8f, -20);
@@ -367,7 +352,7 @@ public class WorldPropsTests : Scene {
 
 	[Fact]
 	public void Job14_HitEffect_FreezesTimeForAFewFrames_ScalesItsParticlesByPowMod_AndGoes() {
-		GameObject player = Knight();
+		GameObject player = PalacePlayer();
 		player.GetComponent<scrCrusader>().powMod = 1.5f;
 		Frames(1);
 		scrHitEffect hit = HitSpark(1);
@@ -387,7 +372,7 @@ public class WorldPropsTests : Scene {
 
 	[Fact]
 	public void HitEffect_LeavesAPauseAlone_AndATypeSetAfterInstantiateSkipsTheFreeze() {
-		Knight();
+		PalacePlayer();
 		Frames(1);
 		scrHitEffect hit = HitSpark(1);
 		Time.timeScale = 0;
@@ -433,7 +418,7 @@ public class WorldPropsTests : Scene {
 
 	[Fact]
 	public void EffectAudio_PlaysItsClipWithTheCallersSettings_AndGoesAfterTwoSeconds() {
-		scrEffectAudio prefab = Knight().GetComponent<scrCrusader>().effectAudioObj.GetComponent<scrEffectAudio>();
+		scrEffectAudio prefab = PalacePlayer().GetComponent<scrCrusader>().effectAudioObj.GetComponent<scrEffectAudio>();
 		scrEffectAudio Sound(Vector3 param) { // as the player and enemies spawn one
 			scrEffectAudio e = (scrEffectAudio)Object.Instantiate(prefab);
 			e.audioClip = new AudioClip(); e.audioParam = param;
@@ -467,7 +452,7 @@ public class WorldPropsTests : Scene {
 
 	[Fact]
 	public void Fade_FadesTheScreenOut_ThenBackIn() {
-		Knight();
+		PalacePlayer();
 		scrFade fade = GameObject.Find("Main Camera").GetComponent<scrFade>();
 		GUI.Drawn Cover() { return GUI.drawn.Single(d => d.image == fade.fadeOutTexture); }
 		Frames(1);
@@ -495,7 +480,7 @@ public class WorldPropsTests : Scene {
 
 	[Fact]
 	public void Job15_Achievements_SetEachFlagWhenItsConditionIsMet() {
-		GameObject player = Knight();
+		GameObject player = PalacePlayer();
 		scrMalebolgiaAchievements a = Achievements(player);
 		Frames(2);
 		Assert.All(Flags(a), Assert.False);
@@ -508,7 +493,7 @@ public class WorldPropsTests : Scene {
 
 	[Fact]
 	public void Achievements_StrengthNeedsBothItsCheckAndPowMod_AndFlagsStayOn() {
-		GameObject player = Knight();
+		GameObject player = PalacePlayer();
 		scrMalebolgiaAchievements a = Achievements(player);
 		scrCrusader knight = player.GetComponent<scrCrusader>();
 		knight.powMod = 1.5f;
@@ -531,15 +516,7 @@ public class WorldPropsTests : Scene {
 	// ---- Job 16: frame-rate display ----
 
 	[Fact]
-	public void Job16_FPSDisplay_ShowsTheFrameRate() {
-		GUIText text = Add<GUIText>(Obj("FPS"));
-		Add<scrFPSdisplay>(text.gameObject);
-		Frames(5);
-		Assert.Equal(30f.ToString("f2"), text.text);
-	}
-
-	[Fact]
-	public void FPSDisplay_ShowsTheUnscaledRateInSlowMotion_AndTurnsOffWithoutItsText() {
+	public void Job16_FPSDisplay_ShowsTheUnscaledFrameRateInSlowMotion_AndTurnsOffWithoutItsText() {
 		GUIText text = Add<GUIText>(Obj("FPS"));
 		Add<scrFPSdisplay>(text.gameObject);
 		scrFPSdisplay bare = Add<scrFPSdisplay>(Obj("FPS2"));
