@@ -216,5 +216,6 @@ namespace UnityEngine {
 		public static Color ambientLight, fogColor;
 		public static float fogStartDistance, fogEndDistance = 300;
 		public static bool fog;
+		internal static void Reset() { ambientLight = fogColor = default(Color); fogStartDistance = 0; fogEndDistance = 300; fog = false; }
 	}
 }

@@ -36,7 +36,8 @@ namespace UnityEngine {
 			objects.Clear(); doomed.Clear(); loading.Clear(); levelsRequested.Clear();
 			pendingLevel = null; levelBuilder = null;
 			Time.time = 0; Time.timeScale = 1; Application.loadedLevelName = ""; Application.quit = false;
-			Input.Reset(); GUI.Reset(); Physics.Reset(); AudioListener.volume = 1;
+			Input.Reset(); GUI.Reset(); Physics.Reset(); RenderSettings.Reset(); AudioListener.volume = 1;
+			Screen.showCursor = true; Screen.lockCursor = false;
 		}
 
 		// A prefab: kept out of the scene, used only as the original of Instantiate.
