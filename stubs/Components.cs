@@ -215,7 +215,6 @@ namespace UnityEngine {
 	public static class RenderSettings {
 		public static Color ambientLight, fogColor;
 		public static float fogStartDistance, fogEndDistance = 300;
-		public static bool fog;
-		internal static void Reset() { ambientLight = fogColor = default(Color); fogStartDistance = 0; fogEndDistance = 300; fog = false; }
+		internal static void Reset() { ambientLight = fogColor = default(Color); fogStartDistance = 0; fogEndDistance = 300; }
 	}
 }
