@@ -113,8 +113,10 @@ namespace UnityEngine {
 	}
 
 	public static class Physics {
-		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		// The pairs in contact, with the tags they had when they met.
+		static Dictionary<(Collider, Collider), string> touching = new Dictionary<(Collider, Collider), string>();
 		internal static void Reset() { touching.Clear(); }
+		static string Tags((Collider, Collider) pair) { return pair.Item1.tag + "|" + pair.Item2.tag; }
 		internal static List<Collider> Colliders() {
 			List<Collider> all = new List<Collider>();
 			foreach (GameObject go in Engine.objects)
@@ -128,7 +130,8 @@ namespace UnityEngine {
 			if (r && r.gameObject != to.gameObject) r.gameObject.SendMessage(message, other);
 		}
 		// Moves rigidbodies by their velocity, then sends OnTriggerEnter/Exit for triggers that a controller
-		// or rigidbody started or stopped overlapping.
+		// or rigidbody started or stopped overlapping. Bones are not animated here, so a part whose tag
+		// changes while in contact (a weapon armed for a swing) meets what it touches anew, as its swing would.
 		internal static void Step() {
 			foreach (GameObject go in Engine.objects.ToArray()) {
 				Rigidbody r = go.active ? go.rigidbody : null;
@@ -142,13 +145,17 @@ namespace UnityEngine {
 					if (a.transform.root == b.transform.root && a.attachedRigidbody == b.attachedRigidbody && Moves(a) == Moves(b)) continue;
 					if (a.bounds.Intersects(b.bounds)) now.Add((a, b));
 				}
-			foreach (var pair in now)
-				if (!touching.Contains(pair) && pair.Item1 && pair.Item2) { Tell(pair.Item1, "OnTriggerEnter", pair.Item2); Tell(pair.Item2, "OnTriggerEnter", pair.Item1); }
-			foreach (var pair in touching)
+			Dictionary<(Collider, Collider), string> met = new Dictionary<(Collider, Collider), string>();
+			foreach (var pair in now) {
+				met[pair] = Tags(pair);
+				if (touching.TryGetValue(pair, out string tags) && tags == met[pair]) continue;
+				if (pair.Item1 && pair.Item2) { Tell(pair.Item1, "OnTriggerEnter", pair.Item2); Tell(pair.Item2, "OnTriggerEnter", pair.Item1); }
+			}
+			foreach (var pair in touching.Keys)
 				if (!now.Contains(pair) && pair.Item1 && pair.Item2 && pair.Item1.gameObject.active && pair.Item2.gameObject.active) {
 					Tell(pair.Item1, "OnTriggerExit", pair.Item2); Tell(pair.Item2, "OnTriggerExit", pair.Item1);
 				}
-			touching = now;
+			touching = met;
 		}
 
 		static bool Cast(Vector3 origin, Vector3 dir, float distance, out RaycastHit hit) {

@@ -72,15 +72,10 @@ public abstract class Scene : IDisposable {
 		typeof(scrSceneController).GetField("sceneObj" + slot).SetValue(GameObject.Find("SceneController" + controller).GetComponent<scrSceneController>(), e.gameObject);
 		return e;
 	}
-	// Once the code arms the blade (tags it), it is lifted out of its target and brought down through it, as
-	// the swing the stand-in does not animate would.
+	// Waits for the code to arm the blade (tag it) and lets the blow land: an armed blade meets what it touches.
 	protected static void Swing(GameObject blade, string armed) {
 		for (int i = 0; i < 60 && blade.tag != armed; i++) Frames(1);
-		Vector3 at = blade.transform.localPosition;
-		blade.transform.localPosition = at + Vector3.up;
-		Frames(1);
-		blade.transform.localPosition = at;
-		Frames(1);
+		Frames(2);
 	}
 	protected static void Frames(int n) { Engine.Run(n); }
 	protected static void Seconds(float s) { Engine.RunSeconds(s); }
