@@ -48,16 +48,16 @@ public partial class scrCrusaderAlt : MonoBehaviour
     public GameObject effectAudioObj;
     private GameObject tempAudio;
 
-    /// <summary>
-    /// Looping clips are movement cycles. ClampForever clips hold their last frame, so one-shot
-    /// actions stay posed until the state machine crossfades away. Those clips are rewound before
-    /// reuse.
-    /// </summary>
     public virtual void Start()
     {
         SetAnimation();
     }
 
+    /// <summary>
+    /// Looping clips are movement cycles. ClampForever clips hold their last frame, so one-shot
+    /// actions stay posed until the state machine crossfades away. Those clips are rewound before
+    /// reuse.
+    /// </summary>
     public virtual void SetAnimation()
     {
         animation["Blank"].wrapMode = WrapMode.Loop;
