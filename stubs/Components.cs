@@ -28,9 +28,7 @@ namespace UnityEngine {
 				return s;
 			}
 		}
-		public bool isPlaying { get { foreach (AnimationState s in states.Values) if (s.enabled) return true; return false; } }
 		public bool IsPlaying(string name) { return states.TryGetValue(name, out AnimationState s) && s.enabled; }
-		public bool Play() { return true; }
 		public bool Play(string name) {
 			AnimationState s = this[name];
 			foreach (AnimationState o in states.Values) if (o != s && o.layer == s.layer) { o.enabled = false; o.weight = 0; }
@@ -42,7 +40,6 @@ namespace UnityEngine {
 		public void CrossFade(string name, float fadeLength) { Play(name); }
 		public void Rewind(string name) { if (states.TryGetValue(name, out AnimationState s)) s.time = 0; }
 		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } }
-		public void Stop(string name) { if (states.TryGetValue(name, out AnimationState s)) { s.enabled = false; s.time = 0; } }
 		internal void Advance(float dt) {
 			foreach (AnimationState s in states.Values) {
 				if (!s.enabled) continue;
@@ -155,7 +152,6 @@ namespace UnityEngine {
 		public float emissionRate = 10, startSize = 1, duration = 1, startLifetime = 1, time;
 		public int particleCount;
 		public void Play() { isPlaying = true; time = 0; }
-		public void Stop() { isPlaying = false; }
 		public void Clear() { particleCount = 0; }
 		// As Unity's IsAlive(withChildren: true): the systems below this one count too.
 		public bool IsAlive() {
@@ -206,7 +202,6 @@ namespace UnityEngine {
 	}
 	public class GUITexture : Behaviour {
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		public Texture texture;
 	}
 	public class GUIText : Behaviour {
 		public string text = "";

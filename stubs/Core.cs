@@ -67,7 +67,6 @@ namespace UnityEngine {
 				if (!was && active) Engine.Awaken(this);
 			}
 		}
-		public void SetActive(bool value) { active = value; }
 
 		internal Component Add(Component c) {
 			c.gameObject = this;
@@ -187,8 +186,6 @@ namespace UnityEngine {
 		internal override void Cloned() { started = awoken = false; routines.Clear(); }
 	}
 
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable {
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform parentTransform;
@@ -223,8 +220,6 @@ namespace UnityEngine {
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
@@ -233,21 +228,11 @@ namespace UnityEngine {
 			return new Vector3(local.x / s.x, local.y / s.y, local.z / s.z);
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
 		public void LookAt(Vector3 target) {
 			if (target != position) rotation = Quaternion.LookRotation(target - position);
 		}
 		public void LookAt(Transform target) { LookAt(target.position); }
-		public void Translate(Vector3 d) { Translate(d, Space.Self); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Translate(Vector3 d, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection(d) : d; }
-		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 euler, Space relativeTo) {
-			Quaternion q = Quaternion.Euler(euler);
-			if (relativeTo == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
+		public void Translate(Vector3 d) { position += TransformDirection(d); }
 		public Matrix4x4 localToWorldMatrix { get { return new Matrix4x4 { position = position, rotation = rotation, scale = lossyScale }; } }
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
 		public Transform Find(string path) {

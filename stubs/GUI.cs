@@ -7,14 +7,12 @@ namespace UnityEngine {
 	public class GUIStyle {
 		public int fontSize;
 		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { fontSize = other.fontSize; }
 	}
 	public class GUIContent {
 		public string text = "";
 		public Texture image;
 		public static GUIContent none { get { return new GUIContent(); } }
 		public GUIContent() { }
-		public GUIContent(string text) { this.text = text; }
 	}
 
 	public static class GUI {
@@ -39,11 +37,9 @@ namespace UnityEngine {
 		public static string text { get { return string.Join("\n", drawn.Where(d => !string.IsNullOrEmpty(d.text) && d.color.a > 0).Select(d => d.text)); } }
 		static void Record(Rect r, string text, Texture image) { pass.Add(new Drawn { position = r, text = text, image = image, color = color, depth = depth }); }
 
-		public static void Label(Rect position, string text) { Record(position, text, null); }
 		public static void Label(Rect position, string text, GUIStyle style) { Record(position, text, null); }
 		public static void Label(Rect position, GUIContent content, GUIStyle style) { Record(position, content == null ? "" : content.text, content?.image); }
 		public static void Label(Rect position, Texture image) { Record(position, null, image); }
-		public static void Label(Rect position, Texture image, GUIStyle style) { Record(position, null, image); }
 		public static void DrawTexture(Rect position, Texture image) { Record(position, null, image); }
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { Record(position, null, null); return value; }
 		public static bool Toggle(Rect position, bool value, string text) { Record(position, text, null); return value; }

@@ -65,16 +65,12 @@ namespace UnityEngine {
 
 	public class ControllerColliderHit {
 		public Collider collider;
-		public CharacterController controller;
-		public Vector3 moveDirection, point;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
+		public Vector3 moveDirection;
 	}
 
 	public class CharacterController : Collider {
 		public float radius = 0.5f, height = 2, stepOffset = 0.3f;
 		public bool isGrounded;
-		public Vector3 velocity;
 		protected override Vector3 LocalSize { get { return new Vector3(radius * 2, height, radius * 2); } }
 		// Moves by the motion; a solid collider below, whose top is at most a step above the controller's
 		// foot, stops the fall and grounds the controller.
@@ -90,17 +86,16 @@ namespace UnityEngine {
 				bool over = me.min.x < b.max.x && me.max.x > b.min.x && me.min.z < b.max.z && me.max.z > b.min.z;
 				// A body too tall to step on, met while moving sideways, is reported (not blocked).
 				if (over && startBottom < b.max.y - stepOffset && me.max.y > b.min.y && (motion.x != 0 || motion.z != 0))
-					gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = c, controller = this, moveDirection = motion.normalized, point = b.center });
+					gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = c, moveDirection = motion.normalized });
 				if (!over || motion.y > 0 || me.min.y > b.max.y + 0.01f || startBottom < b.max.y - stepOffset) continue;
 				Vector3 p = transform.position;
 				p.y += b.max.y - me.min.y;
 				transform.position = p;
 				me = bounds;
 				isGrounded = true;
-				ControllerColliderHit hit = new ControllerColliderHit { collider = c, controller = this, moveDirection = motion.normalized, point = new Vector3(p.x, b.max.y, p.z) };
+				ControllerColliderHit hit = new ControllerColliderHit { collider = c, moveDirection = motion.normalized };
 				gameObject.SendMessage("OnControllerColliderHit", hit);
 			}
-			velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
 			return isGrounded ? 4 : 0;
 		}
 	}
@@ -108,8 +103,6 @@ namespace UnityEngine {
 	public struct RaycastHit {
 		public Collider collider;
 		public Vector3 point;
-		public float distance;
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics {
@@ -166,14 +159,13 @@ namespace UnityEngine {
 				Bounds b = c.bounds;
 				if (b.Contains(origin)) continue;
 				float t = b.Enter(origin, dir);
-				if (t >= 0 && t <= distance && t < best) { best = t; hit = new RaycastHit { collider = c, distance = t, point = origin + dir * t }; }
+				if (t >= 0 && t <= distance && t < best) { best = t; hit = new RaycastHit { collider = c, point = origin + dir * t }; }
 			}
 			return hit.collider != null;
 		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) {
 			return Cast(origin, direction.normalized, distance, out hitInfo);
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return Raycast(origin, direction, out RaycastHit h, distance); }
 		public static bool Linecast(Vector3 start, Vector3 end) {
 			return Cast(start, (end - start).normalized, (end - start).magnitude, out RaycastHit h);
 		}

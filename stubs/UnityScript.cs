@@ -66,7 +66,6 @@ namespace Boo.Lang.Runtime {
 			return Operator("op_Addition", a, b);
 		}
 		public static string op_Addition(string a, object b) { return a + Str(b); }
-		public static string op_Addition(object a, string b) { return Str(a) + b; }
 		public static string op_Addition(string a, string b) { return a + b; }
 		static string Str(object v) { return v is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : v?.ToString() ?? ""; }
 		static object Operator(string name, object a, object b) {
@@ -118,7 +117,6 @@ namespace UnityScript.Lang {
 		}
 		public object this[int index] { get { return items[index]; } set { items[index] = value; } }
 		public int Push(object value) { items.Add(value); return items.Count; }
-		public void Add(object value) { items.Add(value); }
 		public void RemoveAt(int index) { items.RemoveAt(index); }
 		public void Clear() { items.Clear(); }
 		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }

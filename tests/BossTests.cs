@@ -1,7 +1,8 @@
-// Job 8, bosses and encounters (issues 11 and 7, and the boss slips of issue 6). Each test builds the objects a
-// fight's code looks up (named as the player's hit and grab code expects), drives frames through the stand-in
-// and reads what the game's code computes. The model's animation does not move limbs here, so a test moves a
-// weapon part onto the player while the boss's code has it tagged as a weapon, as the swing would.
+// Job 8, bosses and encounters, the achievements three of them report, and the slips mended in their fights.
+// Each test builds the objects a fight's code looks up (named as the player's hit and grab code expects),
+// drives frames through the stand-in and reads what the game's code computes. The model's animation does not
+// move limbs here, so a test moves a weapon part onto the player while the boss's code has it tagged as a
+// weapon, as the swing would.
 using System;
 using System.Collections;
 using System.Linq;
@@ -300,7 +301,7 @@ public class BossTests : Scene {
 		Assert.Equal(f.refills, hero.torchHealth > torch);
 	}
 
-	// Issue 7: the three bosses that report to the platform's client reach their death state.
+	// The three bosses that report to the platform's client reach their death state.
 	[Fact]
 	public void BeastPrincessAndRiderReportTheirAchievementsAsTheyDie() {
 		hero.powMod = 1.4f; // the beast reports only a kill by a player at this strength
@@ -382,7 +383,7 @@ public class BossTests : Scene {
 		Assert.Equal(hurt.boss, ((scrPriest)healer.ai).healTarget);
 	}
 
-	// ---- issue 6 slips ----
+	// ---- slips mended in the fights ----
 
 	[Fact]
 	public void KingLungesForwardDuringSlash1() {

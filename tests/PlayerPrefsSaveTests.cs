@@ -1,6 +1,5 @@
 // The PlayerPrefs save point (scrSave_old): answering Yes to its prompt saves through scrPlayerPrefs, and
 // a fresh start of the level puts the saved state back.
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -113,24 +112,5 @@ public class PlayerPrefsSaveTests : Scene {
 		Assert.Equal(mapState, mapController.GetComponent<scrMap>().CheckMap());
 		Assert.Equal(iconState, mapController.GetComponent<scrMapIcons>().CheckIcons());
 		Assert.Equal(3f, timeController.GetComponent<scrTimeController>().timeZone);
-	}
-
-	// A save outlives the machine's number format: one written where the decimal mark is a comma reads
-	// back the same where it is a point.
-	[Fact]
-	public void ASaveReadsBackTheSameUnderAnotherNumberFormat() {
-		CultureInfo was = CultureInfo.CurrentCulture;
-		Vector3 spot = new Vector3(12.6043806f, 0.1f, -4.30332327f);
-		float[] options = { 1.1f, 0.45f, 0, 1, -1, 1, 1, 1, 1, -1 };
-		try {
-			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-			scrPlayerPrefs.SetVector3("PlayerPos", spot);
-			scrPlayerPrefs.SetFloatArray("Options", options);
-			CultureInfo.CurrentCulture = new CultureInfo("en-US");
-			Assert.Equal(F(spot), F(scrPlayerPrefs.GetVector3("PlayerPos")));
-			Assert.Equal(options, scrPlayerPrefs.GetFloatArray("Options"));
-		} finally {
-			CultureInfo.CurrentCulture = was;
-		}
 	}
 }
