@@ -1814,7 +1814,7 @@ public class scrCrusader : MonoBehaviour
 		while (num < num2)
 		{
 			Transform transform = array[num].transform.Find("itemCue");
-			if ((bool)transform && ((bool)array[num].GetComponent(typeof(scrGhost)) || (bool)array[num].GetComponent(typeof(scrSave))))
+			if ((bool)transform && ((bool)array[num].GetComponent(typeof(scrGhost)) || (bool)array[num].GetComponent(typeof(scrSave)) || (bool)array[num].GetComponent(typeof(scrSave_old))))
 			{
 				Vector3 position = transform.position;
 				position.y = base.transform.position.y;
@@ -1830,9 +1830,13 @@ public class scrCrusader : MonoBehaviour
 					{
 						((scrGhost)array[num].GetComponent(typeof(scrGhost))).StartRead();
 					}
-					else
+					else if ((bool)((scrSave)array[num].GetComponent(typeof(scrSave))))
 					{
 						((scrSave)array[num].GetComponent(typeof(scrSave))).StartRead();
+					}
+					else
+					{
+						((scrSave_old)array[num].GetComponent(typeof(scrSave_old))).StartRead();
 					}
 					return;
 				}

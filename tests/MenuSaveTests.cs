@@ -21,14 +21,6 @@ public class MenuSaveTests : Scene {
 	// A pickup scene held by SceneControllerF: scene (3,2) moves to phase 1 once its pickup is gone, and
 	// restoring phase 1 removes the pickup.
 	static scrSceneEvent PickupScene() { return PickupScene('F', 9, new Vector3(3, 2, 0), Obj("Pickup")); }
-	// Walks forward until the save point is within reach, then presses the read button.
-	static void WalkUpAndRead(GameObject player) {
-		Input.SetAxis("Vertical", 1);
-		for (int i = 0; i < 300 && player.transform.position.z < 2.75f; i++) Frames(1);
-		Input.SetAxis("Vertical", 0);
-		Frames(10);
-		Press("mouse 1");
-	}
 
 	[Fact]
 	public void EscapePausesAndTheMenuChangesTheOptionsTheGameUses() {

@@ -18,7 +18,7 @@ public class PlayerPrefsSaveTests : Scene {
 
 	// The palace core without its XML save point, as the editor sets it up before any progress: a pickup scene
 	// in each scene controller, each in a slot of its own so that the order within the array matters, thirty
-	// map icons far from the player, and the PlayerPrefs save point.
+	// map icons far from the player, and the PlayerPrefs save point ahead of the player.
 	void Build() {
 		World.Floor();
 		player = World.Player();
@@ -39,8 +39,10 @@ public class PlayerPrefsSaveTests : Scene {
 		}
 
 		savePoint = Obj("SavePoint", null, typeof(AudioSource));
-		savePoint.transform.position = new Vector3(12.3f, 0, -4.7f);
-		savePoint.transform.rotation = Quaternion.Euler(0, 37.5f, 0);
+		savePoint.tag = "item";
+		savePoint.transform.position = new Vector3(0, 0.5f, 3);
+		savePoint.transform.rotation = Quaternion.Euler(0, 217.5f, 0);
+		Obj("itemCue", savePoint, typeof(Renderer)).transform.localPosition = Vector3.zero;
 		scrSave_old save = Add<scrSave_old>(savePoint);
 		save.cantoStyle = new GUIStyle();
 		save.cantoBG = new GUIStyle();
@@ -67,7 +69,7 @@ public class PlayerPrefsSaveTests : Scene {
 		Frames(2);
 
 		scrSave_old save = savePoint.GetComponent<scrSave_old>();
-		save.StartRead();
+		WalkUpAndRead(player);
 		Frames(1);
 		Assert.Contains("Save?", ScreenText());
 		Assert.Equal(3, gameController.GetComponent<scrGameController>().gamePaused);

@@ -83,4 +83,12 @@ public abstract class Scene : IDisposable {
 	// One push of a stick or key axis, then back to the centre.
 	protected static void Push(string axis, float value) { Input.SetAxis(axis, value); Frames(1); Input.SetAxis(axis, 0); Frames(1); }
 	protected static string ScreenText() { return GUI.text; }
+	// Walks forward until a save point at z 3 is within reach, then presses the read button.
+	protected static void WalkUpAndRead(GameObject player) {
+		Input.SetAxis("Vertical", 1);
+		for (int i = 0; i < 300 && player.transform.position.z < 2.75f; i++) Frames(1);
+		Input.SetAxis("Vertical", 0);
+		Frames(10);
+		Press("mouse 1");
+	}
 }
