@@ -544,7 +544,7 @@ public class scrBossSpawn : MonoBehaviour
                     // This runs when the first wyvern is at or below 150 HP. It starts WakeUp on
                     // every GUI event while bossObj2's tag is still "Untagged", so it repeats
                     // until that tag changes.
-                    if (!(newHP > 150) && bossObj2.tag == "Untagged")   StartCoroutine_Auto(((scrWyvernKing) bossObj2.GetComponent(typeof(scrWyvernKing))).WakeUp(false));
+                    if (!(newHP > 150) && bossObj2 && bossObj2.tag == "Untagged")   StartCoroutine_Auto(((scrWyvernKing) bossObj2.GetComponent(typeof(scrWyvernKing))).WakeUp(false));
                 }
                 // After bossObj is destroyed, newHP keeps its last value, which is at most zero.
                 // This condition therefore stays true and the second bar keeps drawing.
