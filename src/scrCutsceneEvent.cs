@@ -25,6 +25,7 @@ public class scrCutsceneEvent : UnityEngine.MonoBehaviour {
     public UnityEngine.GameObject playerChar;
     public UnityEngine.GameObject mainCamera;
     public UnityEngine.GameObject timeController;
+    private bool doorsOpened = false;
 
     public virtual System.Collections.IEnumerator Start() {
         // Negative timers mean "stage not started"; DoCutscene flips each positive as its stage
@@ -132,7 +133,7 @@ public class scrCutsceneEvent : UnityEngine.MonoBehaviour {
         UnityEngine.GameObject scrGameControllerObj = ((UnityEngine.GameObject)(UnityEngine.GameObject.Find("GameController")));
         // Scene 0 holds three doors shut, then after 1 second lets them open for 5 seconds before
         // freezing them.
-        if (sceneID == 0) {
+        if (sceneID == 0 && !doorsOpened) {
             sceneObjA.animation["OpenDoor"].speed = 0;
             sceneObjB.animation["OpenDoor"].speed = 0;
             sceneObjC.animation["OpenDoor"].speed = 0;
@@ -140,6 +141,7 @@ public class scrCutsceneEvent : UnityEngine.MonoBehaviour {
             sceneObjB.animation["OpenDoor"].time = 0;
             sceneObjC.animation["OpenDoor"].time = 0;
             if (sceneObj1 != null && sceneObj1.active == true) {
+                doorsOpened = true;
                 yield return new UnityEngine.WaitForSeconds(1);
                 sceneObjA.animation["OpenDoor"].speed = 1;
                 sceneObjB.animation["OpenDoor"].speed = 1.5f;
