@@ -38,9 +38,9 @@ public class scrDoor : MonoBehaviour {
 			doorAngles2.y += (doorDir*7)*Time.deltaTime*30;
 			doorObj2.localEulerAngles = doorAngles2;
 			
-			// Euler y reads back in 0..360, so a leaf that has crossed zero shows near 360 and
-			// keeps turning until it wraps into 0..5.
-			if(Mathf.Abs(doorObj.localEulerAngles.y) >= 5) {
+			// Euler y reads back in 0..360, so it is taken as a signed angle along the opening
+			// direction; a leaf within 5 degrees of zero or past it counts as closed.
+			if(Mathf.DeltaAngle(0, doorObj.localEulerAngles.y)*doorDir >= 5) {
 				
 			}
 			else {
