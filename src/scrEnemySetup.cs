@@ -13,6 +13,7 @@ public UnityEngine.GameObject enemyObj2;
 public UnityEngine.GameObject miscObj1;
 public UnityEngine.GameObject miscObj2;
 public UnityEngine.Vector3 setupID;
+private bool candleSequenceStarted;
 public virtual void Update () {
     if (playerChar == null) {
         playerChar = ((UnityEngine.GameObject)(UnityEngine.GameObject.FindWithTag("Player")));
@@ -31,12 +32,13 @@ public virtual System.Collections.IEnumerator CheckSetup () {
     if (setupID.x == 0) {
         if (setupID.y == 1) {
             if (setupID.z == 0) {
-                if (UnityEngine.Input.GetKeyDown("u")) {
+                if (UnityEngine.Input.GetKeyDown("u") && !candleSequenceStarted) {
+                    candleSequenceStarted = true;
                     ((scrTimeController)(miscObj1.GetComponent(typeof(scrTimeController)))).beastMode = 1;
                     i = 0;
                     candleArray = miscObj2.GetComponentsInChildren(typeof(UnityEngine.ParticleSystem));
                     // The yield inside the loop spaces non-CandleA spawns one second apart, while
-                    // the Update coroutines running meanwhile see z still at 0 and key-down false.
+                    // the Update coroutines running meanwhile see z still at 0 but the sequence already started.
                     for (; i < candleArray.Length; i++) {
                         UnityEngine.ParticleSystem candleObj = (UnityEngine.ParticleSystem)candleArray[i];
                         if (candleObj.transform.parent.active) {
