@@ -828,6 +828,7 @@ public  class scrGargoyle : MonoBehaviour
 							// state.
 							if (attackPhase == -3) {
 								attackPhase = 0;
+								rendObj2.tag = "Untagged";
 							}
 						}
 					}
