@@ -163,9 +163,9 @@ public class scrGhoul : MonoBehaviour {
 			}
 		}
 		
-		// The attackPhase check makes this block run once. After it, the enemy is in the -1/-1
+		// The AIPhase check makes this block run once. After it, the enemy is in the -1/-1
 		// state that AIRoutine fades out.
-		if (hitPoints <= 0 && attackPhase!=-1) {
+		if (hitPoints <= 0 && AIPhase!=-1) {
 			AIPhase = -1;
 			attackPhase = -1;
 			// Untagging every child stops this body from matching tag checks once dead, for
@@ -823,8 +823,8 @@ public class scrGhoul : MonoBehaviour {
 				charController.Move(transform.TransformDirection(moveDir) * moveSpeed*Time.deltaTime*30); 
 				
 				
-				// Unlike the AIPhase 0 check, this reads scrCrusader without testing for it first.
-				if (((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).moveSpeed>0.025) {
+				// Like the AIPhase 0 check, this reads scrCrusader only when it is present.
+				if (playerChar.GetComponent(typeof(scrCrusader)) && ((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).moveSpeed>0.025) {
 					checkDist = 2.5f;
 				} else {
 					checkDist = 1.5f;
@@ -1314,6 +1314,12 @@ public class scrGhoul : MonoBehaviour {
 				// In scared 2, weapons other than 2 and 2.3 leave it at 5 hit points.
 				if (scared == 2) {
 				if (horns) {
+				if (playerChar.GetComponent(typeof(scrCrusader))) {
+				if (((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).weaponEquip != 2 && ((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).weaponEquip != 2.3f) {
+					hitPoints = 5;
+					return;
+				}}
+				if (playerChar.GetComponent(typeof(scrCrusaderAlt)))
 				if (((scrCrusaderAlt)playerChar.GetComponent(typeof(scrCrusaderAlt))).weaponEquip != 2 && ((scrCrusaderAlt)playerChar.GetComponent(typeof(scrCrusaderAlt))).weaponEquip != 2.3f) {
 					hitPoints = 5;
 					return;
