@@ -87,9 +87,9 @@ public class scrGoblin : MonoBehaviour
 			hurtTimer = hurtTimer - 1.5f*Time.deltaTime*30;
 		else if (AIPhase != -1)
 			hurtTimer = 0;
-		// The attackPhase != -1 check makes this block run only once. After it, AIPhase and
+		// The AIPhase != -1 check makes this block run only once. After it, AIPhase and
 		// attackPhase are both -1, which is the dying state.
-		if (hitPoints <= 0 && attackPhase != -1) {
+		if (hitPoints <= 0 && AIPhase != -1) {
 			AIPhase = -1;
 			attackPhase = -1;
 			int i;
@@ -322,6 +322,7 @@ public class scrGoblin : MonoBehaviour
 					AIPhase = 1;
 					attackPhase = 1;
 					attackTimer = 50;
+					animation.Rewind("Attack1R");
 					targetPos = transform.position + transform.rotation * new Vector3(0,0,0.1f);
 					return;
 				}
@@ -621,7 +622,7 @@ public class scrGoblin : MonoBehaviour
 			go.transform.localPosition = new Vector3(0, 0.1f, 0);
 		}
 		// A torch hit always forces a backdash and costs a flat 10.
-		if (other.tag == "attackTorch" && hurtTimer == 0 && AIPhase != -1 && AIPhase != 2)
+		if (other.tag == "attackTorch" && hurtTimer == 0 && AIPhase != -1 && AIPhase != 2 && AIPhase != 3)
 		{
 			Backdash();
 			hitPoints -= 10;
