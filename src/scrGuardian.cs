@@ -153,9 +153,9 @@ public class scrGuardian : MonoBehaviour {
 		else if (AIPhase != -1)
 			hurtTimer = 0;
 			
-		// Runs once: attackPhase becomes -1 here, which fails the guard on later frames. Untagging
+		// Runs once: AIPhase becomes -1 here, which fails the guard on later frames. Untagging
 		// every child stops hands and body from still counting as hazards or targets.
-		if(hitPoints <= 0 && attackPhase != -1) {
+		if(hitPoints <= 0 && AIPhase != -1) {
 			AIPhase = -1;
 			attackPhase = -1;
 			
@@ -654,11 +654,12 @@ public class scrGuardian : MonoBehaviour {
 				moveSpeed = 0.02f;
 				
 				//end attack
+				float prevTimer = attackTimer;
 				attackTimer -= 1*Time.deltaTime*30;
 				// Single hit at about 22, which is about 28 frames after the hold ends: damage,
 				// release from the hand, and turn the player to face the boss (boss rotation plus
 				// 180 degrees).
-				if (attackTimer < 24 && attackTimer > 22) {
+				if (attackTimer < 24 && prevTimer > 22) {
 					attackTimer = 22;
 					//gore hits
 					GameObject goreHitPlayer;
