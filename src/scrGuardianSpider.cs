@@ -775,7 +775,7 @@ public class scrGuardianSpider : MonoBehaviour
 					moveDir.y = (float)0;
 				}
 				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * (float)30));
-				if (!(attackTimer >= 24) && !(attackTimer <= 22))
+				if (!(attackTimer >= 24) && playerChar.transform.parent == spiderGrab.transform)
 				{
 					attackTimer = (float)22;
 					((GameObject) ((GameObject) Instantiate(enemyHit2Prefab, playerChar.transform.position + new Vector3((float)0, (float)-0.1F, (float)0), transform.rotation))).transform.parent = playerChar.transform;
@@ -1066,6 +1066,15 @@ public class scrGuardianSpider : MonoBehaviour
 			// enemy. This keeps it from backing into a wall.
 			if (!Physics.Linecast(transform.position, transform.position + (transform.rotation * new Vector3((float)0, (float)0, (float)-1))))
 			{
+				guardianPawL.tag = "Untagged";
+				guardianPawR.tag = "Untagged";
+				guardianSkull.tag = "Untagged";
+				spiderGrab.tag = "Untagged";
+				if (playerChar.transform.parent == spiderGrab.transform)
+				{
+					playerChar.transform.parent = null;
+					playerChar.transform.rotation = Quaternion.Euler((float)0, transform.eulerAngles.y + 180, (float)0);
+				}
 				Backdash();
 			}
 			hitPoints -= 10;
