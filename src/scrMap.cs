@@ -424,18 +424,18 @@ public class scrMap : UnityEngine.MonoBehaviour
 		if (mapObj28)	((scrMapTrigger)(object)mapObj28.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[27]);				
 		
 		// Update the map openings on the floors
-		if (((scrMapTrigger)(object)mapObj5.GetComponent(typeof(scrMapTrigger))).hasChecked)
+		if (mapObj5 && ((scrMapTrigger)(object)mapObj5.GetComponent(typeof(scrMapTrigger))).hasChecked)
 		{
 			if (mapHigh < 3)		mapHigh = 3;
 			if (mapLow > 2)			mapLow = 2;
 		}
-		if (((scrMapTrigger)(object)mapObj7.GetComponent(typeof(scrMapTrigger))).hasChecked
+		if (mapObj7 && ((scrMapTrigger)(object)mapObj7.GetComponent(typeof(scrMapTrigger))).hasChecked
 			&& mapHigh < 4)		mapHigh = 4;
-		if (((scrMapTrigger)(object)mapObj9.GetComponent(typeof(scrMapTrigger))).hasChecked
+		if (mapObj9 && ((scrMapTrigger)(object)mapObj9.GetComponent(typeof(scrMapTrigger))).hasChecked
 			&& mapLow > 1)		mapLow = 1;	
-		if (((scrMapTrigger)(object)mapObj15.GetComponent(typeof(scrMapTrigger))).hasChecked
+		if (mapObj15 && ((scrMapTrigger)(object)mapObj15.GetComponent(typeof(scrMapTrigger))).hasChecked
 			&& mapHigh < 5)		mapHigh = 5;	
-		if (((scrMapTrigger)(object)mapObj16.GetComponent(typeof(scrMapTrigger))).hasChecked
+		if (mapObj16 && ((scrMapTrigger)(object)mapObj16.GetComponent(typeof(scrMapTrigger))).hasChecked
 			&& mapHigh < 6)		mapHigh = 6;	
 	}
 	
