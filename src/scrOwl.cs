@@ -73,7 +73,7 @@ public class scrOwl : MonoBehaviour {
 		if (hitPoints <= 0) {
 			// Entering the dying state once sets both phases to -1, which AIRoutine reads as the
 			// fade-out branch.
-			if (attackPhase != -1) {
+			if (AIPhase != -1 || attackPhase != -1) {
 			AIPhase = -1;
 			attackPhase = -1;					
 		}
