@@ -164,6 +164,8 @@ public class scrPriest : MonoBehaviour
 			
 			if(eyes){Destroy(eyes);}
 			if(shotParticle){Destroy(shotParticle.gameObject);}
+			if(tempHealObj1){Destroy(tempHealObj1);}
+			if(tempHealObj2){Destroy(tempHealObj2);}
 			
 			// Only the alpha of rendObj material 0 decides when the fade ends. Every listed
 			// material loses 0.01 per 30 fps frame, so from alpha 1 the fade takes about 100
@@ -726,7 +728,7 @@ public class scrPriest : MonoBehaviour
 					tempHealObj2.transform.position = healTarget.transform.position;						
 				}
 				// Turning off looping lets the particles finish naturally. The volume decays 10%
-				// per frame, which depends on frame rate. These objects are never destroyed here.
+				// per frame, which depends on frame rate. These objects are destroyed when the timer runs out.
 				if(attackTimer <= 10)
 				{
 					if(tempHealObj1)
@@ -743,6 +745,8 @@ public class scrPriest : MonoBehaviour
 				
 				if(attackTimer < 0)
 				{
+					if(tempHealObj1){Destroy(tempHealObj1);}
+					if(tempHealObj2){Destroy(tempHealObj2);}
 					tempHealObj1 = null;
 					tempHealObj2 = null;
 				
