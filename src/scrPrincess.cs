@@ -765,8 +765,12 @@ public class scrPrincess : MonoBehaviour
                 ChangeAlpha(rendObj1, 5, fade);
                 ChangeAlpha(rendObj2, 0, fade);
                 ChangeAlpha(rendObj2, 1, fade);
+                ChangeAlpha(rendObj2, 2, fade);
+                ChangeAlpha(rendObj2, 3, fade);
                 ChangeAlpha(rendObj3, 0, fade);
                 ChangeAlpha(rendObj3, 1, fade);
+                ChangeAlpha(rendObj3, 2, fade);
+                ChangeAlpha(rendObj3, 3, fade);
                 ChangeAlpha(rendObj4, 0, fade);
                 ChangeAlpha(rendObj4, 1, fade);
                 ChangeAlpha(rendObj5, 0, fade);
@@ -789,8 +793,12 @@ public class scrPrincess : MonoBehaviour
                 ChangeAlpha(rendObj1, 5, fade);
                 ChangeAlpha(rendObj2, 0, fade);
                 ChangeAlpha(rendObj2, 1, fade);
+                ChangeAlpha(rendObj2, 2, fade);
+                ChangeAlpha(rendObj2, 3, fade);
                 ChangeAlpha(rendObj3, 0, fade);
                 ChangeAlpha(rendObj3, 1, fade);
+                ChangeAlpha(rendObj3, 2, fade);
+                ChangeAlpha(rendObj3, 3, fade);
                 ChangeAlpha(rendObj4, 0, fade);
                 ChangeAlpha(rendObj4, 1, fade);
                 ChangeAlpha(rendObj5, 0, fade);
