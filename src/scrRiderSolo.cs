@@ -753,6 +753,7 @@ public class scrRiderSolo : MonoBehaviour
 					if (modRand4==0)
 					{
 						Backdash();
+						return;
 					}
 					attackTimer=10;
 					attackPhase=0;
@@ -811,7 +812,7 @@ public class scrRiderSolo : MonoBehaviour
 					attackTimer=18;
 				}
 				// Late in the swing with the player close, there is a 2/7 chance to backdash
-				// (floor of 0 to 3.5 equals 0). Otherwise the timer jumps to 5, which skips the
+				// (floor of 0 to 3.5 equals 0). Otherwise the timer jumps to 4, which skips the
 				// rest of the recovery.
 				if (attackTimer<7&&attackTimer>4&&Vector3.Distance(this.transform.position,playerPos)<1.2f)
 				{
@@ -823,7 +824,7 @@ public class scrRiderSolo : MonoBehaviour
 					}
 					else
 					{
-						attackTimer=5;
+						attackTimer=4;
 					}
 				}
 				// The step check comes after the exit, and both are too far down the timeline to
