@@ -871,7 +871,7 @@ public class scrSceneEvent : MonoBehaviour
 				
 				if (currentScene.z == 2)
 				{
-					Destroy(sceneObj2);
+					sceneObj2.active = true;
 					sceneObj4.active = true;
 					Destroy(sceneObj5);
 				}
