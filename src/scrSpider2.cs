@@ -233,7 +233,6 @@ public class scrSpider2 : MonoBehaviour {
 					if (this.attackTimer < 0) {
 						int randNum = 0;
 						randNum = (int) Mathf.Floor(Random.Range(0, 4));
-						randNum = 3;
 						if (randNum == 0) {
 							this.AIPhase = 1;
 							this.attackPhase = 0;

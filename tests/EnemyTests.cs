@@ -110,7 +110,7 @@ public class EnemyTests : Scene {
 			case "spider": {
 				scrSpider2 s = Wire<scrSpider2>(e); Mesh("theSpider1", e, 4);
 				s.legs = Weapon("spiderBite", e); s.legs2 = Weapon("spiderBite", e); s.spiderGrab = Weapon("spiderGrab", e);
-				s.eyes = Eyes(e); s.hitPoints = 160; s.attackPhase = -1; break;
+				s.eyes = Eyes(e); s.hitPoints = 160; s.attackPhase = -1; s.attackTimer = 20; break;
 			}
 			case "owl": {
 				scrOwl s = Wire<scrOwl>(e); Mesh("theOwl2", e, 4); s.hitPoints = 100; s.attackPhase = -1; break;
@@ -203,7 +203,7 @@ public class EnemyTests : Scene {
 	[InlineData("knight", 0.9f, 1.6f, true)]
 	[InlineData("hunter", 1.5f, 1.5f, false)]
 	[InlineData("ogre", 2f, 2f, true)]
-	[InlineData("spider", 1.5f, 1.5f, true)]
+	[InlineData("spider", 1.5f, 1.9f, true)]
 	[InlineData("beast", 2f, 2f, true)]
 	[InlineData("owl", 1.4f, 0f, false)]
 	[InlineData("deadGhoul", 1f, 0f, false)]
