@@ -577,8 +577,9 @@ public class scrGiant : MonoBehaviour {
                 moveDir.x = 0;
                 moveDir.z = 0;
                 moveSpeed = 0.02f;
+                float prevTimer = attackTimer;
                 attackTimer -= 1 * Time.deltaTime * 30;
-                if ((double)attackTimer < 20.0 && (double)attackTimer > 18.0) {
+                if ((double)attackTimer < 20.0 && (double)prevTimer > 18.0) {
                     attackTimer = 18;
                     ((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).torchHealth = 0.05f;
                     ((GameObject)Instantiate(enemyHit2Prefab, playerChar.transform.position + new Vector3(0, -0.1f, 0),

@@ -765,6 +765,7 @@ public class scrGuardian : MonoBehaviour {
 			//attack4
 			if (attackPhase == 3) {
 				//roar
+				float prevTimer = attackTimer;
 				attackTimer -= 1*Time.deltaTime*30;
 				// Timer starts at 50 and the first decrement puts it inside (48,50), so the roar
 				// plays once at the start.
@@ -777,7 +778,7 @@ public class scrGuardian : MonoBehaviour {
 				}
 				
 				//grab
-				if (attackTimer < 24 && attackTimer > 22) {
+				if (attackTimer < 24 && prevTimer > 22) {
 					attackTimer = 22;
 					
 					//gore hits

@@ -702,11 +702,12 @@ public class scrKing : MonoBehaviour {
 				
 				moveSpeed = 0.01f;
 				
+				float prevTimer = attackTimer;
 				attackTimer -= 0.8f * Time.deltaTime * 30;
 				
 				// One-shot release: damage the player, unparent them from the hand, and face them
 				// opposite to the boss.
-				if (attackTimer < 27 && attackTimer > 25){
+				if (attackTimer < 27 && prevTimer > 25){
 					attackTimer = 25;
 					
 					GameObject a = (GameObject)Instantiate (enemyHit2Prefab, playerChar.transform.position, kingGrab.transform.rotation);

@@ -646,11 +646,12 @@ public class scrOgre : MonoBehaviour {
 				moveDir.z=0;
 				
 				moveSpeed=0.02f;
+				float prevTimer = attackTimer;
 				attackTimer -= 1 * Time.deltaTime*30;
 
 				// The player is released once, at timer 10 to 12. The player is turned to face
 				// away from the ogre (+180°) and then hurt.
-				if(attackTimer<12 && attackTimer>10){
+				if(attackTimer<12 && prevTimer>10){
 					attackTimer = 10;
 					
 					playerChar.transform.parent = null;

@@ -739,8 +739,9 @@ using System.Collections;
 				moveDir.x = 0;
 				moveDir.z = 0;
 				moveSpeed = 0.02f;
+				float prevTimer = attackTimer;
 				attackTimer -= 1 * Time.deltaTime * 30;
-				if ((((attackTimer < 16) && (attackTimer > 14)) )) {
+				if ((((attackTimer < 16) && (prevTimer > 14)) )) {
 					attackTimer = 14;
 					// The player is detached from hand1, turned to face the boss, and then hurt,
 					// which is how the throw happens.
