@@ -129,9 +129,9 @@ public class scrSpider2 : MonoBehaviour {
 			this.hurtTimer = 0;
 		}
 
-		// The attackPhase check makes this death block run once. It sets attackPhase to -1, so the
+		// The AIPhase check makes this death block run once. It sets AIPhase to -1, so the
 		// next frame skips it.
-		if (this.hitPoints <= 0 && this.attackPhase != -1) {
+		if (this.hitPoints <= 0 && this.AIPhase != -1) {
 			this.hitPoints = 0;
 			this.AIPhase = -1;
 			this.attackPhase = -1;

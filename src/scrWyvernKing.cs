@@ -103,10 +103,10 @@ public class scrWyvernKing : MonoBehaviour
 			hurtTimer = 0;
 		}
 		
-		// Death runs once: attackPhase is set to -1 here, so this block will not repeat on later
+		// Death runs once: AIPhase is set to -1 here, so this block will not repeat on later
 		// frames. Every child is untagged so no part still counts as "enemy" or "weapon" during
 		// the fade.
-		if (hitPoints <= 0 && attackPhase != -1){
+		if (hitPoints <= 0 && AIPhase != -1){
 			AIPhase = -1;
 			attackPhase = -1;
 			int i = 0;
