@@ -313,16 +313,35 @@ public class BossTests : Scene {
 
 	// ---- rules the fights rest on ----
 
-	// A grab hand touching the player parents it to the hand; the boss lets go with a throw, the giant with a
-	// kill (the story's usurper keeps holding until the scene takes over).
+	// A boss struck down before it stirs (waiting for the player to come in front, or not yet woken) dies all
+	// the same.
 	[Theory]
-	[InlineData("King", "kingGrab", 3f)]
-	[InlineData("Giant", "giantGrab", 1.3f)]
-	[InlineData("Usurper", "hand1", 2f)]
-	[InlineData("Guardian", "hand3", 1.3f)]
-	[InlineData("Spider", "spiderGrab", 2.5f)]
-	[InlineData("NPC", "hand1", 1.3f)]
-	public void GrabHoldsThePlayerUntilTheBossLetsGo(string which, string hand, float distance) {
+	[InlineData("Guardian")]
+	[InlineData("Wyvern")]
+	public void ABossStruckDownBeforeItStirsDies(string which) {
+		Fight f = Build(which);
+		f.ai.GetType().GetField("attackPhase").SetValue(f.ai, -1);
+		f.boss.transform.position = new Vector3(0, 1, 8);
+		Frames(1);
+		Assert.True(Dies(f));
+	}
+
+	// A grab hand touching the player parents it to the hand; the boss lets go with a throw, the giant with a
+	// kill (the story's usurper keeps holding until the scene takes over). It lets go over long frames too
+	// (frame: the frame time the hold runs at, in 30ths of a second).
+	[Theory]
+	[InlineData("King", "kingGrab", 3f, 1f)]
+	[InlineData("Giant", "giantGrab", 1.3f, 1f)]
+	[InlineData("Usurper", "hand1", 2f, 1f)]
+	[InlineData("Guardian", "hand3", 1.3f, 1f)]
+	[InlineData("Spider", "spiderGrab", 2.5f, 1f)]
+	[InlineData("NPC", "hand1", 1.3f, 1f)]
+	[InlineData("King", "kingGrab", 3f, 9f)]
+	[InlineData("Giant", "giantGrab", 1.3f, 10f)]
+	[InlineData("Usurper", "hand1", 2f, 10f)]
+	[InlineData("Guardian", "hand3", 1.3f, 10f)]
+	[InlineData("Spider", "spiderGrab", 2.5f, 10f)]
+	public void GrabHoldsThePlayerUntilTheBossLetsGo(string which, string hand, float distance, float frame) {
 		Fight f = Build(which);
 		f.boss.transform.position = new Vector3(0, 1, distance);
 		if (which == "Giant") ((scrGiant)f.ai).hitPoints = 300; // it grabs only in its second stage
@@ -332,6 +351,7 @@ public class BossTests : Scene {
 		Assert.True(Until(() => player.transform.parent, 40, new[] { grab }));
 		Assert.Equal(grab.transform, player.transform.parent);
 		Assert.True(hero.torchHealth < 1);
+		Time.timeScale = frame;
 		if (which == "NPC") {
 			Frames(90);
 			Assert.Equal(grab.transform, player.transform.parent);

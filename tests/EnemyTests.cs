@@ -263,9 +263,12 @@ public class EnemyTests : Scene {
 		Assert.Equal(1, time.beastMode);
 		Assert.False(candleA.active);
 		Assert.NotNull(GameObject.Find("imp(Clone)"));
+		Frames(1);
+		Press("u"); // again, while the ambush waits on its candle: it is sprung once
 		Seconds(1.1f);
 		Assert.False(candleB.active);
 		Assert.Equal(new Vector3(1, 0, 0), GameObject.Find("shade(Clone)").transform.position);
+		Assert.Equal(1, Engine.objects.Count(o => o.name == "shade(Clone)"));
 		Seconds(0.5f);
 		Assert.Equal(2, time.beastMode);
 		Seconds(1.2f);
@@ -367,6 +370,36 @@ public class EnemyTests : Scene {
 	}
 
 	// ---- the rules the jobs rest on ----
+
+	// Struck down before it notices the player, an enemy dies all the same.
+	[Theory]
+	[InlineData("goblin")]
+	[InlineData("ghoul")]
+	[InlineData("spider")]
+	[InlineData("owl")]
+	public void AnEnemyStruckDownWhileIdleDies(string kind) {
+		GameObject e = Enemy(kind, 8);
+		dynamic ai = Ai(e);
+		Frames(2);
+		for (int i = 0; i < 40 && ai.hitPoints > 0; i++) Strike(e, halberd);
+		Assert.Equal(-1, (int)ai.AIPhase);
+	}
+
+	// A horned ghoul, scared at its last hit points, shrugs off all but the strongest halberds.
+	[Fact]
+	public void AScaredHornedGhoulTakesOnlyTheStrongestHalberds() {
+		GameObject e = Enemy("ghoul", 8);
+		scrGhoul ghoul = e.GetComponent<scrGhoul>();
+		ghoul.horns = Mesh("Horns", e, 1);
+		ghoul.scared = 2; ghoul.hitPoints = 5;
+		Frames(2);
+		hero.weaponEquip = 2.2f;
+		Strike(e, halberd);
+		Assert.Equal(5, ghoul.hitPoints);
+		hero.weaponEquip = 2;
+		Strike(e, halberd);
+		Assert.Equal(-1, ghoul.AIPhase);
+	}
 
 	// The halberd's damage is a base for weaponEquip 2, 2.2, 2.3, 2.4 and 2.5 times powMod (1.5 here); the
 	// owl's ignores powMod, the spider's is also scaled by 2 - sizeMod (0.5 here), the corpse takes none. A

@@ -50,6 +50,12 @@ public class WorldPropsTests : Scene {
 		Assert.Equal(274, Yaw(door.doorObj), 1);
 		Assert.Equal(273, Yaw(ambush.doorObj), 1);
 		Assert.True(door.doorOpen == 1 && ambush.doorOpen == 1);
+
+		// Swung the negative way, the leaf closes through zero without turning on round.
+		player.transform.position = new Vector3(-3, 0.5f, 0);
+		Seconds(0.5f);
+		Assert.Equal(0f, door.doorOpen);
+		Assert.Equal(0, Yaw(door.doorObj), 1);
 	}
 
 	[Fact]
