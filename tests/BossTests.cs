@@ -1,4 +1,4 @@
-// Job 8, bosses and encounters, the achievements three of them report, and the slips mended in their fights.
+// Bosses and encounters, the achievements three of them report, and the slips mended in their fights.
 // Each test builds the objects a fight's code looks up (named as the player's hit and grab code expects),
 // drives frames through the stand-in and reads what the game's code computes. The model's animation does not
 // move limbs here, so a test moves a weapon part onto the player while the boss's code has it tagged as a
@@ -235,7 +235,7 @@ public class BossTests : Scene {
 		GameObject scene1 = Obj("sceneObj1"), cutObj = Obj("cutscene");
 		scene1.active = false;
 		scrCutsceneEvent cut = cutObj.AddComponent<scrCutsceneEvent>();
-		cut.enabled = false; // the cutscene itself is job 9's; here it only has to end
+		cut.enabled = false; // the cutscene itself is StoryTests'; here it only has to end
 		MonoBehaviour spawn = type > 0 ? arena.AddComponent<scrBossSpawn>() : arena.AddComponent<scrMiniBoss>();
 		Type st = spawn.GetType();
 		st.GetField("bossType").SetValue(spawn, Math.Abs(type));

@@ -1,4 +1,4 @@
-// Jobs 6 and 7: the enemies and their burning second forms, set up as an editor would and driven frame by
+// The enemies and their burning second forms, set up as an editor would and driven frame by
 // frame next to the palace player. The stand-in has no animation of bones: when an enemy's code arms a part
 // (tags it "weapon"/"weapon2"), the test carries it onto the player as the swing would, and the halberd or
 // the torch is put on the enemy for a frame as a strike.
@@ -191,7 +191,7 @@ public class EnemyTests : Scene {
 	}
 	void StepAway() { player.transform.position = new Vector3(0, 0.5f, -30); }
 
-	// ---- job 6 ----
+	// ---- the enemies ----
 
 	// Each enemy notices the player (the knight wakes and the player steps back to it), closes in, swings its
 	// part into the player, who is hurt where scrCrusader knows the part's name, and dies under the halberd
@@ -207,7 +207,7 @@ public class EnemyTests : Scene {
 	[InlineData("beast", 2f, 2f, true)]
 	[InlineData("owl", 1.4f, 0f, false)]
 	[InlineData("deadGhoul", 1f, 0f, false)]
-	public void Job6_EnemiesNoticeCloseInAttackAndDie(string kind, float near, float far, bool hurts) {
+	public void EnemiesNoticeCloseInAttackAndDie(string kind, float near, float far, bool hurts) {
 		GameObject e = Enemy(kind, near);
 		dynamic ai = Ai(e);
 		string start = State(ai);
@@ -239,12 +239,12 @@ public class EnemyTests : Scene {
 		Assert.True(e == null, "faded out and gone");
 	}
 
-	// The scene's side of job 6: the candle ambush sprung on "u" (a CandleA gives way to one enemy, other
+	// The scene's side of the enemies: the candle ambush sprung on "u" (a CandleA gives way to one enemy, other
 	// candles to another after a second, and beastMode steps 1, 2, 0), an enemy revealed by proximity, a room's
 	// spawner for the time zone switched on and off as the player comes and goes, a dove that flies off, and
 	// the hunt level that sets the room's light.
 	[Fact]
-	public void Job6_EncountersRoomSpawnersDovesAndTheHuntLevel() {
+	public void EncountersRoomSpawnersDovesAndTheHuntLevel() {
 		scrTimeController time = GameObject.Find("TimeController").GetComponent<scrTimeController>();
 		GameObject candles = Obj("candles");
 		GameObject candleA = Obj("CandleA", candles), candleB = Obj("CandleB", candles);
@@ -323,9 +323,9 @@ public class EnemyTests : Scene {
 		Assert.Empty(GameObject.FindGameObjectsWithTag("dove"));
 	}
 
-	// ---- job 7 ----
+	// ---- the burning forms ----
 
-	// A first form dies and its CreateInferno raises the burning form (the usurper's boss belongs to job 8, so
+	// A first form dies and its CreateInferno raises the burning form (the usurper's boss belongs to BossTests, so
 	// its CreateInferno is run here directly). The form rises out of the ground (its clip backwards), burns down
 	// with no hit, swings at the player (the ghoul's and the gargoyle's when burnt out, the player far away),
 	// dies and fades; the hunter's and the usurper's refill the torch.
@@ -334,7 +334,7 @@ public class EnemyTests : Scene {
 	[InlineData("gargoyle", 20f, "Die", false, false)]
 	[InlineData("hunter", 1.2f, "Hurt2", false, true)]
 	[InlineData("usurper", 1.2f, "Die", true, true)]
-	public void Job7_BurningFormsRiseAttackBurnOutAndDie(string kind, float z, string rise, bool hurts, bool refills) {
+	public void BurningFormsRiseAttackBurnOutAndDie(string kind, float z, string rise, bool hurts, bool refills) {
 		if (kind == "usurper") {
 			GameObject boss = Obj("theUsurper", Spawner());
 			boss.transform.position = new Vector3(0, 0.5f, z);

@@ -44,7 +44,7 @@ public class MapTimeTests : Scene {
 	}
 
 	[Fact]
-	public void Job11_EnteringAnAreaRevealsNamesAndSelectsIt_TheMapScreenShowsFloorsIconsAndRoom() {
+	public void EnteringAnAreaRevealsNamesAndSelectsIt_TheMapScreenShowsFloorsIconsAndRoom() {
 		GameObject player = MapPalace();
 		scrMap map = Map();
 		scrMapTrigger hall = map.mapObj7.GetComponent<scrMapTrigger>();
@@ -161,7 +161,7 @@ public class MapTimeTests : Scene {
 	}
 
 	[Fact]
-	public void Job12_ZoneFourDarkensSkyAndFog_TurnsTheClock_BringsLightning_CoverHidesWhileInside() {
+	public void ZoneFourDarkensSkyAndFog_TurnsTheClock_BringsLightning_CoverHidesWhileInside() {
 		GameObject player = World.Palace();
 		scrTimeController time = Colours();
 		GameObject cam = GameObject.Find("Main Camera");

@@ -1,4 +1,4 @@
-// Jobs 4 and 5: the player character (scrCrusader, the console/intro scrCrusaderAlt, cape, torch light, HUD,
+// The player character (scrCrusader, the console/intro scrCrusaderAlt, cape, torch light, HUD,
 // pushing) and the cameras, on the palace player World builds. The stand-in's clips move no bones, so a blow
 // that the code arms (a tag) is swung through its target by hand, and an enemy's blow is its weapon put on
 // the player for a frame.
@@ -55,10 +55,10 @@ public class PlayerTests : Scene {
 		return d;
 	}
 
-	// ---- job 4 ----
+	// ---- the player ----
 
 	[Fact]
-	public void Job4_KeysWalkThePlayerHeldOnItRunsAndTheCapeFollows() {
+	public void KeysWalkThePlayerHeldOnItRunsAndTheCapeFollows() {
 		scrCrusader c = Palace();
 		Animation body = player.animation, cape = c.capeObj.animation;
 		Frames(1);
@@ -283,10 +283,10 @@ public class PlayerTests : Scene {
 		Assert.True(crate.transform.position.z > 0.9f);
 	}
 
-	// ---- job 5 ----
+	// ---- the camera ----
 
 	[Fact]
-	public void Job5_TheOrbitCameraTurnsWithMouseAndStickAndWatchesTheLockOnTarget() {
+	public void TheOrbitCameraTurnsWithMouseAndStickAndWatchesTheLockOnTarget() {
 		scrCrusader c = Palace();
 		Transform cam = GameObject.Find("Main Camera").transform;
 		Frames(2);

@@ -1,4 +1,4 @@
-// Story and cutscenes (job 9) and dialogue and reading (job 10): a room's scene event, a cutscene's stages,
+// Story and cutscenes, and dialogue and reading: a room's scene event, a cutscene's stages,
 // scene 3's blow on the player, the scene state a save keeps and replays, the event and lock bookkeeping, a
 // talking ghost, an item's prompt and the canto reader.
 using UnityEngine;

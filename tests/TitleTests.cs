@@ -1,4 +1,4 @@
-// Job 1, the title screen and main menu (scrIntroController, scrTutorialScript, scrFade), on the title scene
+// The title screen and main menu (scrIntroController, scrTutorialScript, scrFade), on the title scene
 // the example builds: the prompt, any key for the menu, Exit, Continue, and New Game asking for the palace,
 // which comes once the tutorial of the intro fight is played to its end with scrCrusaderAlt.
 using System.IO;

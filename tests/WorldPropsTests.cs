@@ -1,4 +1,4 @@
-// World props (job 13), effects (job 14), achievements (job 15) and the frame-rate display (job 16).
+// World props, effects, achievements and the frame-rate display.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -9,10 +9,10 @@ public class WorldPropsTests : Scene {
 	static GameObject At(GameObject go, float x, float y, float z) { go.transform.position = new Vector3(x, y, z); return go; }
 	static float Yaw(Component c) { return c.transform.localEulerAngles.y; }
 
-	// ---- Job 13: world props ----
+	// ---- world props ----
 
 	[Fact]
-	public void Job13_Door_SwingsOpenAwayFromThePlayer_StaysOpenWhileNear_AndClosesBehind() {
+	public void Door_SwingsOpenAwayFromThePlayer_StaysOpenWhileNear_AndClosesBehind() {
 		GameObject player = PalacePlayer();
 		scrDoor door = Door(0.8f, 0);
 		Frames(1);
@@ -347,7 +347,7 @@ public class WorldPropsTests : Scene {
 		Assert.Equal(5, load.loadPhase);
 	}
 
-	// ---- Job 14: effects ----
+	// ---- effects ----
 
 	static scrHitEffect HitSpark(float hitTimer) {
 		GameObject fx = Prefab("enemyHit1", typeof(ParticleSystem), typeof(scrHitEffect));
@@ -357,7 +357,7 @@ public class WorldPropsTests : Scene {
 	}
 
 	[Fact]
-	public void Job14_HitEffect_FreezesTimeForAFewFrames_ScalesItsParticlesByPowMod_AndGoes() {
+	public void HitEffect_FreezesTimeForAFewFrames_ScalesItsParticlesByPowMod_AndGoes() {
 		GameObject player = PalacePlayer();
 		player.GetComponent<scrCrusader>().powMod = 1.5f;
 		Frames(1);
@@ -473,7 +473,7 @@ public class WorldPropsTests : Scene {
 		Assert.Equal(0f, fade.alpha);
 	}
 
-	// ---- Job 15: achievements ----
+	// ---- achievements ----
 
 	scrMalebolgiaAchievements Achievements(GameObject player) {
 		scrMalebolgiaAchievements a = Add<scrMalebolgiaAchievements>(Obj("Achievements"));
@@ -485,7 +485,7 @@ public class WorldPropsTests : Scene {
 	static bool[] Flags(scrMalebolgiaAchievements a) { return new[] { a.gotAlastor, a.gotOrlando, a.gotCerebrus, a.gotBaal, a.gotBehemoth, a.gotDecarabia }; }
 
 	[Fact]
-	public void Job15_Achievements_SetEachFlagWhenItsConditionIsMet() {
+	public void Achievements_SetEachFlagWhenItsConditionIsMet() {
 		GameObject player = PalacePlayer();
 		scrMalebolgiaAchievements a = Achievements(player);
 		Frames(2);
@@ -519,10 +519,10 @@ public class WorldPropsTests : Scene {
 		Assert.True(a.gotAlastor && a.gotBaal);
 	}
 
-	// ---- Job 16: frame-rate display ----
+	// ---- frame-rate display ----
 
 	[Fact]
-	public void Job16_FPSDisplay_ShowsTheUnscaledFrameRateInSlowMotion_AndTurnsOffWithoutItsText() {
+	public void FPSDisplay_ShowsTheUnscaledFrameRateInSlowMotion_AndTurnsOffWithoutItsText() {
 		GUIText text = Add<GUIText>(Obj("FPS"));
 		Add<scrFPSdisplay>(text.gameObject);
 		scrFPSdisplay bare = Add<scrFPSdisplay>(Obj("FPS2"));
