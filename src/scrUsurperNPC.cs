@@ -20,7 +20,7 @@ public class scrUsurperNPC : UnityEngine.MonoBehaviour
 	public UnityEngine.GameObject glowEyeSparkle1;
 	public virtual void Start()
 	{
-		targetPos = ((UnityEngine.Component)this).transform.position + ((UnityEngine.Component)this).transform.rotation * new UnityEngine.Vector3(0, 0, 1);
+		targetPos = transform.position + transform.rotation * new UnityEngine.Vector3(0, 0, 1);
 		SetAnimation();
 	}
 	/// <summary>
@@ -28,22 +28,22 @@ public class scrUsurperNPC : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void SetAnimation()
 	{
-		((UnityEngine.Component)this).animation["Idle2"].wrapMode = UnityEngine.WrapMode.Loop;
-		((UnityEngine.Component)this).animation["Grab2"].wrapMode = UnityEngine.WrapMode.Loop;
-		((UnityEngine.Component)this).animation["Grab1"].wrapMode = UnityEngine.WrapMode.ClampForever;
-		((UnityEngine.Component)this).animation["Grab3"].wrapMode = UnityEngine.WrapMode.ClampForever;
-		((UnityEngine.Component)this).animation["Idle2"].speed = 0.3f;
-		((UnityEngine.Component)this).animation["Grab1"].speed = 0.5f;
-		((UnityEngine.Component)this).animation["Grab2"].speed = 0.7f;
-		((UnityEngine.Component)this).animation["Grab3"].speed = 0.5f;
+		animation["Idle2"].wrapMode = UnityEngine.WrapMode.Loop;
+		animation["Grab2"].wrapMode = UnityEngine.WrapMode.Loop;
+		animation["Grab1"].wrapMode = UnityEngine.WrapMode.ClampForever;
+		animation["Grab3"].wrapMode = UnityEngine.WrapMode.ClampForever;
+		animation["Idle2"].speed = 0.3f;
+		animation["Grab1"].speed = 0.5f;
+		animation["Grab2"].speed = 0.7f;
+		animation["Grab3"].speed = 0.5f;
 		cloakObj.animation["CloakIdle2"].wrapMode = UnityEngine.WrapMode.Loop;
 		cloakObj.animation["CloakGrab2"].wrapMode = UnityEngine.WrapMode.Loop;
 		cloakObj.animation["CloakGrab1"].wrapMode = UnityEngine.WrapMode.ClampForever;
 		cloakObj.animation["CloakIdle2"].speed = 0.3f;
 		cloakObj.animation["CloakGrab1"].speed = 0.5f;
 		cloakObj.animation["CloakGrab2"].speed = 0.7f;
-		((UnityEngine.Component)this).animation.Stop();
-		((UnityEngine.Component)this).animation.Play("Idle2");
+		animation.Stop();
+		animation.Play("Idle2");
 	}
 	public virtual void Update()
 	{
@@ -53,7 +53,7 @@ public class scrUsurperNPC : UnityEngine.MonoBehaviour
 		}
 		playerPos = playerChar.transform.position;
 		// Flatten to the enemy's own height so LookAt only yaws and never tilts the body.
-		playerPos.y = ((UnityEngine.Component)this).transform.position.y;
+		playerPos.y = transform.position.y;
 		AIRoutine();
 		Animate();
 	}
@@ -67,8 +67,8 @@ public class scrUsurperNPC : UnityEngine.MonoBehaviour
 			// Easing targetPos toward the player at deltaTime rate makes the idle turn slow rather
 			// than snapping to face them.
 			targetPos = UnityEngine.Vector3.Lerp(targetPos, playerPos, UnityEngine.Time.deltaTime);
-			targetPos.y = ((UnityEngine.Component)this).transform.position.y;
-			((UnityEngine.Component)this).transform.LookAt(targetPos);
+			targetPos.y = transform.position.y;
+			transform.LookAt(targetPos);
 			if (!charController.isGrounded)
 			{
 				// A grounded CharacterController gets zero vertical speed. Otherwise gravity
@@ -79,13 +79,13 @@ public class scrUsurperNPC : UnityEngine.MonoBehaviour
 			{
 				moveDir.y = 0;
 			}
-			charController.Move(((UnityEngine.Component)this).transform.TransformDirection(moveDir) * moveSpeed * UnityEngine.Time.deltaTime * 30);
+			charController.Move(transform.TransformDirection(moveDir) * moveSpeed * UnityEngine.Time.deltaTime * 30);
 			if (attackTimer == 0)
 			{
 				AIPhase = 1;
 				attackPhase = 0;
 				attackTimer = 40;
-				((UnityEngine.Component)this).animation.Rewind("Grab1");
+				animation.Rewind("Grab1");
 				Sparkle();
 				return;
 			}
@@ -99,8 +99,8 @@ public class scrUsurperNPC : UnityEngine.MonoBehaviour
 				if (attackTimer > 16)
 				{
 					targetPos = UnityEngine.Vector3.Lerp(targetPos, playerPos, UnityEngine.Time.deltaTime * 4);
-					targetPos.y = ((UnityEngine.Component)this).transform.position.y;
-					((UnityEngine.Component)this).transform.LookAt(targetPos);
+					targetPos.y = transform.position.y;
+					transform.LookAt(targetPos);
 				}
 				// The two-unit window catches the frame that crosses 23, and clamping to 22 leaves
 				// it, so the swoosh plays once per lunge even when a large frame step jumps past
@@ -134,7 +134,7 @@ public class scrUsurperNPC : UnityEngine.MonoBehaviour
 				{
 					moveDir.y = 0;
 				}
-				charController.Move(((UnityEngine.Component)this).transform.TransformDirection(moveDir) * moveSpeed * UnityEngine.Time.deltaTime * 30);
+				charController.Move(transform.TransformDirection(moveDir) * moveSpeed * UnityEngine.Time.deltaTime * 30);
 				// The timer counts in 30-per-second units, so a 40-unit attack lasts about 1.5
 				// seconds: 40 down to -5 is 45 units.
 				attackTimer -= 1 * UnityEngine.Time.deltaTime * 30;
@@ -155,7 +155,7 @@ public class scrUsurperNPC : UnityEngine.MonoBehaviour
 					attackTimer = 20;
 					// Reset the look target a short distance ahead of the current facing so the
 					// idle Lerp starts from where the enemy already points.
-					targetPos = ((UnityEngine.Component)this).transform.position + ((UnityEngine.Component)this).transform.rotation * new UnityEngine.Vector3(0, 0, 0.3f);
+					targetPos = transform.position + transform.rotation * new UnityEngine.Vector3(0, 0, 0.3f);
 				}
 			}
 			if (attackPhase == 1)
@@ -171,7 +171,7 @@ public class scrUsurperNPC : UnityEngine.MonoBehaviour
 				{
 					moveDir.y = 0;
 				}
-				charController.Move(((UnityEngine.Component)this).transform.TransformDirection(moveDir) * moveSpeed * UnityEngine.Time.deltaTime * 30);
+				charController.Move(transform.TransformDirection(moveDir) * moveSpeed * UnityEngine.Time.deltaTime * 30);
 				attackTimer -= 1.2f * UnityEngine.Time.deltaTime * 30;
 			}
 			if (attackPhase == 2)
@@ -186,21 +186,20 @@ public class scrUsurperNPC : UnityEngine.MonoBehaviour
 				{
 					attackTimer = 14;
 					playerChar.transform.parent = null;
-					playerChar.transform.rotation = ((UnityEngine.Component)this).transform.rotation;
+					playerChar.transform.rotation = transform.rotation;
 					// Copy the enemy's facing, then add 180 degrees of yaw so the thrown player
 					// ends up facing back toward it.
-					float num = playerChar.transform.localEulerAngles.y + 180;
-					UnityEngine.Vector3 vector = playerChar.transform.localEulerAngles;
-					vector.y = num;
-					playerChar.transform.localEulerAngles = vector;
-					((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).GetHurt(0.5f, ((UnityEngine.Component)this).transform, 2, false);
+					UnityEngine.Vector3 playerAngles = playerChar.transform.localEulerAngles;
+					playerAngles.y += 180;
+					playerChar.transform.localEulerAngles = playerAngles;
+					((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).GetHurt(0.5f, transform, 2, false);
 				}
 				if (attackTimer < 0)
 				{
 					AIPhase = 0;
 					attackPhase = 0;
 					attackTimer = 20;
-					targetPos = ((UnityEngine.Component)this).transform.position + ((UnityEngine.Component)this).transform.rotation * new UnityEngine.Vector3(0, 0, 0.3f);
+					targetPos = transform.position + transform.rotation * new UnityEngine.Vector3(0, 0, 0.3f);
 				}
 			}
 		}
@@ -224,18 +223,16 @@ public class scrUsurperNPC : UnityEngine.MonoBehaviour
 	}
 	public virtual void Sparkle()
 	{
-		UnityEngine.Transform transform;
-		int num = default(int);
 		// Each eye transform carrying a ParticleSystem gets its own sparkle, parented so it moves
 		// with the eye.
 		UnityEngine.Component[] componentsInChildren = eyes.GetComponentsInChildren(typeof(UnityEngine.Transform));
-		int length = UnityEngine.Mathf.FloorToInt(((System.Array)componentsInChildren).Length);
-		for (num = 0; num < length; num++)
+		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
-			if ((bool)((UnityEngine.Transform)componentsInChildren[num]).GetComponent(typeof(UnityEngine.ParticleSystem)))
+			UnityEngine.Transform eye = (UnityEngine.Transform)componentsInChildren[i];
+			if (eye.GetComponent(typeof(UnityEngine.ParticleSystem)))
 			{
-				transform = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(glowEyeSparkle1, ((UnityEngine.Transform)componentsInChildren[num]).position, ((UnityEngine.Transform)componentsInChildren[num]).rotation)).transform;
-				transform.parent = (UnityEngine.Transform)componentsInChildren[num];
+				UnityEngine.Transform sparkle = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(glowEyeSparkle1, eye.position, eye.rotation)).transform;
+				sparkle.parent = eye;
 			}
 		}
 	}
@@ -243,24 +240,24 @@ public class scrUsurperNPC : UnityEngine.MonoBehaviour
 	{
 		if (AIPhase == 0 && attackPhase == 0)
 		{
-			((UnityEngine.Component)this).animation.CrossFade("Idle2");
+			animation.CrossFade("Idle2");
 			cloakObj.animation.CrossFade("CloakIdle2");
 		}
 		if (AIPhase == 1)
 		{
 			if (attackPhase == 0)
 			{
-				((UnityEngine.Component)this).animation.CrossFade("Grab1", 0.6f);
+				animation.CrossFade("Grab1", 0.6f);
 				cloakObj.animation.CrossFade("CloakGrab1", 0.6f);
 			}
 			if (attackPhase == 1)
 			{
-				((UnityEngine.Component)this).animation.CrossFade("Grab2");
+				animation.CrossFade("Grab2");
 				cloakObj.animation.CrossFade("CloakGrab2");
 			}
 			if (attackPhase == 2)
 			{
-				((UnityEngine.Component)this).animation.CrossFade("Grab3");
+				animation.CrossFade("Grab3");
 			}
 		}
 	}
