@@ -63,7 +63,7 @@ public class scrGuardianSpider : MonoBehaviour
 	public virtual void Start()
 	{
 		SetAnimation();
-		targetPos = transform.position + (transform.rotation * new Vector3((float)0, (float)0, (float)0.1F));
+		targetPos = transform.position + (transform.rotation * new Vector3(0, 0, 0.1F));
 	}
 	
 	/// <summary>
@@ -83,15 +83,15 @@ public class scrGuardianSpider : MonoBehaviour
 			animation["Grab1"].wrapMode = WrapMode.ClampForever;
 			animation["Grab2"].wrapMode = WrapMode.ClampForever;
 			animation["Backdash"].wrapMode = WrapMode.ClampForever;
-			animation["Idle"].speed = (float)0.3F;
-			animation["Walk"].speed = (float)0.4F;
-			animation["Attack1L"].speed = (float)0.5F;
-			animation["Attack1R"].speed = (float)0.5F;
-			animation["Attack2"].speed = (float)0.5F;
-			animation["Attack3"].speed = (float)0.4F;
-			animation["Grab1"].speed = (float)0.4F;
-			animation["Grab2"].speed = (float)0.5F;
-			animation["Backdash"].speed = (float)0.5F;
+			animation["Idle"].speed = 0.3F;
+			animation["Walk"].speed = 0.4F;
+			animation["Attack1L"].speed = 0.5F;
+			animation["Attack1R"].speed = 0.5F;
+			animation["Attack2"].speed = 0.5F;
+			animation["Attack3"].speed = 0.4F;
+			animation["Grab1"].speed = 0.4F;
+			animation["Grab2"].speed = 0.5F;
+			animation["Backdash"].speed = 0.5F;
 			animation.Play("Idle");
 		}
 		if (guardianSpiderType == 2)
@@ -105,15 +105,15 @@ public class scrGuardianSpider : MonoBehaviour
 			animation["Grab1Spider"].wrapMode = WrapMode.ClampForever;
 			animation["Grab2Spider"].wrapMode = WrapMode.ClampForever;
 			animation["BackdashSpider"].wrapMode = WrapMode.ClampForever;
-			animation["IdleSpider"].speed = (float)0.3F;
-			animation["WalkSpider"].speed = (float)0.4F;
-			animation["Attack1LSpider"].speed = (float)0.5F;
-			animation["Attack1RSpider"].speed = (float)0.5F;
-			animation["Attack2Spider"].speed = (float)0.5F;
-			animation["Attack3Spider"].speed = (float)0.5F;
-			animation["Grab1Spider"].speed = (float)0.4F;
-			animation["Grab2Spider"].speed = (float)0.5F;
-			animation["BackdashSpider"].speed = (float)0.5F;
+			animation["IdleSpider"].speed = 0.3F;
+			animation["WalkSpider"].speed = 0.4F;
+			animation["Attack1LSpider"].speed = 0.5F;
+			animation["Attack1RSpider"].speed = 0.5F;
+			animation["Attack2Spider"].speed = 0.5F;
+			animation["Attack3Spider"].speed = 0.5F;
+			animation["Grab1Spider"].speed = 0.4F;
+			animation["Grab2Spider"].speed = 0.5F;
+			animation["BackdashSpider"].speed = 0.5F;
 			animation.Play("IdleSpider");
 		}
 	}
@@ -126,7 +126,7 @@ public class scrGuardianSpider : MonoBehaviour
 		{
 			if (playerChar == null)
 			{
-				playerChar = (GameObject) GameObject.FindWithTag("Player");
+				playerChar = GameObject.FindWithTag("Player");
 			}
 			playerPos = playerChar.transform.position;
 			// Flattened to this enemy's height so that LookAt turns only around the vertical axis.
@@ -138,11 +138,11 @@ public class scrGuardianSpider : MonoBehaviour
 				// Timers count in 30 fps frames. Scaling by deltaTime*30 keeps the timing the same
 				// at any frame rate. For example, 10 at 1.2 per frame lasts about 8 frames, about
 				// 0.28 s.
-				hurtTimer -= ((((float)1.2F * Time.deltaTime) * (float)30));
+				hurtTimer -= (((1.2F * Time.deltaTime) * 30));
 			}
 			else if (AIPhase != -1)
 			{
-				hurtTimer = (float)0;
+				hurtTimer = 0;
 			}
 			// The attackPhase != -1 guard makes this block run once. It is the moment of death.
 			if (!(hitPoints > 0) && attackPhase != -1)
@@ -158,8 +158,8 @@ public class scrGuardianSpider : MonoBehaviour
 					// "weapon2", so a part frozen mid-attack cannot keep hurting the player.
 					child.gameObject.tag = "Untagged";
 				}
-				effectAudio.pitch = (float)0.55F;
-				effectAudio.volume = (float)0.15F;
+				effectAudio.pitch = 0.55F;
+				effectAudio.volume = 0.15F;
 				effectAudio.clip = sfx_growl4;
 				effectAudio.Play();
 			}
@@ -173,89 +173,89 @@ public class scrGuardianSpider : MonoBehaviour
 		// must have at least the material counts indexed here: 4, 3, 3, 3 and 4.
 		if (AIPhase == -1 && attackPhase == -1)
 		{
-			hurtTimer = (float)-1;
+			hurtTimer = -1;
 			Destroy(charController);
 			gameObject.tag = "Untagged";
-			if ((bool) eyes)
+			if (eyes)
 			{
 				Destroy(eyes);
 			}
-			if ((bool) eyes2)
+			if (eyes2)
 			{
 				Destroy(eyes2);
 			}
 			// Only the first material of rendObj1 decides when the fade ends. Once its alpha
 			// reaches 0, the whole object is destroyed.
-			if (!(((Renderer) rendObj1.renderer).materials[(int) 0].color.a <= 0))
+			if (!(rendObj1.renderer.materials[0].color.a <= 0))
 			{
-				float sc = (((Renderer) rendObj1.renderer).materials[(int) 0].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc = ((Renderer) rendObj1.renderer).materials[(int) 0].color;
+				float sc = (rendObj1.renderer.materials[0].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc = rendObj1.renderer.materials[0].color;
 				nc.a = sc;
-				((Renderer) rendObj1.renderer).materials[(int) 0].color = nc;
-				float sc2 = (((Renderer) rendObj1.renderer).materials[(int) 1].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc2 = ((Renderer) rendObj1.renderer).materials[(int) 1].color;
+				rendObj1.renderer.materials[0].color = nc;
+				float sc2 = (rendObj1.renderer.materials[1].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc2 = rendObj1.renderer.materials[1].color;
 				nc2.a = sc2;
-				((Renderer) rendObj1.renderer).materials[(int) 1].color = nc2;
-				float sc3 = (((Renderer) rendObj1.renderer).materials[(int) 2].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc3 = ((Renderer) rendObj1.renderer).materials[(int) 2].color;
+				rendObj1.renderer.materials[1].color = nc2;
+				float sc3 = (rendObj1.renderer.materials[2].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc3 = rendObj1.renderer.materials[2].color;
 				nc3.a = sc3;
-				((Renderer) rendObj1.renderer).materials[(int) 2].color = nc3;
-				float sc4 = (((Renderer) rendObj1.renderer).materials[(int) 3].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc4 = ((Renderer) rendObj1.renderer).materials[(int) 3].color;
+				rendObj1.renderer.materials[2].color = nc3;
+				float sc4 = (rendObj1.renderer.materials[3].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc4 = rendObj1.renderer.materials[3].color;
 				nc4.a = sc4;
-				((Renderer) rendObj1.renderer).materials[(int) 3].color = nc4;
-				float sc5 = (((Renderer) skullObj1.renderer).materials[(int) 0].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc5 = ((Renderer) skullObj1.renderer).materials[(int) 0].color;
+				rendObj1.renderer.materials[3].color = nc4;
+				float sc5 = (skullObj1.renderer.materials[0].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc5 = skullObj1.renderer.materials[0].color;
 				nc5.a = sc5;
-				((Renderer) skullObj1.renderer).materials[(int) 0].color = nc5;
-				float sc6 = (((Renderer) skullObj1.renderer).materials[(int) 1].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc6 = ((Renderer) skullObj1.renderer).materials[(int) 1].color;
+				skullObj1.renderer.materials[0].color = nc5;
+				float sc6 = (skullObj1.renderer.materials[1].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc6 = skullObj1.renderer.materials[1].color;
 				nc6.a = sc6;
-				((Renderer) skullObj1.renderer).materials[(int) 1].color = nc6;
-				float sc7 = (((Renderer) skullObj1.renderer).materials[(int) 2].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc7 = ((Renderer) skullObj1.renderer).materials[(int) 2].color;
+				skullObj1.renderer.materials[1].color = nc6;
+				float sc7 = (skullObj1.renderer.materials[2].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc7 = skullObj1.renderer.materials[2].color;
 				nc7.a = sc7;
-				((Renderer) skullObj1.renderer).materials[(int) 2].color = nc7;
-				float sc8 = (((Renderer) skullObj2.renderer).materials[(int) 0].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc8 = ((Renderer) skullObj2.renderer).materials[(int) 0].color;
+				skullObj1.renderer.materials[2].color = nc7;
+				float sc8 = (skullObj2.renderer.materials[0].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc8 = skullObj2.renderer.materials[0].color;
 				nc8.a = sc8;
-				((Renderer) skullObj2.renderer).materials[(int) 0].color = nc8;
-				float sc9 = (((Renderer) skullObj2.renderer).materials[(int) 1].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc9 = ((Renderer) skullObj2.renderer).materials[(int) 1].color;
+				skullObj2.renderer.materials[0].color = nc8;
+				float sc9 = (skullObj2.renderer.materials[1].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc9 = skullObj2.renderer.materials[1].color;
 				nc9.a = sc9;
-				((Renderer) skullObj2.renderer).materials[(int) 1].color = nc9;
-				float sc10 = (((Renderer) skullObj2.renderer).materials[(int) 2].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc10 = ((Renderer) skullObj2.renderer).materials[(int) 2].color;
+				skullObj2.renderer.materials[1].color = nc9;
+				float sc10 = (skullObj2.renderer.materials[2].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc10 = skullObj2.renderer.materials[2].color;
 				nc10.a = sc10;
-				((Renderer) skullObj2.renderer).materials[(int) 2].color = nc10;
-				float sc11 = (((Renderer) skullObj3.renderer).materials[(int) 0].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc11 = ((Renderer) skullObj3.renderer).materials[(int) 0].color;
+				skullObj2.renderer.materials[2].color = nc10;
+				float sc11 = (skullObj3.renderer.materials[0].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc11 = skullObj3.renderer.materials[0].color;
 				nc11.a = sc11;
-				((Renderer) skullObj3.renderer).materials[(int) 0].color = nc11;
-				float sc12 = (((Renderer) skullObj3.renderer).materials[(int) 1].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc12 = ((Renderer) skullObj3.renderer).materials[(int) 1].color;
+				skullObj3.renderer.materials[0].color = nc11;
+				float sc12 = (skullObj3.renderer.materials[1].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc12 = skullObj3.renderer.materials[1].color;
 				nc12.a = sc12;
-				((Renderer) skullObj3.renderer).materials[(int) 1].color = nc12;
-				float sc13 = (((Renderer) skullObj3.renderer).materials[(int) 2].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc13 = ((Renderer) skullObj3.renderer).materials[(int) 2].color;
+				skullObj3.renderer.materials[1].color = nc12;
+				float sc13 = (skullObj3.renderer.materials[2].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc13 = skullObj3.renderer.materials[2].color;
 				nc13.a = sc13;
-				((Renderer) skullObj3.renderer).materials[(int) 2].color = nc13;
-				float sc14 = (((Renderer) rendObj2.renderer).materials[(int) 0].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc14 = ((Renderer) rendObj2.renderer).materials[(int) 0].color;
+				skullObj3.renderer.materials[2].color = nc13;
+				float sc14 = (rendObj2.renderer.materials[0].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc14 = rendObj2.renderer.materials[0].color;
 				nc14.a = sc14;
-				((Renderer) rendObj2.renderer).materials[(int) 0].color = nc14;
-				float sc15 = (((Renderer) rendObj2.renderer).materials[(int) 1].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc15 = ((Renderer) rendObj2.renderer).materials[(int) 1].color;
+				rendObj2.renderer.materials[0].color = nc14;
+				float sc15 = (rendObj2.renderer.materials[1].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc15 = rendObj2.renderer.materials[1].color;
 				nc15.a = sc15;
-				((Renderer) rendObj2.renderer).materials[(int) 1].color = nc15;
-				float sc16 = (((Renderer) rendObj2.renderer).materials[(int) 2].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc16 = ((Renderer) rendObj2.renderer).materials[(int) 2].color;
+				rendObj2.renderer.materials[1].color = nc15;
+				float sc16 = (rendObj2.renderer.materials[2].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc16 = rendObj2.renderer.materials[2].color;
 				nc16.a = sc16;
-				((Renderer) rendObj2.renderer).materials[(int) 2].color = nc16;
-				float sc17 = (((Renderer) rendObj2.renderer).materials[(int) 3].color.a - (((float)0.01F * Time.deltaTime) * (float)30));
-				Color nc17 = ((Renderer) rendObj2.renderer).materials[(int) 3].color;
+				rendObj2.renderer.materials[2].color = nc16;
+				float sc17 = (rendObj2.renderer.materials[3].color.a - ((0.01F * Time.deltaTime) * 30));
+				Color nc17 = rendObj2.renderer.materials[3].color;
 				nc17.a = sc17;
-				((Renderer) rendObj2.renderer).materials[(int) 3].color = nc17;
+				rendObj2.renderer.materials[3].color = nc17;
 			}
 			else
 			{
@@ -267,73 +267,73 @@ public class scrGuardianSpider : MonoBehaviour
 		{
 			if (attackPhase == -1)
 			{
-				moveDir.x = (float)0;
-				moveDir.z = (float)0;
-				moveSpeed = (float)0.01F;
+				moveDir.x = 0;
+				moveDir.z = 0;
+				moveSpeed = 0.01F;
 				if (!charController.isGrounded)
 				{
 					// Falling speed grows by 0.05 every frame while airborne. It is not scaled by
 					// deltaTime, and it resets to 0 on the ground.
-					moveDir.y = moveDir.y - (float)0.05F;
+					moveDir.y = moveDir.y - 0.05F;
 				}
 				else
 				{
-					moveDir.y = (float)0;
+					moveDir.y = 0;
 				}
-				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * (float)30));
+				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * 30));
 			}
 			if (attackPhase == 0)
 			{
 				// Smoothing the target point makes the turn toward the player gradual instead of
 				// instant.
-				targetPos = Vector3.Lerp(targetPos, playerPos, (float)Time.deltaTime * (float)1.5F);
+				targetPos = Vector3.Lerp(targetPos, playerPos, Time.deltaTime * 1.5F);
 				targetPos.y = transform.position.y;
 				transform.LookAt(targetPos);
-				moveDir.x = (float)0;
-				moveDir.z = (float)0;
-				moveSpeed = (float)0.01F;
+				moveDir.x = 0;
+				moveDir.z = 0;
+				moveSpeed = 0.01F;
 				if (!charController.isGrounded)
 				{
-					moveDir.y = moveDir.y - (float)0.05F;
+					moveDir.y = moveDir.y - 0.05F;
 				}
 				else
 				{
-					moveDir.y = (float)0;
+					moveDir.y = 0;
 				}
-				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * (float)30));
-				attackTimer -= (((float)0.8F * Time.deltaTime) * (float)30);
+				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * 30));
+				attackTimer -= ((0.8F * Time.deltaTime) * 30);
 				// Picks an attack only inside 1.8 units and once the timer has run out. Floor of a
 				// float in [0, 4.7] gives 0 to 4. Outcomes 0 to 3 each have about a 21% chance,
 				// and 4 (backdash) has about 15%.
-				if (Vector3.Distance(transform.position, playerChar.transform.position) < (float)1.8F && attackTimer < 0)
+				if (Vector3.Distance(transform.position, playerChar.transform.position) < 1.8F && attackTimer < 0)
 				{
-					float randNum = Mathf.Floor(Random.Range((float)0, (float)4.7F));
+					float randNum = Mathf.Floor(Random.Range(0f, 4.7F));
 					if (randNum == 0)
 					{
 						AIPhase = 1;
 						attackPhase = 0;
-						attackTimer = (float)50;
+						attackTimer = 50;
 						return;
 					}
 					else if (randNum == 1)
 					{
 						AIPhase = 1;
 						attackPhase = 1;
-						attackTimer = (float)50;
+						attackTimer = 50;
 						return;
 					}
 					else if (randNum == 2)
 					{
 						AIPhase = 1;
 						attackPhase = 2;
-						attackTimer = (float)50;
+						attackTimer = 50;
 						return;
 					}
 					else if (randNum == 3)
 					{
 						AIPhase = 1;
 						attackPhase = 3;
-						attackTimer = (float)50;
+						attackTimer = 50;
 						// The fire shot and the grab flash the eyes as a warning.
 						Sparkle();
 						return;
@@ -345,41 +345,41 @@ public class scrGuardianSpider : MonoBehaviour
 					}
 					else
 					{
-						attackTimer = (float)10;
+						attackTimer = 10;
 					}
 				}
 				// Beyond 1.6 units, switches to walking. The 15-frame delay keeps it from
 				// attacking straight away.
-				if (Vector3.Distance(transform.position, playerChar.transform.position) <= (float)1.6F)
+				if (Vector3.Distance(transform.position, playerChar.transform.position) <= 1.6F)
 				{
 				}
 				else
 				{
 					attackPhase = 1;
-					attackTimer = (float)15;
+					attackTimer = 15;
 				}
 			}
 			if (attackPhase == 1)
 			{
-				targetPos = Vector3.Lerp(targetPos, playerPos, (float)Time.deltaTime * (float)2);
+				targetPos = Vector3.Lerp(targetPos, playerPos, Time.deltaTime * 2);
 				targetPos.y = transform.position.y;
 				transform.LookAt(targetPos);
-				moveDir.x = (float)0;
-				moveDir.z = (float)1;
-				moveSpeed = (float)0.01F;
+				moveDir.x = 0;
+				moveDir.z = 1;
+				moveSpeed = 0.01F;
 				if (!charController.isGrounded)
 				{
-					moveDir.y = moveDir.y - (float)0.05F;
+					moveDir.y = moveDir.y - 0.05F;
 				}
 				else
 				{
-					moveDir.y = (float)0;
+					moveDir.y = 0;
 				}
-				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * (float)30));
-				attackTimer -= (((float)1 * Time.deltaTime) * (float)30);
+				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * 30));
+				attackTimer -= ((1 * Time.deltaTime) * 30);
 				// While walking, it attacks only at a distance between 1.6 and 2 units. The first
 				// check uses the real player position. The second uses the flattened one.
-				if (Vector3.Distance(transform.position, playerChar.transform.position) <= (float)1.6F || Vector3.Distance(transform.position, playerPos) >= (float)2)
+				if (Vector3.Distance(transform.position, playerChar.transform.position) <= 1.6F || Vector3.Distance(transform.position, playerPos) >= 2)
 				{
 				}
 				else
@@ -388,19 +388,19 @@ public class scrGuardianSpider : MonoBehaviour
 					{
 						// The integer Range(0, 4) returns 0 to 3. A 3 picks no attack and retries
 						// after 10 frames, so roughly a quarter of the rolls wait.
-						float randNum = (float)Mathf.Floor((float)Random.Range(0, 4));
+						float randNum = Mathf.Floor(Random.Range(0, 4));
 						if (randNum == 0)
 						{
 							AIPhase = 1;
 							attackPhase = 2;
-							attackTimer = (float)50;
+							attackTimer = 50;
 							return;
 						}
 						else if (randNum == 1)
 						{
 							AIPhase = 1;
 							attackPhase = 3;
-							attackTimer = (float)50;
+							attackTimer = 50;
 							Sparkle();
 							return;
 						}
@@ -408,44 +408,44 @@ public class scrGuardianSpider : MonoBehaviour
 						{
 							AIPhase = 1;
 							attackPhase = 4;
-							attackTimer = (float)50;
+							attackTimer = 50;
 							Sparkle();
 							return;
 						}
 						else
 						{
-							attackTimer = (float)10;
+							attackTimer = 10;
 						}
 					}
 				}
 				// Inside 1.3 units, walking stops and it goes back to standing and choosing.
-				if (Vector3.Distance(transform.position, playerChar.transform.position) >= (float)1.3F)
+				if (Vector3.Distance(transform.position, playerChar.transform.position) >= 1.3F)
 				{
 				}
 				else
 				{
 					AIPhase = 0;
 					attackPhase = 0;
-					attackTimer = (float)5;
+					attackTimer = 5;
 				}
 			}
 			// Backdash moves backward at -1.5 * 0.01 per frame, which is 0.45 units/s, for 40
 			// frames, about 1.3 s. It then resumes walking toward a point just ahead.
 			if (attackPhase == 2)
 			{
-				moveDir.x = (float)0;
-				moveDir.z = (float)-1.5F;
-				moveSpeed = (float)0.01F;
+				moveDir.x = 0;
+				moveDir.z = -1.5F;
+				moveSpeed = 0.01F;
 				if (!charController.isGrounded)
 				{
-					moveDir.y = moveDir.y - (float)0.05F;
+					moveDir.y = moveDir.y - 0.05F;
 				}
 				else
 				{
-					moveDir.y = (float)0;
+					moveDir.y = 0;
 				}
-				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * (float)30));
-				attackTimer -= (((float)1 * Time.deltaTime) * (float)30);
+				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * 30));
+				attackTimer -= ((1 * Time.deltaTime) * 30);
 				if (attackTimer >= 0)
 				{
 				}
@@ -453,10 +453,10 @@ public class scrGuardianSpider : MonoBehaviour
 				{
 					AIPhase = 0;
 					attackPhase = 1;
-					attackTimer = (float)0;
+					attackTimer = 0;
 					// Resets the smoothed target just ahead of the enemy, so walking does not
 					// first swing back toward an old target point.
-					targetPos = transform.position + (transform.rotation * new Vector3((float)0, (float)0, (float)0.1F));
+					targetPos = transform.position + (transform.rotation * new Vector3(0, 0, 0.1F));
 					return;
 				}
 			}
@@ -469,20 +469,20 @@ public class scrGuardianSpider : MonoBehaviour
 			{
 				if (!(attackTimer <= 18))
 				{
-					targetPos = Vector3.Lerp(targetPos, playerPos, (float)Time.deltaTime * (float)2);
+					targetPos = Vector3.Lerp(targetPos, playerPos, Time.deltaTime * 2);
 					targetPos.y = transform.position.y;
 					transform.LookAt(targetPos);
 				}
-				moveDir.x = (float)0;
-				moveDir.z = (float)0;
+				moveDir.x = 0;
+				moveDir.z = 0;
 				if (!(attackTimer >= 26))
 				{
-					moveDir.z = (float)5;
+					moveDir.z = 5;
 					guardianPawL.tag = "weapon";
 				}
 				if (!(attackTimer >= 14))
 				{
-					moveDir.z = (float)0;
+					moveDir.z = 0;
 					guardianPawL.tag = "Untagged";
 				}
 				// The timer jumps to 23, the lower edge of this window, so the test fails on the
@@ -491,33 +491,33 @@ public class scrGuardianSpider : MonoBehaviour
 				// deltaTime is above about 0.056 s.
 				if (!(attackTimer >= 25) && !(attackTimer <= 23))
 				{
-					audio.PlayOneShot(sfx_swish2, (float)0.4F);
-					attackTimer = (float)23;
+					audio.PlayOneShot(sfx_swish2, 0.4F);
+					attackTimer = 23;
 				}
 				// Same one-shot pattern for the dust puff at the moment of impact.
 				if (!(attackTimer >= 20) && !(attackTimer <= 18))
 				{
-					Instantiate(dustStrike1, transform.position + (transform.rotation * new Vector3((float)0, (float)-1.1F, (float)0.7F)), transform.rotation);
-					attackTimer = (float)18;
+					Instantiate(dustStrike1, transform.position + (transform.rotation * new Vector3(0, -1.1F, 0.7F)), transform.rotation);
+					attackTimer = 18;
 				}
-				moveSpeed = (float)0.01F;
+				moveSpeed = 0.01F;
 				if (!charController.isGrounded)
 				{
-					moveDir.y = moveDir.y - (float)0.05F;
+					moveDir.y = moveDir.y - 0.05F;
 				}
 				else
 				{
-					moveDir.y = (float)0;
+					moveDir.y = 0;
 				}
-				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * (float)30));
-				attackTimer -= (((float)1.2F * Time.deltaTime) * (float)30);
+				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * 30));
+				attackTimer -= ((1.2F * Time.deltaTime) * 30);
 				// Chains into the right claw with a 50% roll. The roll is repeated on every frame
 				// the timer spends between 6 and 8.
-				if (!(attackTimer >= 8) && !(attackTimer <= 6) && Mathf.Floor((float)Random.Range(0, 2)) == 0)
+				if (!(attackTimer >= 8) && !(attackTimer <= 6) && Mathf.Floor(Random.Range(0, 2)) == 0)
 				{
 					AIPhase = 1;
 					attackPhase = 1;
-					attackTimer = (float)50;
+					attackTimer = 50;
 					return;
 				}
 				if (attackTimer >= 0)
@@ -526,11 +526,11 @@ public class scrGuardianSpider : MonoBehaviour
 				else
 				{
 					AIPhase = 0;
-					attackTimer = (float)10;
+					attackTimer = 10;
 					attackPhase = 0;
 					// After an attack, the target is reset 0.5 ahead so that facing continues from
 					// the current heading.
-					targetPos = transform.position + (transform.rotation * new Vector3((float)0, (float)0, (float)0.5F));
+					targetPos = transform.position + (transform.rotation * new Vector3(0, 0, 0.5F));
 					return;
 				}
 			}
@@ -538,50 +538,50 @@ public class scrGuardianSpider : MonoBehaviour
 			{
 				if (!(attackTimer <= 18))
 				{
-					targetPos = Vector3.Lerp(targetPos, playerPos, (float)Time.deltaTime * (float)2);
+					targetPos = Vector3.Lerp(targetPos, playerPos, Time.deltaTime * 2);
 					targetPos.y = transform.position.y;
 					transform.LookAt(targetPos);
 				}
-				moveDir.x = (float)0;
-				moveDir.z = (float)0;
+				moveDir.x = 0;
+				moveDir.z = 0;
 				if (!(attackTimer >= 26))
 				{
-					moveDir.z = (float)5;
+					moveDir.z = 5;
 					guardianPawR.tag = "weapon";
 				}
 				if (!(attackTimer >= 14))
 				{
-					moveDir.z = (float)0;
+					moveDir.z = 0;
 					guardianPawR.tag = "Untagged";
 				}
 				if (!(attackTimer >= 25) && !(attackTimer <= 23))
 				{
-					audio.PlayOneShot(sfx_swish2, (float)0.4F);
-					attackTimer = (float)23;
+					audio.PlayOneShot(sfx_swish2, 0.4F);
+					attackTimer = 23;
 				}
 				if (!(attackTimer >= 20) && !(attackTimer <= 18))
 				{
-					Instantiate(dustStrike1, transform.position + (transform.rotation * new Vector3((float)0, (float)-1.1F, (float)0.7F)), transform.rotation);
-					attackTimer = (float)18;
+					Instantiate(dustStrike1, transform.position + (transform.rotation * new Vector3(0, -1.1F, 0.7F)), transform.rotation);
+					attackTimer = 18;
 				}
-				moveSpeed = (float)0.01F;
+				moveSpeed = 0.01F;
 				if (!charController.isGrounded)
 				{
-					moveDir.y = moveDir.y - (float)0.05F;
+					moveDir.y = moveDir.y - 0.05F;
 				}
 				else
 				{
-					moveDir.y = (float)0;
+					moveDir.y = 0;
 				}
-				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * (float)30));
-				attackTimer -= (((float)1.2F * Time.deltaTime) * (float)30);
+				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * 30));
+				attackTimer -= ((1.2F * Time.deltaTime) * 30);
 				// After the right claw, this 1-in-4 roll is repeated on every frame between 6 and
 				// 8 and chains into the head ram.
-				if (!(attackTimer >= 8) && !(attackTimer <= 6) && Mathf.Floor((float)Random.Range(0, 4)) == 0)
+				if (!(attackTimer >= 8) && !(attackTimer <= 6) && Mathf.Floor(Random.Range(0, 4)) == 0)
 				{
 					AIPhase = 1;
 					attackPhase = 2;
-					attackTimer = (float)50;
+					attackTimer = 50;
 					return;
 				}
 				if (attackTimer >= 0)
@@ -590,9 +590,9 @@ public class scrGuardianSpider : MonoBehaviour
 				else
 				{
 					AIPhase = 0;
-					attackTimer = (float)10;
+					attackTimer = 10;
 					attackPhase = 0;
-					targetPos = transform.position + (transform.rotation * new Vector3((float)0, (float)0, (float)0.5F));
+					targetPos = transform.position + (transform.rotation * new Vector3(0, 0, 0.5F));
 					return;
 				}
 			}
@@ -602,45 +602,45 @@ public class scrGuardianSpider : MonoBehaviour
 			{
 				if (!(attackTimer <= 24))
 				{
-					targetPos = Vector3.Lerp(targetPos, playerPos, (float)Time.deltaTime * (float)2);
+					targetPos = Vector3.Lerp(targetPos, playerPos, Time.deltaTime * 2);
 					targetPos.y = transform.position.y;
 					transform.LookAt(targetPos);
 				}
-				moveDir.x = (float)0;
-				moveDir.z = (float)0;
+				moveDir.x = 0;
+				moveDir.z = 0;
 				if (!(attackTimer >= 25))
 				{
-					moveDir.z = (float)12;
+					moveDir.z = 12;
 					guardianSkull.tag = "weapon";
 				}
 				if (!(attackTimer >= 15))
 				{
-					moveDir.z = (float)0;
+					moveDir.z = 0;
 					guardianSkull.tag = "Untagged";
 				}
 				if (!(attackTimer >= 25) && !(attackTimer <= 23))
 				{
-					audio.PlayOneShot(sfx_swish2, (float)0.6F);
-					attackTimer = (float)23;
+					audio.PlayOneShot(sfx_swish2, 0.6F);
+					attackTimer = 23;
 				}
-				moveSpeed = (float)0.01F;
+				moveSpeed = 0.01F;
 				if (!charController.isGrounded)
 				{
-					moveDir.y = moveDir.y - (float)0.05F;
+					moveDir.y = moveDir.y - 0.05F;
 				}
 				else
 				{
-					moveDir.y = (float)0;
+					moveDir.y = 0;
 				}
-				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * (float)30));
-				attackTimer -= (((float)1.2F * Time.deltaTime) * (float)30);
+				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * 30));
+				attackTimer -= ((1.2F * Time.deltaTime) * 30);
 				// The ram can chain into the grab with a 1-in-4 roll, repeated per frame between 6
 				// and 8.
-				if (!(attackTimer >= 8) && !(attackTimer <= 6) && Mathf.Floor((float)Random.Range(0, 4)) == 0)
+				if (!(attackTimer >= 8) && !(attackTimer <= 6) && Mathf.Floor(Random.Range(0, 4)) == 0)
 				{
 					AIPhase = 1;
 					attackPhase = 4;
-					attackTimer = (float)50;
+					attackTimer = 50;
 					Sparkle();
 					return;
 				}
@@ -650,9 +650,9 @@ public class scrGuardianSpider : MonoBehaviour
 				else
 				{
 					AIPhase = 0;
-					attackTimer = (float)8;
+					attackTimer = 8;
 					attackPhase = 0;
-					targetPos = transform.position + (transform.rotation * new Vector3((float)0, (float)0, (float)0.5F));
+					targetPos = transform.position + (transform.rotation * new Vector3(0, 0, 0.5F));
 					return;
 				}
 			}
@@ -662,39 +662,39 @@ public class scrGuardianSpider : MonoBehaviour
 			{
 				if (!(attackTimer <= 25))
 				{
-					targetPos = Vector3.Lerp(targetPos, playerPos, (float)Time.deltaTime * (float)1.5F);
+					targetPos = Vector3.Lerp(targetPos, playerPos, Time.deltaTime * 1.5F);
 					targetPos.y = transform.position.y;
 					transform.LookAt(targetPos);
 				}
 				if (!(attackTimer >= 16) && !(attackTimer <= 14))
 				{
-					attackTimer = (float)14;
-					Instantiate(fireShot1, skullObj1.transform.position + (transform.rotation * new Vector3((float)0, (float)-0.25F, (float)0.1F)), skullObj1.transform.rotation);
-					Instantiate(fireShot1, skullObj2.transform.position + (skullObj2.transform.rotation * new Vector3((float)0, (float)-0.25F, (float)0.1F)), skullObj2.transform.rotation);
-					Instantiate(fireShot1, skullObj3.transform.position + (skullObj3.transform.rotation * new Vector3((float)0, (float)-0.25F, (float)0.1F)), skullObj3.transform.rotation);
+					attackTimer = 14;
+					Instantiate(fireShot1, skullObj1.transform.position + (transform.rotation * new Vector3(0, -0.25F, 0.1F)), skullObj1.transform.rotation);
+					Instantiate(fireShot1, skullObj2.transform.position + (skullObj2.transform.rotation * new Vector3(0, -0.25F, 0.1F)), skullObj2.transform.rotation);
+					Instantiate(fireShot1, skullObj3.transform.position + (skullObj3.transform.rotation * new Vector3(0, -0.25F, 0.1F)), skullObj3.transform.rotation);
 				}
-				moveDir.x = (float)0;
-				moveDir.z = (float)0;
-				moveSpeed = (float)0.01F;
+				moveDir.x = 0;
+				moveDir.z = 0;
+				moveSpeed = 0.01F;
 				if (!charController.isGrounded)
 				{
-					moveDir.y = moveDir.y - (float)0.05F;
+					moveDir.y = moveDir.y - 0.05F;
 				}
 				else
 				{
-					moveDir.y = (float)0;
+					moveDir.y = 0;
 				}
-				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * (float)30));
-				attackTimer -= (((float)0.96F * Time.deltaTime) * (float)30);
+				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * 30));
+				attackTimer -= ((0.96F * Time.deltaTime) * 30);
 				if (attackTimer >= 0)
 				{
 				}
 				else
 				{
 					AIPhase = 0;
-					attackTimer = (float)10;
+					attackTimer = 10;
 					attackPhase = 0;
-					targetPos = transform.position + (transform.rotation * new Vector3((float)0, (float)0, (float)0.5F));
+					targetPos = transform.position + (transform.rotation * new Vector3(0, 0, 0.5F));
 					return;
 				}
 			}
@@ -707,54 +707,54 @@ public class scrGuardianSpider : MonoBehaviour
 				// and this runs before the decrement. The growl therefore plays once.
 				if (attackTimer == 50)
 				{
-					effectAudio.pitch = (float)0.6F;
-					effectAudio.volume = (float)0.3F;
+					effectAudio.pitch = 0.6F;
+					effectAudio.volume = 0.3F;
 					effectAudio.clip = sfx_growl4;
 					effectAudio.Play();
 				}
 				if (!(attackTimer <= 25))
 				{
-					targetPos = Vector3.Lerp(targetPos, playerPos, (float)Time.deltaTime * (float)1.5F);
+					targetPos = Vector3.Lerp(targetPos, playerPos, Time.deltaTime * 1.5F);
 					targetPos.y = transform.position.y;
 					transform.LookAt(targetPos);
 				}
-				moveDir.x = (float)0;
-				moveDir.z = (float)0;
+				moveDir.x = 0;
+				moveDir.z = 0;
 				if (!(attackTimer >= 25))
 				{
-					moveDir.z = (float)8;
+					moveDir.z = 8;
 					spiderGrab.tag = "weapon2";
 				}
 				if (!(attackTimer >= 15))
 				{
-					moveDir.z = (float)0;
+					moveDir.z = 0;
 					spiderGrab.tag = "Untagged";
 				}
 				if (!(attackTimer >= 25) && !(attackTimer <= 23))
 				{
-					audio.PlayOneShot(sfx_swish2, (float)0.5F);
-					attackTimer = (float)23;
+					audio.PlayOneShot(sfx_swish2, 0.5F);
+					attackTimer = 23;
 				}
-				moveSpeed = (float)0.01F;
+				moveSpeed = 0.01F;
 				if (!charController.isGrounded)
 				{
-					moveDir.y = moveDir.y - (float)0.05F;
+					moveDir.y = moveDir.y - 0.05F;
 				}
 				else
 				{
-					moveDir.y = (float)0;
+					moveDir.y = 0;
 				}
-				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * (float)30));
-				attackTimer -= (((float)0.96F * Time.deltaTime) * (float)30);
+				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * 30));
+				attackTimer -= ((0.96F * Time.deltaTime) * 30);
 				if (attackTimer >= 0)
 				{
 				}
 				else
 				{
 					AIPhase = 0;
-					attackTimer = (float)10;
+					attackTimer = 10;
 					attackPhase = 0;
-					targetPos = transform.position + (transform.rotation * new Vector3((float)0, (float)0, (float)0.5F));
+					targetPos = transform.position + (transform.rotation * new Vector3(0, 0, 0.5F));
 					return;
 				}
 			}
@@ -763,25 +763,25 @@ public class scrGuardianSpider : MonoBehaviour
 			// This phase ends at -2 rather than 0.
 			if (attackPhase == 5)
 			{
-				moveDir.x = (float)0;
-				moveDir.z = (float)0;
-				moveSpeed = (float)0.01F;
+				moveDir.x = 0;
+				moveDir.z = 0;
+				moveSpeed = 0.01F;
 				if (!charController.isGrounded)
 				{
-					moveDir.y = moveDir.y - (float)0.05F;
+					moveDir.y = moveDir.y - 0.05F;
 				}
 				else
 				{
-					moveDir.y = (float)0;
+					moveDir.y = 0;
 				}
-				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * (float)30));
+				charController.Move((((transform.TransformDirection(moveDir) * moveSpeed) * Time.deltaTime) * 30));
 				if (!(attackTimer >= 24) && playerChar.transform.parent == spiderGrab.transform)
 				{
-					attackTimer = (float)22;
-					((GameObject) ((GameObject) Instantiate(enemyHit2Prefab, playerChar.transform.position + new Vector3((float)0, (float)-0.1F, (float)0), transform.rotation))).transform.parent = playerChar.transform;
-					((GameObject) ((GameObject) Instantiate(enemyHit2Prefab, playerChar.transform.position + new Vector3((float)0, (float)-0.2F, (float)0), transform.rotation))).transform.parent = playerChar.transform;
-					((GameObject) ((GameObject) Instantiate(enemyHit2Prefab, playerChar.transform.position, transform.rotation))).transform.parent = playerChar.transform;
-					((scrCrusader) playerChar.GetComponent(typeof(scrCrusader))).GetHurt((float)0.31F, (Transform) transform, (int) 2, (bool) false);
+					attackTimer = 22;
+					((GameObject) Instantiate(enemyHit2Prefab, playerChar.transform.position + new Vector3(0, -0.1F, 0), transform.rotation)).transform.parent = playerChar.transform;
+					((GameObject) Instantiate(enemyHit2Prefab, playerChar.transform.position + new Vector3(0, -0.2F, 0), transform.rotation)).transform.parent = playerChar.transform;
+					((GameObject) Instantiate(enemyHit2Prefab, playerChar.transform.position, transform.rotation)).transform.parent = playerChar.transform;
+					((scrCrusader) playerChar.GetComponent(typeof(scrCrusader))).GetHurt(0.31F, transform, 2, false);
 					// The player must be unparented before the rotation is set. Otherwise the
 					// angles would be local to the grab object.
 					playerChar.transform.parent = null;
@@ -793,16 +793,16 @@ public class scrGuardianSpider : MonoBehaviour
 					nv.y = sr;
 					playerChar.transform.localEulerAngles = nv;
 				}
-				attackTimer -= (((float)1.2F * Time.deltaTime) * (float)30);
+				attackTimer -= ((1.2F * Time.deltaTime) * 30);
 				if (attackTimer >= -2)
 				{
 				}
 				else
 				{
 					AIPhase = 0;
-					attackTimer = (float)8;
+					attackTimer = 8;
 					attackPhase = 0;
-					targetPos = transform.position + (transform.rotation * new Vector3((float)0, (float)0, (float)0.5F));
+					targetPos = transform.position + (transform.rotation * new Vector3(0, 0, 0.5F));
 				}
 			}
 		}
@@ -815,7 +815,7 @@ public class scrGuardianSpider : MonoBehaviour
 	{
 		AIPhase = 0;
 		attackPhase = 0;
-		attackTimer = (float)10;
+		attackTimer = 10;
 	}
 	
 	/// <summary>
@@ -829,9 +829,9 @@ public class scrGuardianSpider : MonoBehaviour
 		for (; i < tr.Length; i++)
 		{
 			Transform child = (Transform) tr[i];
-			if ((bool) child.GetComponent(typeof(ParticleSystem)))
+			if (child.GetComponent(typeof(ParticleSystem)))
 			{
-				((GameObject) ((GameObject) Instantiate(glowEyeSparkle1, child.position, child.rotation))).transform.parent = child;
+				((GameObject) Instantiate(glowEyeSparkle1, child.position, child.rotation)).transform.parent = child;
 			}
 		}
 		int j = 0;
@@ -839,9 +839,9 @@ public class scrGuardianSpider : MonoBehaviour
 		for (; j < tr2.Length; j++)
 		{
 			Transform child2 = (Transform) tr2[j];
-			if ((bool) child2.GetComponent(typeof(ParticleSystem)))
+			if (child2.GetComponent(typeof(ParticleSystem)))
 			{
-				((GameObject) ((GameObject) Instantiate(glowEyeSparkle1, child2.position, child2.rotation))).transform.parent = child2;
+				((GameObject) Instantiate(glowEyeSparkle1, child2.position, child2.rotation)).transform.parent = child2;
 			}
 		}
 	}
@@ -857,11 +857,11 @@ public class scrGuardianSpider : MonoBehaviour
 		{
 			AIPhase = 1;
 			attackPhase = 5;
-			attackTimer = (float)50;
+			attackTimer = 50;
 			spiderGrab.tag = "Untagged";
 			playerChar.transform.parent = spiderGrab.transform;
-			playerChar.transform.localEulerAngles = new Vector3((float)0, (float)90, (float)90);
-			playerChar.transform.localPosition = new Vector3((float)-0.3F, (float)0, (float)0);
+			playerChar.transform.localEulerAngles = new Vector3(0, 90, 90);
+			playerChar.transform.localPosition = new Vector3(-0.3F, 0, 0);
 		}
 	}
 	
@@ -873,7 +873,7 @@ public class scrGuardianSpider : MonoBehaviour
 	{
 		AIPhase = 0;
 		attackPhase = 2;
-		attackTimer = (float)40;
+		attackTimer = 40;
 	}
 	
 	public virtual void Animate()
@@ -896,7 +896,7 @@ public class scrGuardianSpider : MonoBehaviour
 			if (AIPhase == -1 && attackPhase == -1)
 			{
 				animation.CrossFade("Attack2");
-				animation["Attack2"].speed = (float)0.2F;
+				animation["Attack2"].speed = 0.2F;
 			}
 			if (AIPhase == 0)
 			{
@@ -950,7 +950,7 @@ public class scrGuardianSpider : MonoBehaviour
 			if (AIPhase == -1 && attackPhase == -1)
 			{
 				animation.CrossFade("Attack2Spider");
-				animation["Attack2Spider"].speed = (float)0.2F;
+				animation["Attack2Spider"].speed = 0.2F;
 			}
 			if (AIPhase == 0)
 			{
@@ -1012,15 +1012,15 @@ public class scrGuardianSpider : MonoBehaviour
 		// type plays the sound and spawns the dust itself.
 		if (guardianSpiderType == 1)
 		{
-			((scrGuardianSpider) ((Component) transform.parent).GetComponent(typeof(scrGuardianSpider))).PlayStepSound();
+			((scrGuardianSpider) transform.parent.GetComponent(typeof(scrGuardianSpider))).PlayStepSound();
 		}
 		else
 		{
 			stepAudio.clip = sfx_thud2;
-			stepAudio.pitch = (float)Random.Range((float)0.7F, (float)0.9F);
-			stepAudio.volume = (float)0.6F;
+			stepAudio.pitch = Random.Range(0.7F, 0.9F);
+			stepAudio.volume = 0.6F;
 			stepAudio.Play();
-			Instantiate(dustStrike1, transform.position + (transform.rotation * new Vector3((float)0, (float)-1.2F, (float)0.3F)), transform.rotation);
+			Instantiate(dustStrike1, transform.position + (transform.rotation * new Vector3(0, -1.2F, 0.3F)), transform.rotation);
 		}
 	}
 	
@@ -1029,9 +1029,9 @@ public class scrGuardianSpider : MonoBehaviour
 		// Counts only the player's halberd, when the hit cooldown is exactly 0 and the enemy is
 		// alive. Damage depends on the equipped weapon value and is multiplied by the player's
 		// powMod.
-		if (((Component) other).tag == "weapon" && ((Object) ((Component) other).gameObject).name == "aHalberd1" && hurtTimer == 0 && AIPhase != -1)
+		if (other.tag == "weapon" && ((Object) other.gameObject).name == "aHalberd1" && hurtTimer == 0 && AIPhase != -1)
 		{
-			float em = (float) ((scrCrusader) playerChar.GetComponent(typeof(scrCrusader))).powMod;
+			float em = ((scrCrusader) playerChar.GetComponent(typeof(scrCrusader))).powMod;
 			if (((scrCrusader) playerChar.GetComponent(typeof(scrCrusader))).weaponEquip == 2)
 			{
 				hitPoints -= 90 * em;
@@ -1054,17 +1054,17 @@ public class scrGuardianSpider : MonoBehaviour
 			}
 			// Ten 30 fps frames of cooldown stop one swing from hitting again while it stays
 			// inside the trigger.
-			hurtTimer = (float)10;
-			GameObject go = (GameObject) ((GameObject) Instantiate(enemyHit2Prefab, ((Component) other).transform.position, ((Component) other).transform.rotation));
-			go.transform.parent = ((Component) other).transform;
+			hurtTimer = 10;
+			GameObject go = (GameObject) Instantiate(enemyHit2Prefab, other.transform.position, other.transform.rotation);
+			go.transform.parent = other.transform;
 			// The hit effect is parented to the weapon, so it moves with the weapon.
-			go.transform.localPosition = new Vector3((float)0, (float)0.05F, (float)0);
+			go.transform.localPosition = new Vector3(0, 0.05F, 0);
 		}
-		if (((Component) other).tag == "attackTorch" && hurtTimer == 0 && AIPhase != -1 && attackPhase != -1)
+		if (other.tag == "attackTorch" && hurtTimer == 0 && AIPhase != -1 && attackPhase != -1)
 		{
 			// A torch hit causes a backdash only when nothing blocks the line one unit behind the
 			// enemy. This keeps it from backing into a wall.
-			if (!Physics.Linecast(transform.position, transform.position + (transform.rotation * new Vector3((float)0, (float)0, (float)-1))))
+			if (!Physics.Linecast(transform.position, transform.position + (transform.rotation * new Vector3(0, 0, -1))))
 			{
 				guardianPawL.tag = "Untagged";
 				guardianPawR.tag = "Untagged";
@@ -1073,15 +1073,15 @@ public class scrGuardianSpider : MonoBehaviour
 				if (playerChar.transform.parent == spiderGrab.transform)
 				{
 					playerChar.transform.parent = null;
-					playerChar.transform.rotation = Quaternion.Euler((float)0, transform.eulerAngles.y + 180, (float)0);
+					playerChar.transform.rotation = Quaternion.Euler(0, transform.eulerAngles.y + 180, 0);
 				}
 				Backdash();
 			}
 			hitPoints -= 10;
-			hurtTimer = (float)10;
-			GameObject go2 = (GameObject) ((GameObject) Instantiate(enemyHitFire1Prefab, ((Component) other).transform.position, ((Component) other).transform.rotation));
-			go2.transform.parent = ((Component) other).transform;
-			go2.transform.localPosition = new Vector3((float)0, (float)0.1F, (float)0);
+			hurtTimer = 10;
+			GameObject go2 = (GameObject) Instantiate(enemyHitFire1Prefab, other.transform.position, other.transform.rotation);
+			go2.transform.parent = other.transform;
+			go2.transform.localPosition = new Vector3(0, 0.1F, 0);
 		}
 	}
 }
