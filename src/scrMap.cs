@@ -136,17 +136,17 @@ public class scrMap : UnityEngine.MonoBehaviour
 		
 		// mapHigh and mapLow are overwritten here with the selected room's own range. This
 		// replaces any range that DoMap widened.
-		mapHigh = ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapHigh;
-		mapLow = ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapLow;
+		mapHigh = ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapHigh;
+		mapLow = ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapLow;
 		
 		currentFloor++;
 		if (currentFloor > mapHigh)
 		{
 			currentFloor = mapLow;
 		}
-		((scrMapFloor)(object)floorObj.GetComponent(typeof(scrMapFloor))).currentFloor = currentFloor;				
-		((scrMapFloor)(object)floorObj.GetComponent(typeof(scrMapFloor)))
-			.UpdateFloor(((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapObjInt);
+		((scrMapFloor)floorObj.GetComponent(typeof(scrMapFloor))).currentFloor = currentFloor;				
+		((scrMapFloor)floorObj.GetComponent(typeof(scrMapFloor)))
+			.UpdateFloor(((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapObjInt);
 	}
 	
 	/// <summary>
@@ -160,100 +160,100 @@ public class scrMap : UnityEngine.MonoBehaviour
 		
 		// The neighbour reference is tested before its component is read. A missing neighbour
 		// therefore leaves the selection where it is.
-		if (dir == 1 && ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapN 
-			&& ((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapN
+		if (dir == 1 && ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapN 
+			&& ((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapN
 				.GetComponent(typeof(scrMapTrigger))).hasChecked)
 				{
-					mapSelected = ((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapN
+					mapSelected = ((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapN
 						.GetComponent(typeof(scrMapTrigger))).mapID;
-					mapSelectedObj = ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapN;
+					mapSelectedObj = ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapN;
 				}					
-		if (dir == 2 && ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapE
-			&& ((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapE
+		if (dir == 2 && ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapE
+			&& ((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapE
 				.GetComponent(typeof(scrMapTrigger))).hasChecked)
 				{
-					mapSelected = ((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapE
+					mapSelected = ((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapE
 						.GetComponent(typeof(scrMapTrigger))).mapID;
-					mapSelectedObj = ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapE;
+					mapSelectedObj = ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapE;
 				}	
-		if (dir == 3 && ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapW
-			&& ((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapW
+		if (dir == 3 && ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapW
+			&& ((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapW
 				.GetComponent(typeof(scrMapTrigger))).hasChecked)
 				{
-					mapSelected = ((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapW
+					mapSelected = ((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapW
 						.GetComponent(typeof(scrMapTrigger))).mapID;
-					mapSelectedObj = ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapW;
+					mapSelectedObj = ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapW;
 				}		
-		if (dir == 4 && ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapS
-			&& ((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapS
+		if (dir == 4 && ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapS
+			&& ((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapS
 				.GetComponent(typeof(scrMapTrigger))).hasChecked)
 				{
-					mapSelected = ((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapS
+					mapSelected = ((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapS
 						.GetComponent(typeof(scrMapTrigger))).mapID;
-					mapSelectedObj = ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapS;
+					mapSelectedObj = ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapS;
 				}	
 		// Up and down first try the immediate neighbour. Only from room (2,4) going up, or room
 		// (2,8) going down, is the room two steps away tried when the nearer one is unvisited.
-		if (dir == 5 && ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapU)
+		if (dir == 5 && ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapU)
 		{
-			if (((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapU
+			if (((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapU
 				.GetComponent(typeof(scrMapTrigger))).hasChecked)
 				{
-					mapSelected = ((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapU
+					mapSelected = ((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapU
 						.GetComponent(typeof(scrMapTrigger))).mapID;
-					mapSelectedObj = ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapU;
+					mapSelectedObj = ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapU;
 				}			
 			else if (mapSelected == new UnityEngine.Vector2 (2, 4)
-			&& ((scrMapTrigger)(object)((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger)))
+			&& ((scrMapTrigger)((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger)))
 				.mapU.GetComponent(typeof(scrMapTrigger))).mapU.GetComponent(typeof(scrMapTrigger))).hasChecked)
 				{
-					mapSelected = ((scrMapTrigger)(object)((scrMapTrigger)(object)((scrMapTrigger)(object)
+					mapSelected = ((scrMapTrigger)((scrMapTrigger)((scrMapTrigger)
 						mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapU.GetComponent(typeof(scrMapTrigger))).mapU
 						.GetComponent(typeof(scrMapTrigger))).mapID;
-					mapSelectedObj = ((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger)))
+					mapSelectedObj = ((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger)))
 						.mapU.GetComponent(typeof(scrMapTrigger))).mapU;
 				}		
 		}
-		if (dir == 6 && ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapD)
+		if (dir == 6 && ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapD)
 		{
-			if (((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapD
+			if (((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapD
 				.GetComponent(typeof(scrMapTrigger))).hasChecked)
 				{
-					mapSelected = ((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapD
+					mapSelected = ((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapD
 						.GetComponent(typeof(scrMapTrigger))).mapID;
-					mapSelectedObj = ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapD;
+					mapSelectedObj = ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapD;
 				}
 			else if (mapSelected == new UnityEngine.Vector2 (2, 8)
-			&& ((scrMapTrigger)(object)((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger)))
+			&& ((scrMapTrigger)((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger)))
 				.mapD.GetComponent(typeof(scrMapTrigger))).mapD.GetComponent(typeof(scrMapTrigger))).hasChecked)
 				{
-					mapSelected = ((scrMapTrigger)(object)((scrMapTrigger)(object)((scrMapTrigger)(object)
+					mapSelected = ((scrMapTrigger)((scrMapTrigger)((scrMapTrigger)
 						mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapD.GetComponent(typeof(scrMapTrigger))).mapD
 						.GetComponent(typeof(scrMapTrigger))).mapID;
-					mapSelectedObj = ((scrMapTrigger)(object)((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger)))
+					mapSelectedObj = ((scrMapTrigger)((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger)))
 						.mapD.GetComponent(typeof(scrMapTrigger))).mapD;
 				}		
 		}
 		
 		// Update the map
-		((scrMapCam)(object)mapCam.GetComponent(typeof(scrMapCam))).mapCenterObj = mapSelectedObj;
+		((scrMapCam)mapCam.GetComponent(typeof(scrMapCam))).mapCenterObj = mapSelectedObj;
 		// Clamps the viewed floor into the newly selected room's range. For example, floor 5 on a
 		// room with range 1 to 3 becomes 3.
-		if (currentFloor > ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapHigh)
+		if (currentFloor > ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapHigh)
 		{
-			currentFloor = ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapHigh;
+			currentFloor = ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapHigh;
 		}
-		if (currentFloor < ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapLow)
+		if (currentFloor < ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapLow)
 		{
-			currentFloor = ((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapLow;
+			currentFloor = ((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapLow;
 		}
-		((scrMapFloor)(object)floorObj.GetComponent(typeof(scrMapFloor))).currentFloor = currentFloor;				
-		((scrMapFloor)(object)floorObj.GetComponent(typeof(scrMapFloor)))
-			.UpdateFloor(((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapObjInt);
+		((scrMapFloor)floorObj.GetComponent(typeof(scrMapFloor))).currentFloor = currentFloor;				
+		((scrMapFloor)floorObj.GetComponent(typeof(scrMapFloor)))
+			.UpdateFloor(((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapObjInt);
 		
 		// The marker is more opaque (0.65) when the player stands in the selected room and faint
 		// (0.25) when another room is selected.
-		if (((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).isInside)
+		if (((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).isInside)
 		{
 			UnityEngine.Color playerColor = playerObj.renderer.materials[0].color;
 			playerColor.a = 0.65f;
@@ -309,15 +309,15 @@ public class scrMap : UnityEngine.MonoBehaviour
 		// throws.
 		for (i = 0; i < mapTriggerArray.Length; i++)
 		{
-			if (((scrMapTrigger)(object)mapTriggerArray[i].GetComponent(typeof(scrMapTrigger))).isInside)
+			if (((scrMapTrigger)mapTriggerArray[i].GetComponent(typeof(scrMapTrigger))).isInside)
 			{
 				mapSelectedObj = mapTriggerArray[i];
-				mapSelected = ((scrMapTrigger)(object)mapTriggerArray[i].GetComponent(typeof(scrMapTrigger))).mapID;
+				mapSelected = ((scrMapTrigger)mapTriggerArray[i].GetComponent(typeof(scrMapTrigger))).mapID;
 			}
 		}	
 		
 		// Same marker fade as SelectMap, except the outside alpha here is 0.3 rather than 0.25.
-		if (((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).isInside)
+		if (((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).isInside)
 		{
 			UnityEngine.Color playerColor = playerObj.renderer.materials[0].color;
 			playerColor.a = 0.65f;
@@ -331,11 +331,11 @@ public class scrMap : UnityEngine.MonoBehaviour
 		}
 		
 		// Update the map
-		((scrMapCam)(object)mapCam.GetComponent(typeof(scrMapCam))).camType = 0;
-		((scrMapCam)(object)mapCam.GetComponent(typeof(scrMapCam))).mapCenterObj = mapSelectedObj;
-		((scrMapFloor)(object)floorObj.GetComponent(typeof(scrMapFloor))).currentFloor = currentFloor;				
-		((scrMapFloor)(object)floorObj.GetComponent(typeof(scrMapFloor)))
-			.UpdateFloor(((scrMapTrigger)(object)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapObjInt);
+		((scrMapCam)mapCam.GetComponent(typeof(scrMapCam))).camType = 0;
+		((scrMapCam)mapCam.GetComponent(typeof(scrMapCam))).mapCenterObj = mapSelectedObj;
+		((scrMapFloor)floorObj.GetComponent(typeof(scrMapFloor))).currentFloor = currentFloor;				
+		((scrMapFloor)floorObj.GetComponent(typeof(scrMapFloor)))
+			.UpdateFloor(((scrMapTrigger)mapSelectedObj.GetComponent(typeof(scrMapTrigger))).mapObjInt);
 	}
 	
 	/// <summary>
@@ -354,34 +354,34 @@ public class scrMap : UnityEngine.MonoBehaviour
 	{
 		bool[] mapArray = new bool[30];
 				
-		if (mapObj1)	mapArray[0] = ((scrMapTrigger)(object)mapObj1.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj2)	mapArray[1] = ((scrMapTrigger)(object)mapObj2.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj3)	mapArray[2] = ((scrMapTrigger)(object)mapObj3.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj4)	mapArray[3] = ((scrMapTrigger)(object)mapObj4.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj5)	mapArray[4] = ((scrMapTrigger)(object)mapObj5.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj6)	mapArray[5] = ((scrMapTrigger)(object)mapObj6.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj7)	mapArray[6] = ((scrMapTrigger)(object)mapObj7.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj8)	mapArray[7] = ((scrMapTrigger)(object)mapObj8.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj9)	mapArray[8] = ((scrMapTrigger)(object)mapObj9.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj10)	mapArray[9] = ((scrMapTrigger)(object)mapObj10.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj11)	mapArray[10] = ((scrMapTrigger)(object)mapObj11.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj12)	mapArray[11] = ((scrMapTrigger)(object)mapObj12.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj13)	mapArray[12] = ((scrMapTrigger)(object)mapObj13.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj14)	mapArray[13] = ((scrMapTrigger)(object)mapObj14.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj15)	mapArray[14] = ((scrMapTrigger)(object)mapObj15.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj16)	mapArray[15] = ((scrMapTrigger)(object)mapObj16.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj17)	mapArray[16] = ((scrMapTrigger)(object)mapObj17.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj18)	mapArray[17] = ((scrMapTrigger)(object)mapObj18.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj19)	mapArray[18] = ((scrMapTrigger)(object)mapObj19.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj20)	mapArray[19] = ((scrMapTrigger)(object)mapObj20.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj21)	mapArray[20] = ((scrMapTrigger)(object)mapObj21.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj22)	mapArray[21] = ((scrMapTrigger)(object)mapObj22.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj23)	mapArray[22] = ((scrMapTrigger)(object)mapObj23.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj24)	mapArray[23] = ((scrMapTrigger)(object)mapObj24.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj25)	mapArray[24] = ((scrMapTrigger)(object)mapObj25.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj26)	mapArray[25] = ((scrMapTrigger)(object)mapObj26.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj27)	mapArray[26] = ((scrMapTrigger)(object)mapObj27.GetComponent(typeof(scrMapTrigger))).hasChecked;
-		if (mapObj28)	mapArray[27] = ((scrMapTrigger)(object)mapObj28.GetComponent(typeof(scrMapTrigger))).hasChecked;				
+		if (mapObj1)	mapArray[0] = ((scrMapTrigger)mapObj1.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj2)	mapArray[1] = ((scrMapTrigger)mapObj2.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj3)	mapArray[2] = ((scrMapTrigger)mapObj3.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj4)	mapArray[3] = ((scrMapTrigger)mapObj4.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj5)	mapArray[4] = ((scrMapTrigger)mapObj5.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj6)	mapArray[5] = ((scrMapTrigger)mapObj6.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj7)	mapArray[6] = ((scrMapTrigger)mapObj7.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj8)	mapArray[7] = ((scrMapTrigger)mapObj8.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj9)	mapArray[8] = ((scrMapTrigger)mapObj9.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj10)	mapArray[9] = ((scrMapTrigger)mapObj10.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj11)	mapArray[10] = ((scrMapTrigger)mapObj11.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj12)	mapArray[11] = ((scrMapTrigger)mapObj12.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj13)	mapArray[12] = ((scrMapTrigger)mapObj13.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj14)	mapArray[13] = ((scrMapTrigger)mapObj14.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj15)	mapArray[14] = ((scrMapTrigger)mapObj15.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj16)	mapArray[15] = ((scrMapTrigger)mapObj16.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj17)	mapArray[16] = ((scrMapTrigger)mapObj17.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj18)	mapArray[17] = ((scrMapTrigger)mapObj18.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj19)	mapArray[18] = ((scrMapTrigger)mapObj19.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj20)	mapArray[19] = ((scrMapTrigger)mapObj20.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj21)	mapArray[20] = ((scrMapTrigger)mapObj21.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj22)	mapArray[21] = ((scrMapTrigger)mapObj22.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj23)	mapArray[22] = ((scrMapTrigger)mapObj23.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj24)	mapArray[23] = ((scrMapTrigger)mapObj24.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj25)	mapArray[24] = ((scrMapTrigger)mapObj25.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj26)	mapArray[25] = ((scrMapTrigger)mapObj26.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj27)	mapArray[26] = ((scrMapTrigger)mapObj27.GetComponent(typeof(scrMapTrigger))).hasChecked;
+		if (mapObj28)	mapArray[27] = ((scrMapTrigger)mapObj28.GetComponent(typeof(scrMapTrigger))).hasChecked;				
 		
 		return mapArray;
 	}
@@ -394,48 +394,48 @@ public class scrMap : UnityEngine.MonoBehaviour
 	{
 		// Open the map up
 		
-		if (mapObj1)	((scrMapTrigger)(object)mapObj1.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[0]);
-		if (mapObj2)	((scrMapTrigger)(object)mapObj2.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[1]);
-		if (mapObj3)	((scrMapTrigger)(object)mapObj3.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[2]);
-		if (mapObj4)	((scrMapTrigger)(object)mapObj4.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[3]);
-		if (mapObj5)	((scrMapTrigger)(object)mapObj5.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[4]);
-		if (mapObj6)	((scrMapTrigger)(object)mapObj6.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[5]);
-		if (mapObj7)	((scrMapTrigger)(object)mapObj7.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[6]);
-		if (mapObj8)	((scrMapTrigger)(object)mapObj8.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[7]);
-		if (mapObj9)	((scrMapTrigger)(object)mapObj9.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[8]);
-		if (mapObj10)	((scrMapTrigger)(object)mapObj10.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[9]);
-		if (mapObj11)	((scrMapTrigger)(object)mapObj11.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[10]);
-		if (mapObj12)	((scrMapTrigger)(object)mapObj12.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[11]);
-		if (mapObj13)	((scrMapTrigger)(object)mapObj13.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[12]);
-		if (mapObj14)	((scrMapTrigger)(object)mapObj14.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[13]);
-		if (mapObj15)	((scrMapTrigger)(object)mapObj15.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[14]);
-		if (mapObj16)	((scrMapTrigger)(object)mapObj16.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[15]);
-		if (mapObj17)	((scrMapTrigger)(object)mapObj17.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[16]);
-		if (mapObj18)	((scrMapTrigger)(object)mapObj18.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[17]);
-		if (mapObj19)	((scrMapTrigger)(object)mapObj19.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[18]);
-		if (mapObj20)	((scrMapTrigger)(object)mapObj20.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[19]);
-		if (mapObj21)	((scrMapTrigger)(object)mapObj21.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[20]);
-		if (mapObj22)	((scrMapTrigger)(object)mapObj22.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[21]);
-		if (mapObj23)	((scrMapTrigger)(object)mapObj23.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[22]);
-		if (mapObj24)	((scrMapTrigger)(object)mapObj24.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[23]);
-		if (mapObj25)	((scrMapTrigger)(object)mapObj25.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[24]);
-		if (mapObj26)	((scrMapTrigger)(object)mapObj26.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[25]);
-		if (mapObj27)	((scrMapTrigger)(object)mapObj27.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[26]);
-		if (mapObj28)	((scrMapTrigger)(object)mapObj28.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[27]);				
+		if (mapObj1)	((scrMapTrigger)mapObj1.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[0]);
+		if (mapObj2)	((scrMapTrigger)mapObj2.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[1]);
+		if (mapObj3)	((scrMapTrigger)mapObj3.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[2]);
+		if (mapObj4)	((scrMapTrigger)mapObj4.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[3]);
+		if (mapObj5)	((scrMapTrigger)mapObj5.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[4]);
+		if (mapObj6)	((scrMapTrigger)mapObj6.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[5]);
+		if (mapObj7)	((scrMapTrigger)mapObj7.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[6]);
+		if (mapObj8)	((scrMapTrigger)mapObj8.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[7]);
+		if (mapObj9)	((scrMapTrigger)mapObj9.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[8]);
+		if (mapObj10)	((scrMapTrigger)mapObj10.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[9]);
+		if (mapObj11)	((scrMapTrigger)mapObj11.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[10]);
+		if (mapObj12)	((scrMapTrigger)mapObj12.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[11]);
+		if (mapObj13)	((scrMapTrigger)mapObj13.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[12]);
+		if (mapObj14)	((scrMapTrigger)mapObj14.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[13]);
+		if (mapObj15)	((scrMapTrigger)mapObj15.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[14]);
+		if (mapObj16)	((scrMapTrigger)mapObj16.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[15]);
+		if (mapObj17)	((scrMapTrigger)mapObj17.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[16]);
+		if (mapObj18)	((scrMapTrigger)mapObj18.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[17]);
+		if (mapObj19)	((scrMapTrigger)mapObj19.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[18]);
+		if (mapObj20)	((scrMapTrigger)mapObj20.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[19]);
+		if (mapObj21)	((scrMapTrigger)mapObj21.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[20]);
+		if (mapObj22)	((scrMapTrigger)mapObj22.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[21]);
+		if (mapObj23)	((scrMapTrigger)mapObj23.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[22]);
+		if (mapObj24)	((scrMapTrigger)mapObj24.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[23]);
+		if (mapObj25)	((scrMapTrigger)mapObj25.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[24]);
+		if (mapObj26)	((scrMapTrigger)mapObj26.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[25]);
+		if (mapObj27)	((scrMapTrigger)mapObj27.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[26]);
+		if (mapObj28)	((scrMapTrigger)mapObj28.GetComponent(typeof(scrMapTrigger))).UpdateMap(mapArray[27]);				
 		
 		// Update the map openings on the floors
-		if (mapObj5 && ((scrMapTrigger)(object)mapObj5.GetComponent(typeof(scrMapTrigger))).hasChecked)
+		if (mapObj5 && ((scrMapTrigger)mapObj5.GetComponent(typeof(scrMapTrigger))).hasChecked)
 		{
 			if (mapHigh < 3)		mapHigh = 3;
 			if (mapLow > 2)			mapLow = 2;
 		}
-		if (mapObj7 && ((scrMapTrigger)(object)mapObj7.GetComponent(typeof(scrMapTrigger))).hasChecked
+		if (mapObj7 && ((scrMapTrigger)mapObj7.GetComponent(typeof(scrMapTrigger))).hasChecked
 			&& mapHigh < 4)		mapHigh = 4;
-		if (mapObj9 && ((scrMapTrigger)(object)mapObj9.GetComponent(typeof(scrMapTrigger))).hasChecked
+		if (mapObj9 && ((scrMapTrigger)mapObj9.GetComponent(typeof(scrMapTrigger))).hasChecked
 			&& mapLow > 1)		mapLow = 1;	
-		if (mapObj15 && ((scrMapTrigger)(object)mapObj15.GetComponent(typeof(scrMapTrigger))).hasChecked
+		if (mapObj15 && ((scrMapTrigger)mapObj15.GetComponent(typeof(scrMapTrigger))).hasChecked
 			&& mapHigh < 5)		mapHigh = 5;	
-		if (mapObj16 && ((scrMapTrigger)(object)mapObj16.GetComponent(typeof(scrMapTrigger))).hasChecked
+		if (mapObj16 && ((scrMapTrigger)mapObj16.GetComponent(typeof(scrMapTrigger))).hasChecked
 			&& mapHigh < 6)		mapHigh = 6;	
 	}
 	

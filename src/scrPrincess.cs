@@ -149,7 +149,7 @@ public class scrPrincess : MonoBehaviour
         {
             Component client = GameObject.Find("MalebolgiaClient").GetComponent("MalebolgiaClient");
             UnityScript.Lang.UnityRuntimeServices.Invoke(
-                (object)client,
+                client,
                 "ForceAchievement",
                 new object[] { 1 },
                 typeof (MonoBehaviour));

@@ -424,9 +424,9 @@ public class scrSave : MonoBehaviour
             // dropped whatever they are.
             cleanString = sourceString.Substring(1, UnityScript.Lang.Extensions.get_length(sourceString) - 2);
             sourceArray = (UnityScript.Lang.Array)(System.Array)cleanString.Split(((char[])(new char[]{(char)","[0]})));
-            resultVector.x = (float)RuntimeServices.UnboxSingle(UnityRuntimeServices.Invoke(typeof(UnityBuiltins), "parseFloat", new object[] {(object)sourceArray[0]}, typeof(MonoBehaviour)));
-            resultVector.y = (float)RuntimeServices.UnboxSingle(UnityRuntimeServices.Invoke(typeof(UnityBuiltins), "parseFloat", new object[] {(object)sourceArray[1]}, typeof(MonoBehaviour)));
-            resultVector.z = (float)RuntimeServices.UnboxSingle(UnityRuntimeServices.Invoke(typeof(UnityBuiltins), "parseFloat", new object[] {(object)sourceArray[2]}, typeof(MonoBehaviour)));
+            resultVector.x = (float)RuntimeServices.UnboxSingle(UnityRuntimeServices.Invoke(typeof(UnityBuiltins), "parseFloat", new object[] {sourceArray[0]}, typeof(MonoBehaviour)));
+            resultVector.y = (float)RuntimeServices.UnboxSingle(UnityRuntimeServices.Invoke(typeof(UnityBuiltins), "parseFloat", new object[] {sourceArray[1]}, typeof(MonoBehaviour)));
+            resultVector.z = (float)RuntimeServices.UnboxSingle(UnityRuntimeServices.Invoke(typeof(UnityBuiltins), "parseFloat", new object[] {sourceArray[2]}, typeof(MonoBehaviour)));
             result = (Vector3)resultVector;
         }
         return result;
