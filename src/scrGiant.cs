@@ -40,11 +40,10 @@ public class scrGiant : MonoBehaviour {
         // Starts the facing target one unit ahead, so the first Lerp toward the player does not
         // snap the rotation.
         targetPos = transform.position + transform.rotation * new Vector3(0, 0, 1);
-        var natural = ((Component)transform.Find("theGiant1")).renderer.materials[0].color;
-        float num;
+        Color natural = transform.Find("theGiant1").renderer.materials[0].color;
         // Starts the body fully transparent. WakeUp restores alpha to 1.
-        natural.a = num = 0;
-        ((Component)transform.Find("theGiant1")).renderer.materials[0].color = natural;
+        natural.a = 0;
+        transform.Find("theGiant1").renderer.materials[0].color = natural;
         // eyes.active doubles as the "already awake" flag checked in WakeUp.
         eyes.active = false;
     }
@@ -145,13 +144,11 @@ public class scrGiant : MonoBehaviour {
         if (!eyes.active) {
             eyes.active = true;
             Sparkle();
-            int a;
-            var natural = ((Component)transform.Find("theGiant1")).renderer.materials[0].color;
-            float num;
-            natural.a = num = a = 1;
-            ((Component)transform.Find("theGiant1")).renderer.materials[0].color = natural;
-            ((Component)transform.Find("Armature/Master/Spine1/Spine2/Leg1.l/Leg2.l/GiantLegL")).tag = "enemy";
-            ((Component)transform.Find("Armature/Master/Spine1/Spine2/Leg1.r/Leg2.r/GiantLegR")).tag = "enemy";
+            Color natural = transform.Find("theGiant1").renderer.materials[0].color;
+            natural.a = 1;
+            transform.Find("theGiant1").renderer.materials[0].color = natural;
+            transform.Find("Armature/Master/Spine1/Spine2/Leg1.l/Leg2.l/GiantLegL").tag = "enemy";
+            transform.Find("Armature/Master/Spine1/Spine2/Leg1.r/Leg2.r/GiantLegR").tag = "enemy";
             gameObject.tag = "enemy";
             if (doWait)
                 yield return new WaitForSeconds( 2.2f );
@@ -178,17 +175,13 @@ public class scrGiant : MonoBehaviour {
             // Fades both materials by 0.3 alpha per second, so full opacity takes about 3.3 s.
             // When alpha reaches 0 the giant and its parent are destroyed and the player's
             // torchHealth is refilled.
-            if ((double)rendObj1.renderer.materials[0].color.a > 0.0) {
-                float num = rendObj1.renderer.materials[0].color.a - 0.01f * Time.deltaTime * 30;
-                var color1 = rendObj1.renderer.materials[0].color;
-                float num1;
-                color1.a = num1 = num;
-                Color color2 = rendObj1.renderer.materials[0].color = color1;
-                float a = rendObj1.renderer.materials[1].color.a - 0.01f * Time.deltaTime * 30;
-                Color color3 = rendObj1.renderer.materials[1].color;
-                float num2;
-                color3.a = num2 = a;
-                Color color4 = rendObj1.renderer.materials[1].color = color3;
+            if (rendObj1.renderer.materials[0].color.a > 0) {
+                Color color1 = rendObj1.renderer.materials[0].color;
+                color1.a -= 0.01f * Time.deltaTime * 30;
+                rendObj1.renderer.materials[0].color = color1;
+                Color color2 = rendObj1.renderer.materials[1].color;
+                color2.a -= 0.01f * Time.deltaTime * 30;
+                rendObj1.renderer.materials[1].color = color2;
             } else {
                 // Destroy takes effect at the end of the frame, so the lines after it still run.
                 Destroy(gameObject);
@@ -246,12 +239,12 @@ public class scrGiant : MonoBehaviour {
                 if (hitPoints <= 300)
                     attackTimer -= 0.7f * Time.deltaTime * 30;
                 if ((double)Vector3.Distance(transform.position, playerPos) < 1.60000002384186 &&
-                    (double)attackTimer < 0) {
+                    attackTimer < 0) {
                     // Floor of Range(0, 2.7) gives 0 or 1 about 37% of the time each and 2 about
                     // 26% of the time. Which attack each value starts depends on whether hitPoints
                     // is above 300.
                     float num = Mathf.Floor(Random.Range(0, 2.7f));
-                    if ((double)num == 0 && (double)hitPoints > 300) {
+                    if (num == 0 && hitPoints > 300) {
                         AIPhase = 1;
                         attackPhase = 0;
                         attackTimer = 50;
@@ -267,7 +260,7 @@ public class scrGiant : MonoBehaviour {
                         return;
                     }
 
-                    if ((double)num == 1 && (double)hitPoints > 300) {
+                    if (num == 1 && hitPoints > 300) {
                         AIPhase = 1;
                         attackPhase = 1;
                         attackTimer = 50;
@@ -281,7 +274,7 @@ public class scrGiant : MonoBehaviour {
                         return;
                     }
 
-                    if ((double)num == 0 && (double)hitPoints <= 300) {
+                    if (num == 0 && hitPoints <= 300) {
                         AIPhase = 1;
                         attackPhase = 7;
                         attackTimer = 50;
@@ -289,7 +282,7 @@ public class scrGiant : MonoBehaviour {
                         return;
                     }
 
-                    if ((double)num == 1 && (double)hitPoints <= 300) {
+                    if (num == 1 && hitPoints <= 300) {
                         AIPhase = 1;
                         attackPhase = 8;
                         attackTimer = 50;
@@ -297,7 +290,7 @@ public class scrGiant : MonoBehaviour {
                         return;
                     }
 
-                    if ((double)num == 2 && (double)hitPoints <= 300) {
+                    if (num == 2 && hitPoints <= 300) {
                         AIPhase = 1;
                         attackPhase = 2;
                         attackTimer = 50;
@@ -306,7 +299,7 @@ public class scrGiant : MonoBehaviour {
                         return;
                     }
 
-                    if ((double)num == 2 && (double)hitPoints > 300) {
+                    if (num == 2 && hitPoints > 300) {
                         AIPhase = 1;
                         attackPhase = 5;
                         attackTimer = 50;
@@ -336,11 +329,11 @@ public class scrGiant : MonoBehaviour {
                 if (!charController.isGrounded) moveDir.y = moveDir.y - 0.05f; else moveDir.y = 0;
                 charController.Move(transform.TransformDirection(moveDir) * moveSpeed * Time.deltaTime * 30);
                 attackTimer -= 1 * Time.deltaTime * 30;
-                if ((double)attackTimer <= 0.0) {
+                if (attackTimer <= 0) {
                     attackTimer = 20;
                     // While walking in the first stage, each 20-unit cycle has a 1 in 5 chance of
                     // starting the jump attack.
-                    if ((double)Mathf.Floor(Random.Range(0, 5)) == 0 && (double)hitPoints > 300) {
+                    if (Mathf.Floor(Random.Range(0, 5)) == 0 && hitPoints > 300) {
                         AIPhase = 1;
                         attackPhase = 5;
                         attackTimer = 50;
@@ -349,7 +342,7 @@ public class scrGiant : MonoBehaviour {
                     }
                 }
 
-                if ((double)Vector3.Distance(transform.position, playerPos) < 1.0) {
+                if (Vector3.Distance(transform.position, playerPos) < 1) {
                     AIPhase = 0;
                     attackPhase = 0;
                     attackTimer = 5;
@@ -363,7 +356,7 @@ public class scrGiant : MonoBehaviour {
             if (attackPhase == 0) {
                 // Keeps turning toward the player only at the start of the stomp, so the foot
                 // lands where the player was, not where they are.
-                if ((double)attackTimer > 35.0) {
+                if (attackTimer > 35) {
                     targetPos = Vector3.Lerp(targetPos, playerPos, Time.deltaTime * 2);
                     targetPos.y = transform.position.y;
                     transform.LookAt(targetPos);
@@ -371,7 +364,7 @@ public class scrGiant : MonoBehaviour {
 
                 // A 2-unit window that is then clamped to its lower edge, so the impact code runs
                 // on exactly one frame even when a frame skips over it.
-                if ((double)attackTimer < 22.0 && (double)attackTimer > 20.0) {
+                if (attackTimer < 22 && attackTimer > 20) {
                     attackTimer = 20;
                     if (attackType == 1) {
                         giantFootR.tag = "weapon";
@@ -398,7 +391,7 @@ public class scrGiant : MonoBehaviour {
                 }
 
                 // The foot is dangerous from 20 down to 16, about 0.13 s.
-                if ((double)attackTimer < 16.0) {
+                if (attackTimer < 16) {
                     giantFootR.tag = "Untagged";
                     giantFootL.tag = "Untagged";
                     giantFootR.collider.enabled = false;
@@ -408,10 +401,10 @@ public class scrGiant : MonoBehaviour {
                 moveDir.x = 0;
                 // Lunges forward 1.5 units per second between 30 and 26, but only if the player is
                 // more than 0.7 away.
-                if ((double)attackTimer < 30.0 && (double)attackTimer > 26.0 &&
-                    (double)Vector3.Distance(transform.position, playerPos) > 0.699999988079071)
+                if (attackTimer < 30 && attackTimer > 26 &&
+                    Vector3.Distance(transform.position, playerPos) > 0.7f)
                     moveDir.z = 5;
-                if ((double)attackTimer < 20.0)
+                if (attackTimer < 20)
                     moveDir.z = 0;
                 moveSpeed = 0.01f;
                 if (!charController.isGrounded) moveDir.y = moveDir.y - 0.05f; else moveDir.y = 0;
@@ -420,8 +413,8 @@ public class scrGiant : MonoBehaviour {
                 // Near the end of a stomp there is a 1 in 4 chance per frame of chaining into a
                 // sweep with the other hand. The chance is checked every frame in the window, so
                 // the overall odds are higher than 1 in 4.
-                if ((double)attackTimer < 2 && (double)attackTimer > 0 && attackType == 2 &&
-                    (double)Mathf.Floor(Random.Range(0, 4)) == 0) {
+                if (attackTimer < 2 && attackTimer > 0 && attackType == 2 &&
+                    Mathf.Floor(Random.Range(0, 4)) == 0) {
                     AIPhase = 1;
                     attackPhase = 1;
                     attackTimer = 50;
@@ -429,8 +422,8 @@ public class scrGiant : MonoBehaviour {
                     return;
                 }
 
-                if ((double)attackTimer < 2 && (double)attackTimer > 0 && attackType == 1 &&
-                    (double)Mathf.Floor(Random.Range(0, 4)) == 0) {
+                if (attackTimer < 2 && attackTimer > 0 && attackType == 1 &&
+                    Mathf.Floor(Random.Range(0, 4)) == 0) {
                     AIPhase = 1;
                     attackPhase = 1;
                     attackTimer = 50;
@@ -440,7 +433,7 @@ public class scrGiant : MonoBehaviour {
 
                 // With no chain, the giant returns to roam once the timer passes -5. targetPos is
                 // reset just ahead of the current facing, so the giant does not turn suddenly.
-                if ((double)attackTimer < -5) {
+                if (attackTimer < -5) {
                     AIPhase = 0;
                     attackPhase = 0;
                     attackTimer = 20;
@@ -449,7 +442,7 @@ public class scrGiant : MonoBehaviour {
             }
 
             if (attackPhase == 1) {
-                if ((double)attackTimer > 20.0) {
+                if (attackTimer > 20) {
                     targetPos = Vector3.Lerp(targetPos, playerPos, Time.deltaTime * 2);
                     targetPos.y = transform.position.y;
                     transform.LookAt(targetPos);
@@ -457,7 +450,7 @@ public class scrGiant : MonoBehaviour {
 
                 // One-frame window (clamped to 22) that arms the sweeping hand and plays the
                 // swish.
-                if ((double)attackTimer < 24.0 && (double)attackTimer > 22.0) {
+                if (attackTimer < 24 && attackTimer > 22) {
                     attackTimer = 22;
                     if (attackType == 1) giantHandR.tag = "weapon";
                     if (attackType == 2) giantHandL.tag = "weapon";
@@ -469,7 +462,7 @@ public class scrGiant : MonoBehaviour {
 
                 // One-frame window (clamped to 14) that places the ground dust along the swing
                 // path.
-                if ((double)attackTimer < 16.0 && (double)attackTimer > 14.0) {
+                if (attackTimer < 16 && attackTimer > 14) {
                     attackTimer = 14;
                     Instantiate(dustStrike1,
                         transform.position + transform.rotation * new Vector3(0.5f, -2.2f, 8), transform.rotation);
@@ -480,7 +473,7 @@ public class scrGiant : MonoBehaviour {
                         transform.rotation);
                 }
 
-                if ((double)attackTimer < 11.0) {
+                if (attackTimer < 11) {
                     giantHandR.tag = "Untagged";
                     giantHandL.tag = "Untagged";
                 }
@@ -491,8 +484,8 @@ public class scrGiant : MonoBehaviour {
                 if (!charController.isGrounded) moveDir.y = moveDir.y - 0.05f; else moveDir.y = 0;
                 charController.Move(transform.TransformDirection(moveDir) * moveSpeed * Time.deltaTime * 30);
                 attackTimer -= 0.96f * Time.deltaTime * 30;
-                if ((double)attackTimer < 2 && (double)attackTimer > 0 && attackType == 2 &&
-                    (double)Mathf.Floor(Random.Range(0, 5)) == 0) {
+                if (attackTimer < 2 && attackTimer > 0 && attackType == 2 &&
+                    Mathf.Floor(Random.Range(0, 5)) == 0) {
                     AIPhase = 1;
                     // Chains into a random stomp (0) or sweep (1) using the opposite side.
                     attackPhase = (int)Mathf.Floor(Random.Range(0, 2));
@@ -501,8 +494,8 @@ public class scrGiant : MonoBehaviour {
                     return;
                 }
 
-                if ((double)attackTimer < 2 && (double)attackTimer > 0 && attackType == 1 &&
-                    (double)Mathf.Floor(Random.Range(0, 5)) == 0) {
+                if (attackTimer < 2 && attackTimer > 0 && attackType == 1 &&
+                    Mathf.Floor(Random.Range(0, 5)) == 0) {
                     AIPhase = 1;
                     attackPhase = (int)Mathf.Floor(Random.Range(0, 2));
                     attackTimer = 50;
@@ -510,7 +503,7 @@ public class scrGiant : MonoBehaviour {
                     return;
                 }
 
-                if ((double)attackTimer < -5) {
+                if (attackTimer < -5) {
                     AIPhase = 0;
                     attackPhase = 0;
                     attackTimer = 20;
@@ -521,7 +514,7 @@ public class scrGiant : MonoBehaviour {
             // Grab. The grab collider is armed from 28 down to 18. Contact calls GotPlayer, which
             // moves the giant to step 3.
             if (attackPhase == 2) {
-                if ((double)attackTimer > 25.0) {
+                if (attackTimer > 25) {
                     targetPos = Vector3.Lerp(targetPos, playerPos, Time.deltaTime * 2);
                     targetPos.y = transform.position.y;
                     transform.LookAt(targetPos);
@@ -532,24 +525,24 @@ public class scrGiant : MonoBehaviour {
                 moveSpeed = 0.01f;
                 if (!charController.isGrounded) moveDir.y = moveDir.y - 0.05f; else moveDir.y = 0;
                 charController.Move(transform.TransformDirection(moveDir) * moveSpeed * Time.deltaTime * 30);
-                if ((double)attackTimer < 30.0 && (double)attackTimer > 28.0) {
+                if (attackTimer < 30 && attackTimer > 28) {
                     attackTimer = 28;
                     effectAudio.PlayOneShot(sfx_swish2, 0.6f);
                 }
 
-                if ((double)attackTimer < 28.0) {
+                if (attackTimer < 28) {
                     giantGrab.tag = "weapon2";
                     giantGrab.collider.enabled = true;
                 }
 
-                if ((double)attackTimer < 18.0) {
+                if (attackTimer < 18) {
                     giantGrab.tag = "Untagged";
                     giantGrab.collider.enabled = false;
                 }
 
                 // Counts down at 0.7 so the grab lasts longer. A miss returns to roam at 10.
                 attackTimer -= 0.7f * Time.deltaTime * 30;
-                if ((double)attackTimer < 10.0) {
+                if (attackTimer < 10) {
                     AIPhase = 0;
                     attackPhase = 0;
                     attackTimer = 10;
@@ -565,7 +558,7 @@ public class scrGiant : MonoBehaviour {
                 if (!charController.isGrounded) moveDir.y = moveDir.y - 0.05f; else moveDir.y = 0;
                 charController.Move(transform.TransformDirection(moveDir) * moveSpeed * Time.deltaTime * 30);
                 attackTimer -= 1 * Time.deltaTime * 30;
-                if ((double)attackTimer < 0.0) {
+                if (attackTimer < 0) {
                     attackPhase = 4;
                     attackTimer = 50;
                 }
@@ -579,7 +572,7 @@ public class scrGiant : MonoBehaviour {
                 moveSpeed = 0.02f;
                 float prevTimer = attackTimer;
                 attackTimer -= 1 * Time.deltaTime * 30;
-                if ((double)attackTimer < 20.0 && (double)prevTimer > 18.0) {
+                if (attackTimer < 20 && prevTimer > 18) {
                     attackTimer = 18;
                     ((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).torchHealth = 0.05f;
                     ((GameObject)Instantiate(enemyHit2Prefab, playerChar.transform.position + new Vector3(0, -0.1f, 0),
@@ -594,11 +587,9 @@ public class scrGiant : MonoBehaviour {
                     StartCoroutine(((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).Die());
                     playerChar.transform.parent = null;
                     playerChar.transform.rotation = transform.rotation;
-                    float num = playerChar.transform.localEulerAngles.y + 180;
-                    Vector3 vector3_1 = playerChar.transform.localEulerAngles;
-                    float num1;
-                    vector3_1.y = num1 = num;
-                    Vector3 vector3_2 = playerChar.transform.localEulerAngles = vector3_1;
+                    Vector3 playerAngles = playerChar.transform.localEulerAngles;
+                    playerAngles.y += 180;
+                    playerChar.transform.localEulerAngles = playerAngles;
                 }
             }
 
@@ -609,18 +600,16 @@ public class scrGiant : MonoBehaviour {
                 targetPos.y = transform.position.y;
                 transform.LookAt(targetPos);
                 moveDir.x = 0;
-                if ((double)attackTimer < 25.0) {
+                if (attackTimer < 25) {
                     // With moveSpeed at 0.007 from the previous frame, the rise is 10 × (t/25) ×
                     // 0.007 × 30 per second. At t = 25 that is 2.1 units per second, falling to 0
                     // at t = 0.
-                    float y1 = transform.position.y + 10 * (attackTimer / 25f) * moveSpeed * Time.deltaTime * 30;
                     Vector3 position1 = transform.position;
-                    float num1;
-                    position1.y = num1 = y1;
-                    Vector3 position2 = transform.position = position1;
+                    position1.y += 10 * (attackTimer / 25f) * moveSpeed * Time.deltaTime * 30;
+                    transform.position = position1;
                 }
 
-                if ((double)attackTimer < 25.0 && (double)Vector3.Distance(transform.position, playerPos) > 1.29999995231628)
+                if (attackTimer < 25 && (double)Vector3.Distance(transform.position, playerPos) > 1.29999995231628)
                     moveDir.z = Mathf.Lerp(moveDir.z, 6, Time.deltaTime * 2);
                 else
                     moveDir.z = Mathf.Lerp(moveDir.z, 0, Time.deltaTime);
@@ -628,7 +617,7 @@ public class scrGiant : MonoBehaviour {
                 if (!charController.isGrounded) moveDir.y = moveDir.y - 0.05f; else moveDir.y = 0;
                 charController.Move(transform.TransformDirection(moveDir) * moveSpeed * Time.deltaTime * 30);
                 attackTimer -= 1 * Time.deltaTime * 30;
-                if ((double)attackTimer < 0.0) {
+                if (attackTimer < 0) {
                     AIPhase = 1;
                     attackPhase = 6;
                     attackTimer = 50;
@@ -639,14 +628,14 @@ public class scrGiant : MonoBehaviour {
             }
 
             if (attackPhase == 6) {
-                if ((double)attackTimer > 35.0) {
+                if (attackTimer > 35) {
                     targetPos = Vector3.Lerp(targetPos, playerPos, Time.deltaTime);
                     targetPos.y = transform.position.y;
                     transform.LookAt(targetPos);
                 }
 
                 // One-frame window (clamped to 26) for the landing impact under both feet.
-                if ((double)attackTimer < 28.0 && (double)attackTimer > 26.0) {
+                if (attackTimer < 28 && attackTimer > 26) {
                     attackTimer = 26;
                     Instantiate(bigStrike2,
                         giantFootR.transform.position +
@@ -669,7 +658,7 @@ public class scrGiant : MonoBehaviour {
                 }
 
                 moveDir.x = 0;
-                if ((double)attackTimer > 40.0 && (double)Vector3.Distance(transform.position, playerPos) > 1.29999995231628)
+                if (attackTimer > 40 && (double)Vector3.Distance(transform.position, playerPos) > 1.29999995231628)
                     moveDir.z = Mathf.Lerp(moveDir.z, 8, Time.deltaTime * 2);
                 else
                     moveDir.z = Mathf.Lerp(moveDir.z, 0, Time.deltaTime * 3);
@@ -679,7 +668,7 @@ public class scrGiant : MonoBehaviour {
                 if (!charController.isGrounded) moveDir.y = moveDir.y - 0.1f;
                 charController.Move(transform.TransformDirection(moveDir) * moveSpeed * Time.deltaTime * 30);
                 attackTimer -= 1 * Time.deltaTime * 30;
-                if ((double)attackTimer < 0.0) {
+                if (attackTimer < 0) {
                     AIPhase = 0;
                     attackPhase = 0;
                     attackTimer = 5;
@@ -690,13 +679,13 @@ public class scrGiant : MonoBehaviour {
             // Second-stage left-hand slam. The hand is dangerous from 22 down to 12, with the
             // impact at 12.
             if (attackPhase == 7) {
-                if ((double)attackTimer > 25.0) {
+                if (attackTimer > 25) {
                     targetPos = Vector3.Lerp(targetPos, playerPos, Time.deltaTime * 2);
                     targetPos.y = transform.position.y;
                     transform.LookAt(targetPos);
                 }
 
-                if ((double)attackTimer < 14.0 && (double)attackTimer > 12.0) {
+                if (attackTimer < 14 && attackTimer > 12) {
                     attackTimer = 12;
                     Instantiate(dustStrike1, giantHandL.transform.position + new Vector3(0, 0, 0),
                         transform.rotation);
@@ -706,8 +695,8 @@ public class scrGiant : MonoBehaviour {
                     effectAudio.Play();
                 }
 
-                if ((double)attackTimer < 22.0) giantHandL.tag = "weapon";
-                if ((double)attackTimer < 12.0) giantHandL.tag = "Untagged";
+                if (attackTimer < 22) giantHandL.tag = "weapon";
+                if (attackTimer < 12) giantHandL.tag = "Untagged";
                 moveDir.x = 0;
                 moveDir.z = 0;
                 moveSpeed = 0.01f;
@@ -716,16 +705,16 @@ public class scrGiant : MonoBehaviour {
                 attackTimer -= 1 * Time.deltaTime * 30;
                 // Near the end there is a per-frame 1 in 3 chance of chaining into the right-hand
                 // attack (step 8), then a 1 in 6 chance of chaining into the grab.
-                if ((double)attackTimer < 2 && (double)attackTimer > 0 &&
-                    (double)Mathf.Floor(Random.Range(0, 3)) == 0) {
+                if (attackTimer < 2 && attackTimer > 0 &&
+                    Mathf.Floor(Random.Range(0, 3)) == 0) {
                     AIPhase = 1;
                     attackPhase = 8;
                     attackTimer = 50;
                     return;
                 }
 
-                if ((double)attackTimer < 2 && (double)attackTimer > 0 &&
-                    (double)Mathf.Floor(Random.Range(0, 6)) == 0) {
+                if (attackTimer < 2 && attackTimer > 0 &&
+                    Mathf.Floor(Random.Range(0, 6)) == 0) {
                     AIPhase = 1;
                     attackPhase = 2;
                     attackTimer = 50;
@@ -734,7 +723,7 @@ public class scrGiant : MonoBehaviour {
                     return;
                 }
 
-                if ((double)attackTimer < -5) {
+                if (attackTimer < -5) {
                     AIPhase = 0;
                     attackPhase = 0;
                     attackTimer = 10;
@@ -745,13 +734,13 @@ public class scrGiant : MonoBehaviour {
             // Second-stage right-hand attack. It counts down at 1.12, and the hand is dangerous
             // from 13 down to 3.
             if (attackPhase == 8) {
-                if ((double)attackTimer > 10.0) {
+                if (attackTimer > 10) {
                     targetPos = Vector3.Lerp(targetPos, playerPos, Time.deltaTime * 2);
                     targetPos.y = transform.position.y;
                     transform.LookAt(targetPos);
                 }
 
-                if ((double)attackTimer < 8.0 && (double)attackTimer > 6.0) {
+                if (attackTimer < 8 && attackTimer > 6) {
                     attackTimer = 6;
                     effectAudio.pitch = 0.8f;
                     effectAudio.volume = 0.8f;
@@ -766,8 +755,8 @@ public class scrGiant : MonoBehaviour {
                         transform.rotation);
                 }
 
-                if ((double)attackTimer < 13.0) giantHandR.tag = "weapon";
-                if ((double)attackTimer < 3.0) giantHandR.tag = "Untagged";
+                if (attackTimer < 13) giantHandR.tag = "weapon";
+                if (attackTimer < 3) giantHandR.tag = "Untagged";
                 moveDir.x = 0;
                 moveDir.z = 0;
                 moveSpeed = 0.01f;
@@ -776,8 +765,8 @@ public class scrGiant : MonoBehaviour {
                 attackTimer -= 1.12f * Time.deltaTime * 30;
                 // Between 0 and -2 there is a per-frame 1 in 6 chance of chaining into the grab.
                 // Otherwise the giant returns to roam at -10.
-                if ((double)attackTimer < 0 && (double)attackTimer > -2 &&
-                    (double)Mathf.Floor(Random.Range(0, 6)) == 0) {
+                if (attackTimer < 0 && attackTimer > -2 &&
+                    Mathf.Floor(Random.Range(0, 6)) == 0) {
                     AIPhase = 1;
                     attackPhase = 2;
                     attackTimer = 50;
@@ -786,7 +775,7 @@ public class scrGiant : MonoBehaviour {
                     return;
                 }
 
-                if ((double)attackTimer < -10) {
+                if (attackTimer < -10) {
                     AIPhase = 0;
                     attackPhase = 0;
                     attackTimer = 10;
@@ -804,7 +793,7 @@ public class scrGiant : MonoBehaviour {
             if (!charController.isGrounded) moveDir.y = moveDir.y - 0.05f; else moveDir.y = 0;
             charController.Move(transform.TransformDirection(moveDir) * moveSpeed * Time.deltaTime * 30);
             attackTimer -= 1 * Time.deltaTime * 30;
-            if ((double)attackTimer < 0.0) {
+            if (attackTimer < 0) {
                 AIPhase = 0;
                 attackPhase = 0;
                 attackTimer = 20;
@@ -856,12 +845,12 @@ public class scrGiant : MonoBehaviour {
             if (attackPhase == -2) animation.CrossFade("Idle3");
             if (attackPhase == -1) animation.CrossFade("Idle");
             if (attackPhase == 0) {
-                if ((double)hitPoints <= 300.0) animation.CrossFade("Idle2", 0.6f);
+                if (hitPoints <= 300) animation.CrossFade("Idle2", 0.6f);
                 else animation.CrossFade("Idle", 0.6f);
             }
 
             if (attackPhase == 1) {
-                if ((double)hitPoints <= 300.0) animation.CrossFade("Walk2", 0.6f);
+                if (hitPoints <= 300) animation.CrossFade("Walk2", 0.6f);
                 else animation.CrossFade("Walk", 0.6f);
             }
         }
@@ -883,7 +872,7 @@ public class scrGiant : MonoBehaviour {
             if (attackPhase == 5) animation.CrossFade("Jump");
             // Land starts only after the timer falls below 35, so the Jump pose holds through the
             // start of the descent.
-            if ((double)attackPhase == 6 && (double)attackTimer < 35.0) animation.CrossFade("Land");
+            if (attackPhase == 6 && attackTimer < 35) animation.CrossFade("Land");
             if (attackPhase == 7) animation.CrossFade("Attack4");
             if (attackPhase == 8) animation.CrossFade("Attack3");
         }
@@ -897,19 +886,17 @@ public class scrGiant : MonoBehaviour {
     /// </summary>
     public virtual IEnumerator OnTriggerEnter( Collider other ) {
         GameObject newParticle;
-        if (other.tag == "weapon" && other.gameObject.name == "aHalberd1" && (double)hurtTimer == 0.0 &&
+        if (other.tag == "weapon" && other.gameObject.name == "aHalberd1" && hurtTimer == 0 &&
             AIPhase != -1) {
-            bool tempCheck;
-            tempCheck = default( bool );
-            tempCheck = false;
+            bool tempCheck = false;
             // Records whether this hit is the one that takes hitPoints from above 300 to 300 or
             // below, so the fall into the second stage runs only once.
-            if ((double)hitPoints > 300.0) tempCheck = true;
+            if (hitPoints > 300) tempCheck = true;
             float powMod = ((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).powMod;
             // weaponEquip is compared against float literals for exact equality, so only those
             // exact values deal damage. Any other value leaves hitPoints unchanged, but the hurt
             // cooldown and the hit effect still apply.
-            if ((double)((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).weaponEquip == 2.0) hitPoints -= 70 * powMod;
+            if (((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).weaponEquip == 2) hitPoints -= 70 * powMod;
             if ((((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).weaponEquip == 2.2f)) hitPoints -= 30 * powMod;
             if ((((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).weaponEquip == 2.3f)) hitPoints -= 70 * powMod;
             if ((((scrCrusader)playerChar.GetComponent(typeof(scrCrusader))).weaponEquip == 2.4f)) hitPoints -= 30 * powMod;
@@ -960,7 +947,7 @@ public class scrGiant : MonoBehaviour {
 
         // A torch hit deals a fixed 15 damage and never triggers the stage change, even when it
         // takes hitPoints to 300 or below.
-        if (other.tag == "attackTorch" && (double)hurtTimer == 0.0 && AIPhase != -1) {
+        if (other.tag == "attackTorch" && hurtTimer == 0 && AIPhase != -1) {
             hitPoints -= 15;
             hurtTimer = 10;
             newParticle = (GameObject)Instantiate(enemyHit2Prefab, other.transform.position,
