@@ -40,14 +40,14 @@ public class scrAnimal : UnityEngine.MonoBehaviour {
                 doveList1.Push(temp);
             }
             int doveCount = 0;
-            int tempRand = default(int);
+            int tempRand = 0;
             UnityEngine.GameObject temp2 = null;
             // Needs at least nine tagged spots; each pick is removed from doveList1, so no spot is
             // chosen twice.
             while (doveCount < 9) {
                 // The int overload of Random.Range excludes the maximum, so the index stays within
                 // doveList1.
-                tempRand = ((int)(System.Math.Floor((double)UnityEngine.Random.Range(0, doveList1.length))));
+                tempRand = UnityEngine.Random.Range(0, doveList1.length);
                 temp2 = ((UnityEngine.GameObject)(doveList1[tempRand]));
                 doveList2.Push(temp2);
                 doveList1.RemoveAt(tempRand);
