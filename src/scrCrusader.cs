@@ -310,10 +310,9 @@ public class scrCrusader : MonoBehaviour
 					{
 						// Alpha changes by 0.1 per 30-per-second frame, so a full fade in or out
 						// takes about 1/3 s.
-						float a = halberdObj.renderer.materials[0].color.a + 0.1f * Time.deltaTime * 30f;
 						Color color = halberdObj.renderer.materials[0].color;
-						float num = (color.a = a);
-						Color color2 = (halberdObj.renderer.materials[0].color = color);
+						color.a = halberdObj.renderer.materials[0].color.a + 0.1f * Time.deltaTime * 30f;
+						halberdObj.renderer.materials[0].color = color;
 					}
 					halberdObj.active = true;
 				}
@@ -321,10 +320,9 @@ public class scrCrusader : MonoBehaviour
 				{
 					if (!(halberdObj.renderer.materials[0].color.a <= 0f))
 					{
-						float a2 = halberdObj.renderer.materials[0].color.a - 0.1f * Time.deltaTime * 30f;
 						Color color3 = halberdObj.renderer.materials[0].color;
-						float num2 = (color3.a = a2);
-						Color color4 = (halberdObj.renderer.materials[0].color = color3);
+						color3.a = halberdObj.renderer.materials[0].color.a - 0.1f * Time.deltaTime * 30f;
+						halberdObj.renderer.materials[0].color = color3;
 					}
 					else
 					{
@@ -337,10 +335,9 @@ public class scrCrusader : MonoBehaviour
 		{
 			if (!(halberdObj.renderer.materials[0].color.a <= 0f))
 			{
-				float a3 = halberdObj.renderer.materials[0].color.a - 0.1f * Time.deltaTime * 30f;
 				Color color5 = halberdObj.renderer.materials[0].color;
-				float num3 = (color5.a = a3);
-				Color color6 = (halberdObj.renderer.materials[0].color = color5);
+				color5.a = halberdObj.renderer.materials[0].color.a - 0.1f * Time.deltaTime * 30f;
+				halberdObj.renderer.materials[0].color = color5;
 			}
 			else
 			{
@@ -404,17 +401,15 @@ public class scrCrusader : MonoBehaviour
 		// LateUpdate so it applies after the animation pose.
 		if (Physics.Raycast(transform.position + new Vector3(0f, 0.1f, 0f), new Vector3(0f, -1f, 0f), out hitInfo, 0.3f))
 		{
-			float y = transform.position.y + (hitInfo.point.y + 0.05f - transform.position.y) / magnitude;
 			Vector3 position = transform.position;
-			float num = (position.y = y);
-			Vector3 vector = (transform.position = position);
+			position.y = transform.position.y + (hitInfo.point.y + 0.05f - transform.position.y) / magnitude;
+			transform.position = position;
 		}
 		if (Physics.Raycast(transform2.position + new Vector3(0f, 0.1f, 0f), new Vector3(0f, -1f, 0f), out hitInfo, 0.3f))
 		{
-			float y2 = transform2.position.y + (hitInfo.point.y + 0.05f - transform2.position.y) / magnitude;
 			Vector3 position2 = transform2.position;
-			float num2 = (position2.y = y2);
-			Vector3 vector2 = (transform2.position = position2);
+			position2.y = transform2.position.y + (hitInfo.point.y + 0.05f - transform2.position.y) / magnitude;
+			transform2.position = position2;
 		}
 	}
 
@@ -2294,14 +2289,12 @@ public class scrCrusader : MonoBehaviour
 			// The hit effect spawns 0.05 units from the player, in the direction of the enemy.
 			position = base.transform.position + 0.05f * position.normalized;
 			gameObject = (GameObject)UnityEngine.Object.Instantiate(playerHit1Prefab, position, base.transform.rotation);
-			int num = -135;
 			Vector3 eulerAngles = gameObject.transform.eulerAngles;
-			float num2 = (eulerAngles.x = num);
-			Vector3 vector2 = (gameObject.transform.eulerAngles = eulerAngles);
-			float num3 = enemy.eulerAngles.y - 180f;
+			eulerAngles.x = -135;
+			gameObject.transform.eulerAngles = eulerAngles;
 			Vector3 eulerAngles2 = gameObject.transform.eulerAngles;
-			float num4 = (eulerAngles2.y = num3);
-			Vector3 vector3 = (gameObject.transform.eulerAngles = eulerAngles2);
+			eulerAngles2.y = enemy.eulerAngles.y - 180f;
+			gameObject.transform.eulerAngles = eulerAngles2;
 			if (strength == 0)
 			{
 				((AudioSource)gameObject.GetComponent(typeof(AudioSource))).volume = 0f;

@@ -347,10 +347,9 @@ public class scrIntroController : MonoBehaviour
 		// Layout is authored for a 720 px tall screen. At 1080 px guiScale is 1.5, so an offset of
 		// 270 becomes 405 px.
 		guiScale = (float)Screen.height * 1f / 720f;
-		float a = GUI.color.a * guiAlpha;
 		Color color = GUI.color;
-		float a2 = (color.a = a);
-		Color color2 = (GUI.color = color);
+		color.a = GUI.color.a * guiAlpha;
+		GUI.color = color;
 		// Eases toward 1 each frame. After the reset to 0, the menu is about 63% visible after one
 		// second at a steady frame rate.
 		guiAlpha = Mathf.Lerp(guiAlpha, 1f, Time.deltaTime);
@@ -376,48 +375,43 @@ public class scrIntroController : MonoBehaviour
 			// Continue is drawn at 10% alpha when no save exists. Alpha is then restored for Exit.
 			if (PlayerPrefs.GetInt("SaveData") == 0)
 			{
-				float a3 = 0.1f * guiAlpha;
 				Color color3 = GUI.color;
-				float a4 = (color3.a = a3);
-				Color color4 = (GUI.color = color3);
+				color3.a = 0.1f * guiAlpha;
+				GUI.color = color3;
 			}
 			GUI.Label(new Rect((float)Screen.width / 2f + guiScale * 272f, (float)Screen.height / 2f + guiScale * 32f, guiScale * 100f, guiScale * 150f), "Continue", cantoStyle2);
-			float a5 = 1f * guiAlpha;
 			Color color5 = GUI.color;
-			float a6 = (color5.a = a5);
-			Color color6 = (GUI.color = color5);
+			color5.a = 1f * guiAlpha;
+			GUI.color = color5;
 			GUI.Label(new Rect((float)Screen.width / 2f + guiScale * 272f, (float)Screen.height / 2f + guiScale * 92f, guiScale * 100f, guiScale * 150f), "Exit", cantoStyle2);
 			cantoStyle.fontSize = (int)(guiScale * 50f);
 			GUI.Label(new Rect((float)Screen.width / 2f + guiScale * 270f, (float)Screen.height / 2f - guiScale * 30f, guiScale * 100f, guiScale * 150f), "New Game", cantoStyle);
 			if (PlayerPrefs.GetInt("SaveData") == 0)
 			{
-				float a7 = 0.1f * guiAlpha;
 				Color color7 = GUI.color;
-				float a8 = (color7.a = a7);
-				Color color8 = (GUI.color = color7);
+				color7.a = 0.1f * guiAlpha;
+				GUI.color = color7;
 			}
 			GUI.Label(new Rect((float)Screen.width / 2f + guiScale * 270f, (float)Screen.height / 2f + guiScale * 30f, guiScale * 100f, guiScale * 150f), "Continue", cantoStyle);
-			float a9 = 1f * guiAlpha;
 			Color color9 = GUI.color;
-			float a10 = (color9.a = a9);
-			Color color10 = (GUI.color = color9);
+			color9.a = 1f * guiAlpha;
+			GUI.color = color9;
 			GUI.Label(new Rect((float)Screen.width / 2f + guiScale * 270f, (float)Screen.height / 2f + guiScale * 90f, guiScale * 100f, guiScale * 150f), "Exit", cantoStyle);
 			// The pointer moves 58 px per menu index, scaled by guiScale, so index 2 sits 116 px
 			// below New Game.
 			GUI.Label(new Rect((float)Screen.width / 2f + guiScale * 220f, (float)Screen.height / 2f - guiScale * 15f + cursorPos.x * guiScale * 58f, guiScale * 50f, guiScale * 50f), pointerButton);
 			cantoStyle2.fontSize = (int)(guiScale * 30f);
-			float num = 0.8f;
 			Color color11 = GUI.color;
-			float a11 = (color11.a = num);
-			Color color12 = (GUI.color = color11);
+			color11.a = 0.8f;
+			GUI.color = color11;
 			GUI.Label(new Rect((float)Screen.width / 2f + guiScale * 224.5f, (float)Screen.height - guiScale * 109.5f, guiScale * 500f, guiScale * 200f), "Created by Alex Example\nPorting by Sam Sample\nMusic by Jordan Demo", cantoStyle2);
 			cantoStyle.fontSize = (int)(guiScale * 30f);
 			int num2 = 1;
 			Color color13 = GUI.color;
 			// The full-alpha reset skips guiAlpha, so the credits are not faded in with the rest
 			// of the menu.
-			float a12 = (color13.a = num2);
-			Color color14 = (GUI.color = color13);
+			color13.a = num2;
+			GUI.color = color13;
 			GUI.Label(new Rect((float)Screen.width / 2f + guiScale * 223f, (float)Screen.height - guiScale * 110f, guiScale * 500f, guiScale * 200f), "Created by Alex Example\nPorting by Sam Sample\nMusic by Jordan Demo", cantoStyle);
 		}
 		if (loadProgress == 2 && cursorPos.x == 1f && ((scrBossSpawn)GameObject.Find("PrinceBoss").GetComponent(typeof(scrBossSpawn))).bossPhase == 0 && camerafaded)

@@ -93,10 +93,9 @@ public class scrItemCue : MonoBehaviour
 			{
 				drawPos = Camera.main.WorldToScreenPoint(transform.position);
 			}
-			float a = drawAlpha;
 			Color color = GUI.color;
-			float a2 = (color.a = a);
-			Color color2 = (GUI.color = color);
+			color.a = drawAlpha;
+			GUI.color = color;
 			GUI.DrawTexture(new Rect(drawPos.x - 26f, (float)Screen.height - drawPos.y - 26f, 58f, 58f), lockOn);
 			// The claim needs visible alpha, a positive text id, and no current claim. It is
 			// released below once alpha drops under 0.1.
