@@ -126,7 +126,7 @@ public class scrCrusader : MonoBehaviour
 	{
 		SetAnimation();
 		Component savePoint = (Component)(UnityEngine.Object.FindObjectOfType(typeof(scrSave)) ?? UnityEngine.Object.FindObjectOfType(typeof(scrSave_old)));
-		if ((bool)savePoint)
+		if (savePoint)
 		{
 			savePoint.SendMessage("DoLoad");
 		}
@@ -284,21 +284,21 @@ public class scrCrusader : MonoBehaviour
 		}
 		// While time is stopped, any object being read is told to stop and the lock-on is cleared,
 		// so the read does not continue behind the menu.
-		if (Time.timeScale == 0 && (bool)lockonTarget)
+		if (Time.timeScale == 0 && lockonTarget)
 		{
-			if ((bool)((scrGhost)lockonTarget.GetComponent(typeof(scrGhost))))
+			if ((scrGhost)lockonTarget.GetComponent(typeof(scrGhost)))
 			{
-				((scrGhost)((Component)lockonTarget.transform.parent).GetComponent(typeof(scrGhost))).StopRead();
+				((scrGhost)lockonTarget.transform.parent.GetComponent(typeof(scrGhost))).StopRead();
 			}
-			if ((bool)((scrSave)lockonTarget.GetComponent(typeof(scrSave))))
+			if ((scrSave)lockonTarget.GetComponent(typeof(scrSave)))
 			{
-				((scrSave)((Component)lockonTarget.transform.parent).GetComponent(typeof(scrSave))).StopRead();
+				((scrSave)lockonTarget.transform.parent.GetComponent(typeof(scrSave))).StopRead();
 			}
 			lockonTarget = null;
 		}
 		// The halberd shows only in combat phases, while the hurt stagger has a target, and during
 		// death. Elsewhere it fades out.
-		if (AIPhase == 1 && (attackPhase == 0 || attackPhase == 1 || attackPhase == 2 || attackPhase == 4 || attackPhase == 7) || (AIPhase == 2 && (bool)lockonTarget || (AIPhase == 0 && attackPhase == -1)))
+		if (AIPhase == 1 && (attackPhase == 0 || attackPhase == 1 || attackPhase == 2 || attackPhase == 4 || attackPhase == 7) || (AIPhase == 2 && lockonTarget || (AIPhase == 0 && attackPhase == -1)))
 		{
 			if (haveWeapon.z == 1f)
 			{
@@ -371,14 +371,14 @@ public class scrCrusader : MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		if ((bool)mainCamera)
+		if (mainCamera)
 		{
-			((Camera)((Component)mainCamera).GetComponent(typeof(Camera))).fieldOfView = Mathf.Lerp(((Camera)((Component)mainCamera).GetComponent(typeof(Camera))).fieldOfView, fovTarget, Time.deltaTime * 5f);
+			((Camera)mainCamera.GetComponent(typeof(Camera))).fieldOfView = Mathf.Lerp(((Camera)mainCamera.GetComponent(typeof(Camera))).fieldOfView, fovTarget, Time.deltaTime * 5f);
 			// While walking in free mode, the normalized magnitude is 1, so the camera orbit's
 			// lerpT becomes zero.
 			if (AIPhase == 0 && attackPhase == 0 && !(new Vector2(moveDir.x, moveDir.z).normalized.magnitude <= 0.1f))
 			{
-				((scrMouseOrbit)((Component)mainCamera).GetComponent(typeof(scrMouseOrbit))).lerpT *= 1f - new Vector2(moveDir.x, moveDir.z).normalized.magnitude;
+				((scrMouseOrbit)mainCamera.GetComponent(typeof(scrMouseOrbit))).lerpT *= 1f - new Vector2(moveDir.x, moveDir.z).normalized.magnitude;
 			}
 		}
 		RaycastHit hitInfo = default(RaycastHit);
@@ -460,7 +460,7 @@ public class scrCrusader : MonoBehaviour
 		{
 			inputType = 1;
 		}
-		((scrMouseOrbit)((Component)mainCamera).GetComponent(typeof(scrMouseOrbit))).inputType = inputType;
+		((scrMouseOrbit)mainCamera.GetComponent(typeof(scrMouseOrbit))).inputType = inputType;
 	}
 
 	public virtual void DoubleTap()
@@ -660,17 +660,15 @@ public class scrCrusader : MonoBehaviour
 					moveDir.x = Input.GetAxis("Horizontal2");
 					moveDir.z = Input.GetAxis("Vertical2");
 				}
-				float num = default(float);
-				num = moveSpeed;
 				// Free movement runs at 1.5 times moveSpeed. At run speed, 0.03 × 1.5 × 30 = 1.35
 				// units/s.
-				num = 1.5f * num;
+				float freeSpeed = 1.5f * moveSpeed;
 				if (!(new Vector2(moveDir.x, moveDir.z).magnitude <= 0.1f))
 				{
 					// moveDir is turned into a world-space point one unit ahead along the
 					// camera-relative input. The player then eases its facing toward that point
 					// and always walks along its own forward axis.
-					Vector3 vector = base.transform.position + Quaternion.Euler(0f, ((Component)mainCamera).transform.eulerAngles.y, 0f) * moveDir.normalized;
+					Vector3 vector = base.transform.position + Quaternion.Euler(0f, mainCamera.transform.eulerAngles.y, 0f) * moveDir.normalized;
 					moveDir.x = vector.x;
 					moveDir.z = vector.z;
 					moveDir += base.transform.rotation * new Vector3(0.0001f, 0f, 0f);
@@ -680,7 +678,7 @@ public class scrCrusader : MonoBehaviour
 					// sharpens the longer the stick is held. It resets when input stops.
 					lerpT += 0.2f * Time.deltaTime;
 					base.transform.LookAt(Vector3.Lerp(vector2, new Vector3(moveDir.x, base.transform.position.y, moveDir.z), lerpT));
-					charController.Move(base.transform.TransformDirection(new Vector3(0f, 0f, 1f)) * num * Time.deltaTime * 30f);
+					charController.Move(base.transform.TransformDirection(new Vector3(0f, 0f, 1f)) * freeSpeed * Time.deltaTime * 30f);
 				}
 				else
 				{
@@ -696,7 +694,7 @@ public class scrCrusader : MonoBehaviour
 					moveDir.y = 0f;
 				}
 				// Gravity goes through the same speed factor, so the fall rate follows moveSpeed.
-				charController.Move(new Vector3(0f, moveDir.y, 0f) * num * Time.deltaTime * 30f);
+				charController.Move(new Vector3(0f, moveDir.y, 0f) * freeSpeed * Time.deltaTime * 30f);
 				if (!(attackTimer <= 0f))
 				{
 					attackTimer -= 1f * Time.deltaTime * 30f;
@@ -766,7 +764,7 @@ public class scrCrusader : MonoBehaviour
 				}
 				// The lock-on breaks when the target gets farther than 1.5 times enemyDist, or
 				// when it loses its tag, which marks it as no longer targetable.
-				if ((bool)lockonTarget)
+				if (lockonTarget)
 				{
 					if (!(Vector3.Distance(base.transform.position, lockonTarget.position) <= enemyDist * 1.5f))
 					{
@@ -795,7 +793,7 @@ public class scrCrusader : MonoBehaviour
 					}
 					if (lockonToggle)
 					{
-						if ((bool)lockonTarget && !(attackTimer <= -5f))
+						if (lockonTarget && !(attackTimer <= -5f))
 						{
 							moveDir.x = Input.GetAxis("Horizontal");
 							moveDir.z = Input.GetAxis("Vertical");
@@ -830,7 +828,7 @@ public class scrCrusader : MonoBehaviour
 					}
 					if (lockonToggle)
 					{
-						if ((bool)lockonTarget && !(attackTimer <= -5f) && !(new Vector2(Input.GetAxis("Horizontal2"), Input.GetAxis("Vertical2")).magnitude <= 0.1f))
+						if (lockonTarget && !(attackTimer <= -5f) && !(new Vector2(Input.GetAxis("Horizontal2"), Input.GetAxis("Vertical2")).magnitude <= 0.1f))
 						{
 							moveDir.x = Input.GetAxis("Horizontal2");
 							moveDir.z = Input.GetAxis("Vertical2");
@@ -857,8 +855,8 @@ public class scrCrusader : MonoBehaviour
 				// Lock-on strafing moves at 1.25 times the base speed in local space, while the
 				// player keeps facing the target.
 				charController.Move(base.transform.TransformDirection(moveDir) * moveSpeed * 1.25f * Time.deltaTime * 30f);
-				((scrMouseOrbit)((Component)mainCamera).GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
-				if ((bool)lockonTarget)
+				((scrMouseOrbit)mainCamera.GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
+				if (lockonTarget)
 				{
 					// The field of view widens with distance: 45 + 5 × dist, so a target 3 units
 					// away gives 60.
@@ -867,7 +865,7 @@ public class scrCrusader : MonoBehaviour
 				}
 				if (!(attackTimer > 0f))
 				{
-					if ((bool)lockonTarget)
+					if (lockonTarget)
 					{
 						if (inputType == 0)
 						{
@@ -912,7 +910,7 @@ public class scrCrusader : MonoBehaviour
 			}
 			if (attackPhase == 1)
 			{
-				((scrMouseOrbit)((Component)mainCamera).GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
+				((scrMouseOrbit)mainCamera.GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
 				moveDir.x = 0f;
 				moveDir.z = 0f;
 				if (weaponEquip == 2f && !(attackTimer <= 12f) && !(attackTimer >= 20f))
@@ -977,7 +975,7 @@ public class scrCrusader : MonoBehaviour
 				// the target at a rate of Time.deltaTime × 2.
 				if (!(attackTimer <= 30f) && lockonTarget != null)
 				{
-					base.transform.LookAt(Vector3.Lerp(base.transform.position + base.transform.rotation * new Vector3(0f, 0f, 0.2f), new Vector3(lockonTarget.position.x, base.transform.position.y, ((Component)lockonTarget).transform.position.z), Time.deltaTime * 2f));
+					base.transform.LookAt(Vector3.Lerp(base.transform.position + base.transform.rotation * new Vector3(0f, 0f, 0.2f), new Vector3(lockonTarget.position.x, base.transform.position.y, lockonTarget.transform.position.z), Time.deltaTime * 2f));
 				}
 				// Each sound window is two units wide. Once it plays, the timer snaps to the
 				// window's lower edge, so the swish fires exactly once even when a frame's step is
@@ -1145,7 +1143,7 @@ public class scrCrusader : MonoBehaviour
 			// 1/2 as well.
 			if (attackPhase == 2)
 			{
-				((scrMouseOrbit)((Component)mainCamera).GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
+				((scrMouseOrbit)mainCamera.GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
 				moveDir.x = 0f;
 				moveDir.z = 0f;
 				if (!(attackTimer >= 20f) && !(attackTimer <= 12f))
@@ -1203,8 +1201,8 @@ public class scrCrusader : MonoBehaviour
 			}
 			if (attackPhase == 4)
 			{
-				((scrMouseOrbit)((Component)mainCamera).GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
-				if ((bool)lockonTarget)
+				((scrMouseOrbit)mainCamera.GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
+				if (lockonTarget)
 				{
 					fovTarget = (int)(45f + 5f * Vector3.Distance(base.transform.position, lockonTarget.position));
 					base.transform.LookAt(new Vector3(lockonTarget.position.x, base.transform.position.y, lockonTarget.position.z));
@@ -1337,7 +1335,7 @@ public class scrCrusader : MonoBehaviour
 					}
 					if (lockonToggle)
 					{
-						if ((bool)lockonTarget)
+						if (lockonTarget)
 						{
 							// The reading camera widens faster with distance: at 1 unit, the field
 							// of view is 60.
@@ -1345,16 +1343,16 @@ public class scrCrusader : MonoBehaviour
 							moveSpeed = 0.01f;
 						}
 					}
-					else if ((bool)((Component)lockonTarget.transform.parent))
+					else if (lockonTarget.transform.parent)
 					{
-						if ((bool)((scrGhost)((Component)lockonTarget.transform.parent).GetComponent(typeof(scrGhost))))
+						if ((scrGhost)lockonTarget.transform.parent.GetComponent(typeof(scrGhost)))
 						{
-							((scrGhost)((Component)lockonTarget.transform.parent).GetComponent(typeof(scrGhost))).StopRead();
+							((scrGhost)lockonTarget.transform.parent.GetComponent(typeof(scrGhost))).StopRead();
 							lockonTarget = null;
 						}
-						else if ((bool)((scrSave)((Component)lockonTarget.transform.parent).GetComponent(typeof(scrSave))))
+						else if ((scrSave)lockonTarget.transform.parent.GetComponent(typeof(scrSave)))
 						{
-							((scrSave)((Component)lockonTarget.transform.parent).GetComponent(typeof(scrSave))).StopRead();
+							((scrSave)lockonTarget.transform.parent.GetComponent(typeof(scrSave))).StopRead();
 							lockonTarget = null;
 						}
 						else
@@ -1362,7 +1360,7 @@ public class scrCrusader : MonoBehaviour
 							lockonTarget = null;
 						}
 					}
-					else if ((bool)lockonTarget)
+					else if (lockonTarget)
 					{
 						lockonTarget = null;
 					}
@@ -1375,22 +1373,22 @@ public class scrCrusader : MonoBehaviour
 					}
 					if (lockonToggle)
 					{
-						if ((bool)lockonTarget)
+						if (lockonTarget)
 						{
 							fovTarget = (int)(45f + 15f * Vector3.Distance(base.transform.position, lockonTarget.position));
 							moveSpeed = 0.01f;
 						}
 					}
-					else if ((bool)((Component)lockonTarget.transform.parent))
+					else if (lockonTarget.transform.parent)
 					{
-						if ((bool)((scrGhost)((Component)lockonTarget.transform.parent).GetComponent(typeof(scrGhost))))
+						if ((scrGhost)lockonTarget.transform.parent.GetComponent(typeof(scrGhost)))
 						{
-							((scrGhost)((Component)lockonTarget.transform.parent).GetComponent(typeof(scrGhost))).StopRead();
+							((scrGhost)lockonTarget.transform.parent.GetComponent(typeof(scrGhost))).StopRead();
 							lockonTarget = null;
 						}
-						else if ((bool)((scrSave)((Component)lockonTarget.transform.parent).GetComponent(typeof(scrSave))))
+						else if ((scrSave)lockonTarget.transform.parent.GetComponent(typeof(scrSave)))
 						{
-							((scrSave)((Component)lockonTarget.transform.parent).GetComponent(typeof(scrSave))).StopRead();
+							((scrSave)lockonTarget.transform.parent.GetComponent(typeof(scrSave))).StopRead();
 							lockonTarget = null;
 						}
 						else
@@ -1398,7 +1396,7 @@ public class scrCrusader : MonoBehaviour
 							lockonTarget = null;
 						}
 					}
-					else if ((bool)lockonTarget)
+					else if (lockonTarget)
 					{
 						lockonTarget = null;
 					}
@@ -1412,17 +1410,17 @@ public class scrCrusader : MonoBehaviour
 					moveDir.y = 0f;
 				}
 				charController.Move(base.transform.TransformDirection(moveDir) * moveSpeed * Time.deltaTime * 30f);
-				if ((bool)lockonTarget)
+				if (lockonTarget)
 				{
 					base.transform.LookAt(Vector3.Lerp(base.transform.position + base.transform.rotation * new Vector3(0f, 0f, 0.5f), new Vector3(lockonTarget.position.x, base.transform.position.y, lockonTarget.position.z), Time.deltaTime * 3f));
-					((scrMouseOrbit)((Component)mainCamera).GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
+					((scrMouseOrbit)mainCamera.GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
 				}
 				else
 				{
 					AIPhase = 0;
 					attackPhase = 0;
 					attackTimer = 5f;
-					((scrMouseOrbit)((Component)mainCamera).GetComponent(typeof(scrMouseOrbit))).camWatch = null;
+					((scrMouseOrbit)mainCamera.GetComponent(typeof(scrMouseOrbit))).camWatch = null;
 				}
 			}
 			// The block knockback set in GetHurt decays at a rate of Time.deltaTime × 5 and moves
@@ -1450,7 +1448,7 @@ public class scrCrusader : MonoBehaviour
 					weaponEquip = 2f;
 					runCheck = 0;
 				}
-				((scrMouseOrbit)((Component)mainCamera).GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
+				((scrMouseOrbit)mainCamera.GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
 			}
 		}
 		// Hurt phases never allow running. Phase 0 is a stagger and phase 1 a knockback. When
@@ -1480,7 +1478,7 @@ public class scrCrusader : MonoBehaviour
 				}
 				if (lockonTarget != null && lockonToggle)
 				{
-					((scrMouseOrbit)((Component)mainCamera).GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
+					((scrMouseOrbit)mainCamera.GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
 					if (!(attackTimer > 0f))
 					{
 						AIPhase = 1;
@@ -1519,7 +1517,7 @@ public class scrCrusader : MonoBehaviour
 				}
 				if (lockonTarget != null && lockonToggle)
 				{
-					((scrMouseOrbit)((Component)mainCamera).GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
+					((scrMouseOrbit)mainCamera.GetComponent(typeof(scrMouseOrbit))).camWatch = lockonTarget;
 					if (!(attackTimer > 0f))
 					{
 						AIPhase = 1;
@@ -1567,8 +1565,7 @@ public class scrCrusader : MonoBehaviour
 					// units ahead of the player, and it must still be closed.
 					if (!(Vector3.Distance(position, base.transform.position + base.transform.rotation * new Vector3(0f, 0f, 0.2f)) >= 0.2f) && ((scrDoor)array[num].GetComponent(typeof(scrDoor))).doorOpen == 0)
 					{
-						int num3 = default(int);
-						num3 = 0;
+						int lockCount = 0;
 						GameObject gameObject = null;
 						IEnumerator enumerator = GameObject.FindGameObjectsWithTag("lock").GetEnumerator();
 						while (enumerator.MoveNext())
@@ -1582,7 +1579,7 @@ public class scrCrusader : MonoBehaviour
 							gameObject = gameObject2;
 							if (!(Vector3.Distance(gameObject.transform.position, base.transform.position) >= 1f))
 							{
-								num3++;
+								lockCount++;
 							}
 						}
 						IEnumerator enumerator2 = GameObject.FindGameObjectsWithTag("lock2").GetEnumerator();
@@ -1597,14 +1594,14 @@ public class scrCrusader : MonoBehaviour
 							gameObject = gameObject3;
 							if (!(Vector3.Distance(gameObject.transform.position, base.transform.position) >= 1f))
 							{
-								num3 = 10;
+								lockCount = 10;
 							}
 						}
-						// num3 is the number of "lock" objects within 1 unit, and one key is spent
-						// per lock. Any "lock2" nearby forces num3 to 10, which needs ten keys.
+						// lockCount is the number of "lock" objects within 1 unit, and one key is spent
+						// per lock. Any "lock2" nearby forces lockCount to 10, which needs ten keys.
 						// Pickups stop at three keys, so that branch can never be reached. With no
 						// locks at all, the door opens directly in the branch below.
-						if (num3 > 0 && currentKey + 1 >= num3)
+						if (lockCount > 0 && currentKey + 1 >= lockCount)
 						{
 							AIPhase = 1;
 							attackPhase = 5;
@@ -1633,7 +1630,7 @@ public class scrCrusader : MonoBehaviour
 							UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(obj5, "transform", property3) });
 							return;
 						}
-						else if (num3 == 0)
+						else if (lockCount == 0)
 						{
 							AIPhase = 0;
 							attackPhase = 1;
@@ -1646,7 +1643,7 @@ public class scrCrusader : MonoBehaviour
 							((AudioSource)array[num].GetComponent(typeof(AudioSource))).PlayOneShot(((scrDoor)array[num].GetComponent(typeof(scrDoor))).sfx_door3, 0.1f);
 							return;
 						}
-						else if (num3 != 0)
+						else if (lockCount != 0)
 						{
 							((AudioSource)array[num].GetComponent(typeof(AudioSource))).PlayOneShot(((scrDoor)array[num].GetComponent(typeof(scrDoor))).sfx_door3, 0.1f);
 							return;
@@ -1672,7 +1669,7 @@ public class scrCrusader : MonoBehaviour
 				{
 					// A key is taken only while fewer than three are held, and a soul only while
 					// soulHealth is below 1. A soul adds 0.5, capped at 1.
-					if ((bool)array2[num4].transform.Find("aKey") && currentKey < 2)
+					if (array2[num4].transform.Find("aKey") && currentKey < 2)
 					{
 						AddKey(array2[num4].transform.Find("aKey").gameObject);
 						UnityEngine.Object.Destroy(array2[num4]);
@@ -1682,7 +1679,7 @@ public class scrCrusader : MonoBehaviour
 						effectAudio.Play();
 						return;
 					}
-					if ((bool)array2[num4].transform.Find("aSoul") && !(soulHealth >= 1f))
+					if (array2[num4].transform.Find("aSoul") && !(soulHealth >= 1f))
 					{
 						UnityEngine.Object.Instantiate(soulBurst1, array2[num4].transform.position, base.transform.rotation);
 						UnityEngine.Object.Destroy(array2[num4]);
@@ -1709,15 +1706,15 @@ public class scrCrusader : MonoBehaviour
 				vector4.y = base.transform.position.y;
 				if (!(Vector3.Distance(base.transform.position, vector4) >= 1f) && !(Vector3.Distance(vector4, base.transform.position + base.transform.rotation * new Vector3(0f, 0f, 0.3f)) >= 0.3f))
 				{
-					if ((bool)array3[num6].transform.Find("CandleA") && !((Component)array3[num6].transform.Find("CandleA")).active)
+					if (array3[num6].transform.Find("CandleA") && !array3[num6].transform.Find("CandleA").active)
 					{
 						base.transform.LookAt(vector4);
 						AIPhase = 1;
 						attackPhase = 3;
 						moveDir = Vector3.zero;
 						attackTimer = 40f;
-						((Component)array3[num6].transform.Find("CandleA")).active = true;
-						UnityEngine.Object.Destroy(((Component)array3[num6].transform.Find("itemCue")).gameObject);
+						array3[num6].transform.Find("CandleA").active = true;
+						UnityEngine.Object.Destroy(array3[num6].transform.Find("itemCue").gameObject);
 						// A candle adds 0.3 to the torch, and Update clamps the result to 1.
 						torchHealth += 0.3f;
 						effectAudio.clip = sfx_torch2;
@@ -1726,15 +1723,15 @@ public class scrCrusader : MonoBehaviour
 						effectAudio.Play();
 						return;
 					}
-					if ((bool)array3[num6].transform.Find("FireCueStart") && !((Component)array3[num6].transform.Find("FireCueStart")).active)
+					if (array3[num6].transform.Find("FireCueStart") && !array3[num6].transform.Find("FireCueStart").active)
 					{
 						base.transform.LookAt(vector4);
 						AIPhase = 1;
 						attackPhase = 3;
 						moveDir = Vector3.zero;
 						attackTimer = 40f;
-						((Component)array3[num6].transform.Find("FireCueStart")).active = true;
-						UnityEngine.Object.Destroy(((Component)array3[num6].transform.Find("itemCue")).gameObject);
+						array3[num6].transform.Find("FireCueStart").active = true;
+						UnityEngine.Object.Destroy(array3[num6].transform.Find("itemCue").gameObject);
 						effectAudio.clip = sfx_torch2;
 						effectAudio.volume = 1f;
 						effectAudio.pitch = 1f;
@@ -1809,7 +1806,7 @@ public class scrCrusader : MonoBehaviour
 		while (num < num2)
 		{
 			Transform transform = array[num].transform.Find("itemCue");
-			if ((bool)transform && ((bool)array[num].GetComponent(typeof(scrGhost)) || (bool)array[num].GetComponent(typeof(scrSave)) || (bool)array[num].GetComponent(typeof(scrSave_old))))
+			if (transform && (array[num].GetComponent(typeof(scrGhost)) || array[num].GetComponent(typeof(scrSave)) || array[num].GetComponent(typeof(scrSave_old))))
 			{
 				Vector3 position = transform.position;
 				position.y = base.transform.position.y;
@@ -1821,11 +1818,11 @@ public class scrCrusader : MonoBehaviour
 					attackPhase = 6;
 					attackTimer = 5f;
 					moveDir = Vector3.zero;
-					if ((bool)((scrGhost)array[num].GetComponent(typeof(scrGhost))))
+					if ((scrGhost)array[num].GetComponent(typeof(scrGhost)))
 					{
 						((scrGhost)array[num].GetComponent(typeof(scrGhost))).StartRead();
 					}
-					else if ((bool)((scrSave)array[num].GetComponent(typeof(scrSave))))
+					else if ((scrSave)array[num].GetComponent(typeof(scrSave)))
 					{
 						((scrSave)array[num].GetComponent(typeof(scrSave))).StartRead();
 					}
@@ -1849,7 +1846,7 @@ public class scrCrusader : MonoBehaviour
 				transform2 = array2[num].transform;
 			}
 		}
-		if ((bool)transform2)
+		if (transform2)
 		{
 			lockonTarget = transform2;
 			lockonToggle = true;
@@ -1889,7 +1886,7 @@ public class scrCrusader : MonoBehaviour
 	{
 		torchHealth = 0f;
 		Time.timeScale = 0.5f;
-		((scrFade)((Component)mainCamera).GetComponent(typeof(scrFade))).fadeOut();
+		((scrFade)mainCamera.GetComponent(typeof(scrFade))).fadeOut();
 		weaponEquip = 2f;
 		attackPhase = -1;
 		AIPhase = 0;
@@ -2247,13 +2244,13 @@ public class scrCrusader : MonoBehaviour
 			gameObject.transform.parent = base.transform;
 			Vector3 vector = default(Vector3);
 			vector = enemy.position;
-			if ((bool)enemy.parent)
+			if (enemy.parent)
 			{
 				Transform transform = null;
 				// This walks up the parents until it finds an object tagged "enemy", so knockback
 				// points away from the enemy root rather than the limb that struck. It assumes
 				// such an ancestor exists.
-				for (transform = enemy.parent; ((Component)transform).gameObject.tag != "enemy"; transform = transform.parent)
+				for (transform = enemy.parent; transform.gameObject.tag != "enemy"; transform = transform.parent)
 				{
 				}
 				vector = transform.position;
@@ -2307,14 +2304,14 @@ public class scrCrusader : MonoBehaviour
 				moveDir = Vector3.zero;
 				halberdObj.tag = "Untagged";
 				weaponEquip = 2f;
-				if ((bool)lockonTarget)
+				if (lockonTarget)
 				{
-					if ((bool)((scrGhost)lockonTarget.GetComponent(typeof(scrGhost))))
+					if ((scrGhost)lockonTarget.GetComponent(typeof(scrGhost)))
 					{
 						((scrGhost)lockonTarget.GetComponent(typeof(scrGhost))).StopRead();
 						lockonTarget = null;
 					}
-					if ((bool)((scrSave)lockonTarget.GetComponent(typeof(scrSave))))
+					if ((scrSave)lockonTarget.GetComponent(typeof(scrSave)))
 					{
 						((scrSave)lockonTarget.GetComponent(typeof(scrSave))).StopRead();
 						lockonTarget = null;
@@ -2333,14 +2330,14 @@ public class scrCrusader : MonoBehaviour
 				moveDir.y = 0f;
 				halberdObj.tag = "Untagged";
 				weaponEquip = 2f;
-				if ((bool)lockonTarget)
+				if (lockonTarget)
 				{
-					if ((bool)((scrGhost)lockonTarget.GetComponent(typeof(scrGhost))))
+					if ((scrGhost)lockonTarget.GetComponent(typeof(scrGhost)))
 					{
 						((scrGhost)lockonTarget.GetComponent(typeof(scrGhost))).StopRead();
 						lockonTarget = null;
 					}
-					if ((bool)((scrSave)lockonTarget.GetComponent(typeof(scrSave))))
+					if ((scrSave)lockonTarget.GetComponent(typeof(scrSave)))
 					{
 						((scrSave)lockonTarget.GetComponent(typeof(scrSave))).StopRead();
 						lockonTarget = null;
@@ -2355,14 +2352,14 @@ public class scrCrusader : MonoBehaviour
 				attackPhase = 3;
 				halberdObj.tag = "Untagged";
 				weaponEquip = 2f;
-				if ((bool)lockonTarget)
+				if (lockonTarget)
 				{
-					if ((bool)((scrGhost)lockonTarget.GetComponent(typeof(scrGhost))))
+					if ((scrGhost)lockonTarget.GetComponent(typeof(scrGhost)))
 					{
 						((scrGhost)lockonTarget.GetComponent(typeof(scrGhost))).StopRead();
 						lockonTarget = null;
 					}
-					if ((bool)((scrSave)lockonTarget.GetComponent(typeof(scrSave))))
+					if ((scrSave)lockonTarget.GetComponent(typeof(scrSave)))
 					{
 						((scrSave)lockonTarget.GetComponent(typeof(scrSave))).StopRead();
 						lockonTarget = null;
@@ -2375,73 +2372,73 @@ public class scrCrusader : MonoBehaviour
 				transform3 = enemy.parent;
 				if (((UnityEngine.Object)enemy).name == "guardianPaw2")
 				{
-					while (((UnityEngine.Object)((Component)transform3).gameObject).name != "theGuardian" && ((UnityEngine.Object)((Component)transform3).gameObject).name != "guardianStat")
+					while (((UnityEngine.Object)transform3.gameObject).name != "theGuardian" && ((UnityEngine.Object)transform3.gameObject).name != "guardianStat")
 					{
 						transform3 = transform3.parent;
 					}
-					((scrGuardian)((Component)transform3).GetComponent(typeof(scrGuardian))).GotPlayer();
+					((scrGuardian)transform3.GetComponent(typeof(scrGuardian))).GotPlayer();
 					UnityEngine.Object.Destroy(gameObject);
 				}
 				if (((UnityEngine.Object)enemy).name == "kingGrab")
 				{
-					while (((UnityEngine.Object)((Component)transform3).gameObject).name != "theKing")
+					while (((UnityEngine.Object)transform3.gameObject).name != "theKing")
 					{
 						transform3 = transform3.parent;
 					}
-					((scrKing)((Component)transform3).GetComponent(typeof(scrKing))).GotPlayer();
+					((scrKing)transform3.GetComponent(typeof(scrKing))).GotPlayer();
 					UnityEngine.Object.Destroy(gameObject);
 				}
 				if (((UnityEngine.Object)enemy).name == "GiantGrab")
 				{
-					while (((UnityEngine.Object)((Component)transform3).gameObject).name != "theGiant")
+					while (((UnityEngine.Object)transform3.gameObject).name != "theGiant")
 					{
 						transform3 = transform3.parent;
 					}
-					((scrGiant)((Component)transform3).GetComponent(typeof(scrGiant))).GotPlayer();
+					((scrGiant)transform3.GetComponent(typeof(scrGiant))).GotPlayer();
 					UnityEngine.Object.Destroy(gameObject);
 				}
 				if (((UnityEngine.Object)enemy).name == "ogreGrab")
 				{
-					while (((UnityEngine.Object)((Component)transform3).gameObject).name != "theOgre")
+					while (((UnityEngine.Object)transform3.gameObject).name != "theOgre")
 					{
 						transform3 = transform3.parent;
 					}
-					((scrOgre)((Component)transform3).GetComponent(typeof(scrOgre))).GotPlayer();
+					((scrOgre)transform3.GetComponent(typeof(scrOgre))).GotPlayer();
 					UnityEngine.Object.Destroy(gameObject);
 				}
 				if (((UnityEngine.Object)enemy).name == "usurperHand")
 				{
-					while (((UnityEngine.Object)((Component)transform3).gameObject).name != "theUsurper" && ((UnityEngine.Object)((Component)transform3).gameObject).name != "theUsurperNPC")
+					while (((UnityEngine.Object)transform3.gameObject).name != "theUsurper" && ((UnityEngine.Object)transform3.gameObject).name != "theUsurperNPC")
 					{
 						transform3 = transform3.parent;
 					}
-					if ((bool)((scrUsurper)((Component)transform3).GetComponent(typeof(scrUsurper))))
+					if ((scrUsurper)transform3.GetComponent(typeof(scrUsurper)))
 					{
-						((scrUsurper)((Component)transform3).GetComponent(typeof(scrUsurper))).GotPlayer();
+						((scrUsurper)transform3.GetComponent(typeof(scrUsurper))).GotPlayer();
 						UnityEngine.Object.Destroy(gameObject);
 					}
-					if ((bool)((scrUsurperNPC)((Component)transform3).GetComponent(typeof(scrUsurperNPC))))
+					if ((scrUsurperNPC)transform3.GetComponent(typeof(scrUsurperNPC)))
 					{
-						((scrUsurperNPC)((Component)transform3).GetComponent(typeof(scrUsurperNPC))).GotPlayer();
+						((scrUsurperNPC)transform3.GetComponent(typeof(scrUsurperNPC))).GotPlayer();
 						UnityEngine.Object.Destroy(gameObject);
 					}
 				}
 				if (((UnityEngine.Object)enemy).name == "spiderGrab")
 				{
-					while (((UnityEngine.Object)((Component)transform3).gameObject).name != "theSpider" && ((UnityEngine.Object)((Component)transform3).gameObject).name != "spiderClimb")
+					while (((UnityEngine.Object)transform3.gameObject).name != "theSpider" && ((UnityEngine.Object)transform3.gameObject).name != "spiderClimb")
 					{
 						transform3 = transform3.parent;
 					}
-					((scrSpider2)((Component)transform3).GetComponent(typeof(scrSpider2))).GotPlayer();
+					((scrSpider2)transform3.GetComponent(typeof(scrSpider2))).GotPlayer();
 					UnityEngine.Object.Destroy(gameObject);
 				}
 				if (((UnityEngine.Object)enemy).name == "spiderGuardianGrab")
 				{
-					while (((UnityEngine.Object)((Component)transform3).gameObject).name != "theGuardianSpider")
+					while (((UnityEngine.Object)transform3.gameObject).name != "theGuardianSpider")
 					{
 						transform3 = transform3.parent;
 					}
-					((scrGuardianSpider)((Component)transform3).GetComponent(typeof(scrGuardianSpider))).GotPlayer();
+					((scrGuardianSpider)transform3.GetComponent(typeof(scrGuardianSpider))).GotPlayer();
 					UnityEngine.Object.Destroy(gameObject);
 				}
 			}

@@ -1657,7 +1657,7 @@ public partial class scrCrusaderAlt : MonoBehaviour
             // first ancestor tagged "enemy" and pushes away from that body rather than the weapon.
             // This loop has no null check, so every parented weapon must have an "enemy"-tagged
             // ancestor.
-            if ((bool)enemy.parent)
+            if (enemy.parent)
             {
                 var enemy2 = null as Transform;
                 enemy2 = enemy.parent;
@@ -1735,13 +1735,13 @@ public partial class scrCrusaderAlt : MonoBehaviour
                         // A hit breaks off any read in progress on the target and drops the lock.
                         // The second check repeats the lockonTarget test because the first branch
                         // may already have cleared it.
-                        if ((bool)lockonTarget.GetComponent<scrGhost>())
+                        if (lockonTarget.GetComponent<scrGhost>())
                         {
                             (lockonTarget.GetComponent<scrGhost>()).StopRead();
                             lockonTarget = null;
                         }
 
-                        if (lockonTarget && (bool)lockonTarget.GetComponent<scrSave>())
+                        if (lockonTarget && lockonTarget.GetComponent<scrSave>())
                         {
                             (lockonTarget.GetComponent<scrSave>()).StopRead();
                             lockonTarget = null;
@@ -1769,13 +1769,13 @@ public partial class scrCrusaderAlt : MonoBehaviour
 
                     if (lockonTarget)
                     {
-                        if ((bool)lockonTarget.GetComponent<scrGhost>())
+                        if (lockonTarget.GetComponent<scrGhost>())
                         {
                             (lockonTarget.GetComponent<scrGhost>()).StopRead();
                             lockonTarget = null;
                         }
 
-                        if (lockonTarget && (bool)lockonTarget.GetComponent<scrSave>())
+                        if (lockonTarget && lockonTarget.GetComponent<scrSave>())
                         {
                             (lockonTarget.GetComponent<scrSave>()).StopRead();
                             lockonTarget = null;

@@ -329,7 +329,7 @@ public class scrIntroController : MonoBehaviour
 		((scrFade)mainCam.GetComponent(typeof(scrFade))).fadeSpeed = 1.5f;
 		((scrFade)mainCam.GetComponent(typeof(scrFade))).fadeOut();
 		yield return new WaitForSeconds(0.5f);
-		if ((bool)GameObject.Find("Camera"))
+		if (GameObject.Find("Camera"))
 		{
 			GameObject.Find("Camera").active = false;
 		}

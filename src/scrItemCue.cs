@@ -61,7 +61,7 @@ public class scrItemCue : MonoBehaviour
 		// this item's own, so another cue's text is left alone.
 		if (!(textCue.y != 1f))
 		{
-			if ((bool)textController)
+			if (textController)
 			{
 				if (((scrTextController)textController.GetComponent(typeof(scrTextController))).ghostTalk == new Vector2(1f, 104f + textCue.x))
 				{
@@ -89,7 +89,7 @@ public class scrItemCue : MonoBehaviour
 		}
 		else
 		{
-			if ((bool)Camera.main)
+			if (Camera.main)
 			{
 				drawPos = Camera.main.WorldToScreenPoint(transform.position);
 			}

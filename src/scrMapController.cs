@@ -53,10 +53,10 @@ public class scrMapController : MonoBehaviour {
 	/// </summary>
 	public virtual void SetActive(bool[] setActive) {
 		// The existence check makes a repeated call harmless once the pickup is gone.
-		if (!setActive[0] && (bool)this.mapItem1) {
+		if (!setActive[0] && this.mapItem1) {
 			// Only child markers present on the pickup decide which tiles fade; the tile is then
 			// looked up by name across the scene.
-			if ((bool)this.mapItem1.transform.Find("itemMapA1_1")) {
+			if (this.mapItem1.transform.Find("itemMapA1_1")) {
 				var alpha = 0.7f;
 				// GameObject.Find returns null when no active object has this name, and the
 				// dereference then throws.
@@ -66,13 +66,13 @@ public class scrMapController : MonoBehaviour {
 				// the alpha change reaches only this tile.
 				GameObject.Find("mapA1_1").renderer.material.color = color = mat.color = new Color(color.r, color.g, color.b, alpha);
 			}
-			if ((bool)this.mapItem1.transform.Find("itemMapB1_1")) {
+			if (this.mapItem1.transform.Find("itemMapB1_1")) {
 				var alpha = 0.7f;
 				var mat = GameObject.Find("mapB1_1").renderer.material;
 				var color = mat.color;
 				GameObject.Find("mapB1_1").renderer.material.color = color = mat.color = new Color(color.r, color.g, color.b, alpha);
 			}
-			if ((bool)this.mapItem1.transform.Find("itemMapC1_1")) {
+			if (this.mapItem1.transform.Find("itemMapC1_1")) {
 				var alpha = 0.7f;
 				var mat = GameObject.Find("mapC1_1").renderer.material;
 				var color = mat.color;
@@ -82,20 +82,20 @@ public class scrMapController : MonoBehaviour {
 			// then.
 			Destroy(this.mapItem1);
 		}
-		if (!setActive[1] && (bool)this.mapItem2) {
-			if ((bool)this.mapItem2.transform.Find("itemMapA1_2")) {
+		if (!setActive[1] && this.mapItem2) {
+			if (this.mapItem2.transform.Find("itemMapA1_2")) {
 				var alpha = 0.7f;
 				var mat = GameObject.Find("mapA1_2").renderer.material;
 				var color = mat.color;
 				GameObject.Find("mapA1_2").renderer.material.color = color = mat.color = new Color(color.r, color.g, color.b, alpha);
 			}
-			if ((bool)this.mapItem2.transform.Find("itemMapB1_2")) {
+			if (this.mapItem2.transform.Find("itemMapB1_2")) {
 				var alpha = 0.7f;
 				var mat = GameObject.Find("mapB1_2").renderer.material;
 				var color = mat.color;
 				GameObject.Find("mapB1_2").renderer.material.color = color = mat.color = new Color(color.r, color.g, color.b, alpha);
 			}
-			if ((bool)this.mapItem2.transform.Find("itemMapC1_2")) {
+			if (this.mapItem2.transform.Find("itemMapC1_2")) {
 				var alpha = 0.7f;
 				var mat = GameObject.Find("mapC1_2").renderer.material;
 				var color = mat.color;
@@ -103,20 +103,20 @@ public class scrMapController : MonoBehaviour {
 			}
 			Destroy(this.mapItem2);
 		}
-		if (!setActive[2] && (bool)this.mapItem3) {
-			if ((bool)this.mapItem3.transform.Find("itemMapA1_3")) {
+		if (!setActive[2] && this.mapItem3) {
+			if (this.mapItem3.transform.Find("itemMapA1_3")) {
 				var alpha = 0.7f;
 				var mat = GameObject.Find("mapA1_3").renderer.material;
 				var color = mat.color;
 				GameObject.Find("mapA1_3").renderer.material.color = color = mat.color = new Color(color.r, color.g, color.b, alpha);
 			}
-			if ((bool)this.mapItem3.transform.Find("itemMapB1_3")) {
+			if (this.mapItem3.transform.Find("itemMapB1_3")) {
 				var alpha = 0.7f;
 				var mat = GameObject.Find("mapB1_3").renderer.material;
 				var color = mat.color;
 				GameObject.Find("mapB1_3").renderer.material.color = color = mat.color = new Color(color.r, color.g, color.b, alpha);
 			}
-			if ((bool)this.mapItem3.transform.Find("itemMapC1_3")) {
+			if (this.mapItem3.transform.Find("itemMapC1_3")) {
 				var alpha = 0.7f;
 				var mat = GameObject.Find("mapC1_3").renderer.material;
 				var color = mat.color;
@@ -124,9 +124,9 @@ public class scrMapController : MonoBehaviour {
 			}
 			Destroy(this.mapItem3);
 		}
-		if (!setActive[3] && (bool)this.mapItem4) {
+		if (!setActive[3] && this.mapItem4) {
 			// The fourth pickup fades only a B tile.
-			if ((bool)this.mapItem4.transform.Find("itemMapB1_4")) {
+			if (this.mapItem4.transform.Find("itemMapB1_4")) {
 				var alpha = 0.7f;
 				var mat = GameObject.Find("mapB1_4").renderer.material;
 				var color = mat.color;
@@ -135,7 +135,7 @@ public class scrMapController : MonoBehaviour {
 			Destroy(this.mapItem4);
 		}
 		// The fifth pickup fades no tiles.
-		if (!setActive[4] && (bool)this.mapItem5) {
+		if (!setActive[4] && this.mapItem5) {
 			Destroy(this.mapItem5);
 		}
 	}
