@@ -71,49 +71,49 @@ public class scrCameraLook : MonoBehaviour
 		{
 			if (this.rotationAxes == 1)
 			{
-				float num2 = 0f;
+				float targetYaw = 0f;
 				if (this.moveDir.z > 0)
 				{
-					num2 = this.camObj.eulerAngles.y;
+					targetYaw = this.camObj.eulerAngles.y;
 					// Euler y lies in 0..360. If the gap between the two angles is over 180, the
 					// target is shifted by 360 so the lerp turns the short way round. Example: 350
 					// to 10 becomes 350 to 370.
-					if (base.transform.eulerAngles.y > 180 && num2 < 180)
+					if (base.transform.eulerAngles.y > 180 && targetYaw < 180)
 					{
-						if (Mathf.Abs(num2 - base.transform.eulerAngles.y) > 180)
+						if (Mathf.Abs(targetYaw - base.transform.eulerAngles.y) > 180)
 						{
-							num2 += 360;
+							targetYaw += 360;
 						}
 					}
-					if (base.transform.eulerAngles.y < 180 && num2 > 180)
+					if (base.transform.eulerAngles.y < 180 && targetYaw > 180)
 					{
-						if (Mathf.Abs(num2 - base.transform.eulerAngles.y) > 180)
+						if (Mathf.Abs(targetYaw - base.transform.eulerAngles.y) > 180)
 						{
-							num2 -= 360;
+							targetYaw -= 360;
 						}
 					}
-					base.transform.eulerAngles = new Vector3(0, Mathf.Lerp(base.transform.eulerAngles.y, num2, Time.deltaTime * 10), 0f);
+					base.transform.eulerAngles = new Vector3(0, Mathf.Lerp(base.transform.eulerAngles.y, targetYaw, Time.deltaTime * 10), 0f);
 				}
 				if (this.moveDir.z < 0)
 				{
 					// Moving backward turns to face away from the camera; the target can go above
 					// 360, which is wrapped back by the checks below.
-					num2 = this.camObj.eulerAngles.y + 180;
-					if (base.transform.eulerAngles.y > 180 && num2 > 360)
+					targetYaw = this.camObj.eulerAngles.y + 180;
+					if (base.transform.eulerAngles.y > 180 && targetYaw > 360)
 					{
-						if (Mathf.Abs(num2 - base.transform.eulerAngles.y) > 180)
+						if (Mathf.Abs(targetYaw - base.transform.eulerAngles.y) > 180)
 						{
-							num2 -= 360;
+							targetYaw -= 360;
 						}
 					}
-					if (base.transform.eulerAngles.y < 180 && num2 > 180)
+					if (base.transform.eulerAngles.y < 180 && targetYaw > 180)
 					{
-						if (Mathf.Abs(num2 - base.transform.eulerAngles.y) > 180)
+						if (Mathf.Abs(targetYaw - base.transform.eulerAngles.y) > 180)
 						{
-							num2 -= 360;
+							targetYaw -= 360;
 						}
 					}
-					base.transform.eulerAngles = new Vector3(0, Mathf.Lerp(base.transform.eulerAngles.y, num2, Time.deltaTime * 10), 0f);
+					base.transform.eulerAngles = new Vector3(0, Mathf.Lerp(base.transform.eulerAngles.y, targetYaw, Time.deltaTime * 10), 0f);
 				}
 			}
 			else if (this.rotationAxes > 0)

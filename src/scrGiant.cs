@@ -243,8 +243,8 @@ public class scrGiant : MonoBehaviour {
                     // Floor of Range(0, 2.7) gives 0 or 1 about 37% of the time each and 2 about
                     // 26% of the time. Which attack each value starts depends on whether hitPoints
                     // is above 300.
-                    float num = Mathf.Floor(Random.Range(0, 2.7f));
-                    if (num == 0 && hitPoints > 300) {
+                    float attackRoll = Mathf.Floor(Random.Range(0, 2.7f));
+                    if (attackRoll == 0 && hitPoints > 300) {
                         AIPhase = 1;
                         attackPhase = 0;
                         attackTimer = 50;
@@ -260,7 +260,7 @@ public class scrGiant : MonoBehaviour {
                         return;
                     }
 
-                    if (num == 1 && hitPoints > 300) {
+                    if (attackRoll == 1 && hitPoints > 300) {
                         AIPhase = 1;
                         attackPhase = 1;
                         attackTimer = 50;
@@ -274,7 +274,7 @@ public class scrGiant : MonoBehaviour {
                         return;
                     }
 
-                    if (num == 0 && hitPoints <= 300) {
+                    if (attackRoll == 0 && hitPoints <= 300) {
                         AIPhase = 1;
                         attackPhase = 7;
                         attackTimer = 50;
@@ -282,7 +282,7 @@ public class scrGiant : MonoBehaviour {
                         return;
                     }
 
-                    if (num == 1 && hitPoints <= 300) {
+                    if (attackRoll == 1 && hitPoints <= 300) {
                         AIPhase = 1;
                         attackPhase = 8;
                         attackTimer = 50;
@@ -290,7 +290,7 @@ public class scrGiant : MonoBehaviour {
                         return;
                     }
 
-                    if (num == 2 && hitPoints <= 300) {
+                    if (attackRoll == 2 && hitPoints <= 300) {
                         AIPhase = 1;
                         attackPhase = 2;
                         attackTimer = 50;
@@ -299,7 +299,7 @@ public class scrGiant : MonoBehaviour {
                         return;
                     }
 
-                    if (num == 2 && hitPoints > 300) {
+                    if (attackRoll == 2 && hitPoints > 300) {
                         AIPhase = 1;
                         attackPhase = 5;
                         attackTimer = 50;

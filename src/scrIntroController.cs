@@ -406,11 +406,10 @@ public class scrIntroController : MonoBehaviour
 			GUI.color = color11;
 			GUI.Label(new Rect((float)Screen.width / 2f + guiScale * 224.5f, (float)Screen.height - guiScale * 109.5f, guiScale * 500f, guiScale * 200f), "Created by Alex Example\nPorting by Sam Sample\nMusic by Jordan Demo", cantoStyle2);
 			cantoStyle.fontSize = (int)(guiScale * 30f);
-			int num2 = 1;
 			Color color13 = GUI.color;
 			// The full-alpha reset skips guiAlpha, so the credits are not faded in with the rest
 			// of the menu.
-			color13.a = num2;
+			color13.a = 1;
 			GUI.color = color13;
 			GUI.Label(new Rect((float)Screen.width / 2f + guiScale * 223f, (float)Screen.height - guiScale * 110f, guiScale * 500f, guiScale * 200f), "Created by Alex Example\nPorting by Sam Sample\nMusic by Jordan Demo", cantoStyle);
 		}

@@ -656,10 +656,9 @@ public class scrOgre : MonoBehaviour {
 					
 					playerChar.transform.parent = null;
 					playerChar.transform.rotation = transform.rotation;
-					float TransformTmpYOgre1 = playerChar.transform.localEulerAngles.y + 180;
-					Vector3 rotationTmpYOgre1 = playerChar.transform.localEulerAngles;
-					rotationTmpYOgre1.y = TransformTmpYOgre1;
-					playerChar.transform.localEulerAngles = rotationTmpYOgre1;
+					Vector3 playerAngles = playerChar.transform.localEulerAngles;
+					playerAngles.y += 180;
+					playerChar.transform.localEulerAngles = playerAngles;
 
 
 					playerChar.GetComponent<scrCrusader>().GetHurt(0.36f,transform,2,false);

@@ -57,14 +57,14 @@ public class scrTimeController : MonoBehaviour
 				// as it is.
 				this.sceneCamera.active = false;
 			}
-			int num = 0;
+			int i = 0;
 			// Every object tagged "clock" must carry a scrClockFace, or the cast gives null and
 			// UpdateClock throws.
-			GameObject[] array = GameObject.FindGameObjectsWithTag("clock");
-			while (num < array.Length)
+			GameObject[] clocks = GameObject.FindGameObjectsWithTag("clock");
+			while (i < clocks.Length)
 			{
-				(array[num].GetComponent(typeof(scrClockFace)) as scrClockFace).UpdateClock();
-				num++;
+				(clocks[i].GetComponent(typeof(scrClockFace)) as scrClockFace).UpdateClock();
+				i++;
 			}
 			(this.mainCamera.GetComponent(typeof(scrGradientCamera)) as scrGradientCamera).topColor = this.topColor1;
 			(this.mainCamera.GetComponent(typeof(scrGradientCamera)) as scrGradientCamera).bottomColor = this.bottomColor1;
@@ -80,12 +80,12 @@ public class scrTimeController : MonoBehaviour
 		}
 		if (this.timeZone == 2f && this.prevTime != this.timeZone)
 		{
-			int num2 = 0;
-			GameObject[] array2 = GameObject.FindGameObjectsWithTag("clock");
-			while (num2 < array2.Length)
+			int i = 0;
+			GameObject[] clocks = GameObject.FindGameObjectsWithTag("clock");
+			while (i < clocks.Length)
 			{
-				(array2[num2].GetComponent(typeof(scrClockFace)) as scrClockFace).UpdateClock();
-				num2++;
+				(clocks[i].GetComponent(typeof(scrClockFace)) as scrClockFace).UpdateClock();
+				i++;
 			}
 			(this.mainCamera.GetComponent(typeof(scrGradientCamera)) as scrGradientCamera).topColor = this.topColor2;
 			(this.mainCamera.GetComponent(typeof(scrGradientCamera)) as scrGradientCamera).bottomColor = this.bottomColor2;
@@ -99,12 +99,12 @@ public class scrTimeController : MonoBehaviour
 		}
 		if (this.timeZone == 3f && this.prevTime != this.timeZone)
 		{
-			int num3 = 0;
-			GameObject[] array3 = GameObject.FindGameObjectsWithTag("clock");
-			while (num3 < array3.Length)
+			int i = 0;
+			GameObject[] clocks = GameObject.FindGameObjectsWithTag("clock");
+			while (i < clocks.Length)
 			{
-				(array3[num3].GetComponent(typeof(scrClockFace)) as scrClockFace).UpdateClock();
-				num3++;
+				(clocks[i].GetComponent(typeof(scrClockFace)) as scrClockFace).UpdateClock();
+				i++;
 			}
 			(this.mainCamera.GetComponent(typeof(scrGradientCamera)) as scrGradientCamera).topColor = this.topColor3;
 			(this.mainCamera.GetComponent(typeof(scrGradientCamera)) as scrGradientCamera).bottomColor = this.bottomColor3;
@@ -118,12 +118,12 @@ public class scrTimeController : MonoBehaviour
 		}
 		if (this.timeZone == 4f && this.prevTime != this.timeZone)
 		{
-			int num4 = 0;
-			GameObject[] array4 = GameObject.FindGameObjectsWithTag("clock");
-			while (num4 < array4.Length)
+			int i = 0;
+			GameObject[] clocks = GameObject.FindGameObjectsWithTag("clock");
+			while (i < clocks.Length)
 			{
-				(array4[num4].GetComponent(typeof(scrClockFace)) as scrClockFace).UpdateClock();
-				num4++;
+				(clocks[i].GetComponent(typeof(scrClockFace)) as scrClockFace).UpdateClock();
+				i++;
 			}
 			(this.mainCamera.GetComponent(typeof(scrGradientCamera)) as scrGradientCamera).topColor = this.topColor4;
 			(this.mainCamera.GetComponent(typeof(scrGradientCamera)) as scrGradientCamera).bottomColor = this.bottomColor4;
@@ -137,12 +137,12 @@ public class scrTimeController : MonoBehaviour
 		}
 		if (this.timeZone == 5f && this.prevTime != this.timeZone)
 		{
-			int num5 = 0;
-			GameObject[] array5 = GameObject.FindGameObjectsWithTag("clock");
-			while (num5 < array5.Length)
+			int i = 0;
+			GameObject[] clocks = GameObject.FindGameObjectsWithTag("clock");
+			while (i < clocks.Length)
 			{
-				(array5[num5].GetComponent(typeof(scrClockFace)) as scrClockFace).UpdateClock();
-				num5++;
+				(clocks[i].GetComponent(typeof(scrClockFace)) as scrClockFace).UpdateClock();
+				i++;
 			}
 			(this.mainCamera.GetComponent(typeof(scrGradientCamera)) as scrGradientCamera).topColor = this.topColor4;
 			(this.mainCamera.GetComponent(typeof(scrGradientCamera)) as scrGradientCamera).bottomColor = this.bottomColor4;

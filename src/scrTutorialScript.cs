@@ -138,9 +138,8 @@ public class scrTutorialScript : MonoBehaviour
 			// Scale is recomputed from the rounded font size so the layout matches the text.
 			// Example: 1.333 × 24 = 32, and 32/24 gives 1.333 back.
 			this.guiScale = (float)this.cantoStyle.fontSize * 1f / 24f;
-			float num = GUI.color.a * this.guiAlpha;
 			Color color = GUI.color;
-			color.a = num;
+			color.a = GUI.color.a * this.guiAlpha;
 			GUI.color = color;
 			// guiAlpha eases toward 1 at about a rate of deltaTime, so a prompt becomes opaque
 			// over roughly a few seconds.
