@@ -207,7 +207,7 @@ public class scrCrusader : MonoBehaviour
 	public virtual void Update()
 	{
 		bool flag = true;
-		if ((UnityEngine.Object)mainCamera == (UnityEngine.Object)null)
+		if (mainCamera == null)
 		{
 			mainCamera = GameObject.Find("Main Camera").transform;
 		}
@@ -2370,45 +2370,45 @@ public class scrCrusader : MonoBehaviour
 				// ancestor exists.
 				Transform transform3 = null;
 				transform3 = enemy.parent;
-				if (((UnityEngine.Object)enemy).name == "guardianPaw2")
+				if (enemy.name == "guardianPaw2")
 				{
-					while (((UnityEngine.Object)transform3.gameObject).name != "theGuardian" && ((UnityEngine.Object)transform3.gameObject).name != "guardianStat")
+					while (transform3.gameObject.name != "theGuardian" && transform3.gameObject.name != "guardianStat")
 					{
 						transform3 = transform3.parent;
 					}
 					((scrGuardian)transform3.GetComponent(typeof(scrGuardian))).GotPlayer();
 					UnityEngine.Object.Destroy(gameObject);
 				}
-				if (((UnityEngine.Object)enemy).name == "kingGrab")
+				if (enemy.name == "kingGrab")
 				{
-					while (((UnityEngine.Object)transform3.gameObject).name != "theKing")
+					while (transform3.gameObject.name != "theKing")
 					{
 						transform3 = transform3.parent;
 					}
 					((scrKing)transform3.GetComponent(typeof(scrKing))).GotPlayer();
 					UnityEngine.Object.Destroy(gameObject);
 				}
-				if (((UnityEngine.Object)enemy).name == "GiantGrab")
+				if (enemy.name == "GiantGrab")
 				{
-					while (((UnityEngine.Object)transform3.gameObject).name != "theGiant")
+					while (transform3.gameObject.name != "theGiant")
 					{
 						transform3 = transform3.parent;
 					}
 					((scrGiant)transform3.GetComponent(typeof(scrGiant))).GotPlayer();
 					UnityEngine.Object.Destroy(gameObject);
 				}
-				if (((UnityEngine.Object)enemy).name == "ogreGrab")
+				if (enemy.name == "ogreGrab")
 				{
-					while (((UnityEngine.Object)transform3.gameObject).name != "theOgre")
+					while (transform3.gameObject.name != "theOgre")
 					{
 						transform3 = transform3.parent;
 					}
 					((scrOgre)transform3.GetComponent(typeof(scrOgre))).GotPlayer();
 					UnityEngine.Object.Destroy(gameObject);
 				}
-				if (((UnityEngine.Object)enemy).name == "usurperHand")
+				if (enemy.name == "usurperHand")
 				{
-					while (((UnityEngine.Object)transform3.gameObject).name != "theUsurper" && ((UnityEngine.Object)transform3.gameObject).name != "theUsurperNPC")
+					while (transform3.gameObject.name != "theUsurper" && transform3.gameObject.name != "theUsurperNPC")
 					{
 						transform3 = transform3.parent;
 					}
@@ -2423,18 +2423,18 @@ public class scrCrusader : MonoBehaviour
 						UnityEngine.Object.Destroy(gameObject);
 					}
 				}
-				if (((UnityEngine.Object)enemy).name == "spiderGrab")
+				if (enemy.name == "spiderGrab")
 				{
-					while (((UnityEngine.Object)transform3.gameObject).name != "theSpider" && ((UnityEngine.Object)transform3.gameObject).name != "spiderClimb")
+					while (transform3.gameObject.name != "theSpider" && transform3.gameObject.name != "spiderClimb")
 					{
 						transform3 = transform3.parent;
 					}
 					((scrSpider2)transform3.GetComponent(typeof(scrSpider2))).GotPlayer();
 					UnityEngine.Object.Destroy(gameObject);
 				}
-				if (((UnityEngine.Object)enemy).name == "spiderGuardianGrab")
+				if (enemy.name == "spiderGuardianGrab")
 				{
-					while (((UnityEngine.Object)transform3.gameObject).name != "theGuardianSpider")
+					while (transform3.gameObject.name != "theGuardianSpider")
 					{
 						transform3 = transform3.parent;
 					}
@@ -2481,235 +2481,235 @@ public class scrCrusader : MonoBehaviour
 	{
 		if (other.gameObject.tag == "weapon")
 		{
-			if (((UnityEngine.Object)other).name == "theKing1Sword1")
+			if (other.name == "theKing1Sword1")
 			{
 				GetHurt(0.31f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "aSpear2")
+			else if (other.name == "aSpear2")
 			{
 				GetHurt(0.21f, other.transform, 1, false);
 			}
-			else if (((UnityEngine.Object)other).name == "aSpear1")
+			else if (other.name == "aSpear1")
 			{
 				GetHurt(0.21f, other.transform, 1, false);
 			}
-			else if (((UnityEngine.Object)other).name == "aStaff1")
+			else if (other.name == "aStaff1")
 			{
 				GetHurt(0.21f, other.transform, 1, false);
 			}
-			else if (((UnityEngine.Object)other).name == "beastPawL")
+			else if (other.name == "beastPawL")
 			{
 				GetHurt(0.21f, other.transform, 1, false);
 			}
-			else if (((UnityEngine.Object)other).name == "beastPawR")
+			else if (other.name == "beastPawR")
 			{
 				GetHurt(0.21f, other.transform, 1, false);
 			}
-			else if (((UnityEngine.Object)other).name == "beastHorns")
+			else if (other.name == "beastHorns")
 			{
 				GetHurt(0.26f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "beastJaw")
+			else if (other.name == "beastJaw")
 			{
 				GetHurt(0.71f, other.transform, 1, false);
 			}
-			else if (((UnityEngine.Object)other).name == "guardianPaw")
+			else if (other.name == "guardianPaw")
 			{
 				GetHurt(0.26f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "beastBody")
+			else if (other.name == "beastBody")
 			{
 				GetHurt(1.1f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "goblinPaw")
+			else if (other.name == "goblinPaw")
 			{
 				GetHurt(0.11f, other.transform, 1, false);
 			}
-			else if (((UnityEngine.Object)other).name == "aBardiche1")
+			else if (other.name == "aBardiche1")
 			{
 				GetHurt(0.26f, other.transform, 1, false);
 			}
-			else if (((UnityEngine.Object)other).name == "aPike1")
+			else if (other.name == "aPike1")
 			{
 				GetHurt(0.26f, other.transform, 1, false);
 			}
-			else if (((UnityEngine.Object)other).name == "wyvernPaw")
+			else if (other.name == "wyvernPaw")
 			{
 				GetHurt(0.16f, other.transform, 1, false);
 			}
-			else if (((UnityEngine.Object)other).name == "wyvernTail")
+			else if (other.name == "wyvernTail")
 			{
 				GetHurt(0.16f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "wyvernBody")
+			else if (other.name == "wyvernBody")
 			{
 				GetHurt(0.31f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "princessRapier")
+			else if (other.name == "princessRapier")
 			{
 				GetHurt(0.16f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "GiantFootR")
+			else if (other.name == "GiantFootR")
 			{
 				GetHurt(0.26f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "GiantFootL")
+			else if (other.name == "GiantFootL")
 			{
 				GetHurt(0.26f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "GiantHandR")
+			else if (other.name == "GiantHandR")
 			{
 				GetHurt(0.26f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "GiantHandL")
+			else if (other.name == "GiantHandL")
 			{
 				GetHurt(0.26f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "ogrePaw")
+			else if (other.name == "ogrePaw")
 			{
 				GetHurt(0.21f, other.transform, 1, false);
 			}
-			else if (((UnityEngine.Object)other).name == "ogreBody")
+			else if (other.name == "ogreBody")
 			{
 				GetHurt(0.26f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "aKnightSword1")
+			else if (other.name == "aKnightSword1")
 			{
 				GetHurt(0.26f, other.transform, 1, false);
 			}
-			else if (((UnityEngine.Object)other).name == "spiderBite")
+			else if (other.name == "spiderBite")
 			{
 				GetHurt(0.21f, other.transform, 1, false);
 			}
-			else if (((UnityEngine.Object)other).name == "ghoulHand")
+			else if (other.name == "ghoulHand")
 			{
 				GetHurt(0.21f, other.transform, 1, false);
 			}
-			else if (((UnityEngine.Object)other).name == "usurperClub")
+			else if (other.name == "usurperClub")
 			{
 				GetHurt(0.22f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "paintingWeapon")
+			else if (other.name == "paintingWeapon")
 			{
 				GetHurt(0.21f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "guardianSkull")
+			else if (other.name == "guardianSkull")
 			{
 				GetHurt(0.31f, other.transform, 2, false);
 			}
-			else if (((UnityEngine.Object)other).name == "princeHand")
+			else if (other.name == "princeHand")
 			{
 				GetHurt(0f, other.transform, 1, false);
 			}
 		}
 		else if (other.gameObject.tag == "weapon2")
 		{
-			if (((UnityEngine.Object)other).name == "fireBreath2(Clone)")
+			if (other.name == "fireBreath2(Clone)")
 			{
 				GetHurt(0.16f, other.transform, 0, true);
 			}
-			else if (((UnityEngine.Object)other).name == "fireBreath3(Clone)")
+			else if (other.name == "fireBreath3(Clone)")
 			{
 				GetHurt(0.16f, other.transform, 0, true);
 			}
-			else if (((UnityEngine.Object)other).name == "thunderShot1(Clone)")
+			else if (other.name == "thunderShot1(Clone)")
 			{
 				GetHurt(0.26f, other.transform, 1, true);
 			}
-			else if (((UnityEngine.Object)other).name == "fireShot1(Clone)")
+			else if (other.name == "fireShot1(Clone)")
 			{
 				GetHurt(0.21f, other.transform, 2, true);
 			}
-			else if (((UnityEngine.Object)other).name == "bigStrike3(Clone)")
+			else if (other.name == "bigStrike3(Clone)")
 			{
 				GetHurt(0.36f, other.transform, 2, true);
 			}
-			else if (((UnityEngine.Object)other).name == "boomStrike1(Clone)")
+			else if (other.name == "boomStrike1(Clone)")
 			{
 				GetHurt(0.36f, other.transform, 2, true);
 			}
-			else if (((UnityEngine.Object)other).name == "boomStrike2(Clone)")
+			else if (other.name == "boomStrike2(Clone)")
 			{
 				GetHurt(0.26f, other.transform, 2, true);
 			}
-			else if (((UnityEngine.Object)other).name == "bigStrike5(Clone)")
+			else if (other.name == "bigStrike5(Clone)")
 			{
 				GetHurt(0.26f, other.transform, 2, true);
 			}
-			else if (((UnityEngine.Object)other).name == "rapierSlash1(Clone)")
+			else if (other.name == "rapierSlash1(Clone)")
 			{
 				GetHurt(0.21f, other.transform, 2, true);
 			}
-			else if (((UnityEngine.Object)other).name == "rapierSlash2(Clone)")
+			else if (other.name == "rapierSlash2(Clone)")
 			{
 				GetHurt(0.26f, other.transform, 2, true);
 			}
-			else if (((UnityEngine.Object)other).name == "aFirebarrier1")
+			else if (other.name == "aFirebarrier1")
 			{
 				GetHurt(0.3f, other.transform, 0, true);
 			}
-			else if (((UnityEngine.Object)other).name == "InfFire")
+			else if (other.name == "InfFire")
 			{
 				GetHurt(0.11f, other.transform, 0, true);
 			}
-			else if (((UnityEngine.Object)other).name == "BlizzardKill")
+			else if (other.name == "BlizzardKill")
 			{
 				GetHurt(0.21f, other.transform, 0, true);
 			}
-			else if (((UnityEngine.Object)other).name == "GiantGrab")
+			else if (other.name == "GiantGrab")
 			{
 				GetHurt(0.16f, other.transform, 3, true);
 			}
-			else if (((UnityEngine.Object)other).name == "usurperHand")
+			else if (other.name == "usurperHand")
 			{
 				GetHurt(0.16f, other.transform, 3, true);
 			}
-			else if (((UnityEngine.Object)other).name == "ogreGrab")
+			else if (other.name == "ogreGrab")
 			{
 				GetHurt(0.11f, other.transform, 3, true);
 			}
-			else if (((UnityEngine.Object)other).name == "kingGrab")
+			else if (other.name == "kingGrab")
 			{
 				GetHurt(0.11f, other.transform, 3, true);
 			}
-			else if (((UnityEngine.Object)other).name == "guardianPaw2")
+			else if (other.name == "guardianPaw2")
 			{
 				GetHurt(0.16f, other.transform, 3, true);
 			}
-			else if (((UnityEngine.Object)other).name == "spiderGrab")
+			else if (other.name == "spiderGrab")
 			{
 				GetHurt(0.11f, other.transform, 3, true);
 			}
-			else if (((UnityEngine.Object)other).name == "spiderGuardianGrab")
+			else if (other.name == "spiderGuardianGrab")
 			{
 				GetHurt(0.11f, other.transform, 3, true);
 			}
-			else if (((UnityEngine.Object)other).name == "aBardiche1")
+			else if (other.name == "aBardiche1")
 			{
 				GetHurt(0.41f, other.transform, 2, true);
 			}
-			else if (((UnityEngine.Object)other).name == "aPike1")
+			else if (other.name == "aPike1")
 			{
 				GetHurt(0.36f, other.transform, 2, true);
 			}
-			else if (((UnityEngine.Object)other).name == "ghoulHand")
+			else if (other.name == "ghoulHand")
 			{
 				GetHurt(0.31f, other.transform, 2, true);
 			}
-			else if (((UnityEngine.Object)other).name == "theHorseDash")
+			else if (other.name == "theHorseDash")
 			{
 				GetHurt(0.31f, other.transform, 2, true);
 			}
 		}
-		else if (((UnityEngine.Object)other.gameObject).name == "snowTrigger")
+		else if (other.gameObject.name == "snowTrigger")
 		{
 			floorType = 1;
 		}
-		else if (((UnityEngine.Object)other.gameObject).name == "aCarpet1")
+		else if (other.gameObject.name == "aCarpet1")
 		{
 			floorType = 2;
 		}
-		else if (((UnityEngine.Object)other.gameObject).name == "aCarpet2")
+		else if (other.gameObject.name == "aCarpet2")
 		{
 			floorType = 2;
 		}
@@ -2721,15 +2721,15 @@ public class scrCrusader : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerExit(Collider other)
 	{
-		if (((UnityEngine.Object)other.gameObject).name == "snowTrigger")
+		if (other.gameObject.name == "snowTrigger")
 		{
 			floorType = 0;
 		}
-		else if (((UnityEngine.Object)other.gameObject).name == "aCarpet1")
+		else if (other.gameObject.name == "aCarpet1")
 		{
 			floorType = 0;
 		}
-		else if (((UnityEngine.Object)other.gameObject).name == "aCarpet2")
+		else if (other.gameObject.name == "aCarpet2")
 		{
 			floorType = 0;
 		}

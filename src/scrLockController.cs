@@ -40,18 +40,18 @@ public class scrLockController : MonoBehaviour
 		// loose pickup, that pickup is destroyed.
 		if (updatePhase.x == 5 && updatePhase.y == 0)
 		{
-			if (!((UnityEngine.Object)keyObj2))
+			if (!keyObj2)
 			{
-				if ((((bool)((UnityEngine.Object)keyObj3)) && keyObj3.transform.parent.gameObject.tag == "item"))
+				if (((keyObj3) && keyObj3.transform.parent.gameObject.tag == "item"))
 				{
-					UnityEngine.Object.Destroy((UnityEngine.Object)keyObj3.transform.parent.gameObject);
+					UnityEngine.Object.Destroy(keyObj3.transform.parent.gameObject);
 				}
 			}
 			else
 			{
-				if (((!((UnityEngine.Object)keyObj3) && ((bool)((UnityEngine.Object)keyObj2))) && keyObj2.transform.parent.gameObject.tag == "item"))
+				if (((!keyObj3 && (keyObj2)) && keyObj2.transform.parent.gameObject.tag == "item"))
 				{
-					UnityEngine.Object.Destroy((UnityEngine.Object)keyObj2.transform.parent.gameObject);
+					UnityEngine.Object.Destroy(keyObj2.transform.parent.gameObject);
 				}
 			}
 		}
@@ -60,7 +60,7 @@ public class scrLockController : MonoBehaviour
 	public virtual Vector3 CheckActive1()
 	{
 		// Unity's overloaded == treats a destroyed object as null, so destroyed keys read as -1.
-		if (((UnityEngine.Object)keyObj1) == null)
+		if (keyObj1 == null)
 		{
 			keyVector.x = -1;
 		}
@@ -76,7 +76,7 @@ public class scrLockController : MonoBehaviour
 				keyVector.x = 1;
 			}
 		}
-		if (((UnityEngine.Object)keyObj2) == null)
+		if (keyObj2 == null)
 		{
 			keyVector.y = -1;
 		}
@@ -91,7 +91,7 @@ public class scrLockController : MonoBehaviour
 				keyVector.y = 1;
 			}
 		}
-		if (((UnityEngine.Object)keyObj3) == null)
+		if (keyObj3 == null)
 		{
 			keyVector.z = -1;
 		}
@@ -113,17 +113,17 @@ public class scrLockController : MonoBehaviour
 	{
 		GameObject gameObject = default(GameObject);
 		// The existence check skips keys already gone, so passing -1 for them is harmless.
-		if (setActive1.x == -1 && ((bool)((UnityEngine.Object)keyObj1)))
+		if (setActive1.x == -1 && (keyObj1))
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)keyObj1.transform.parent.gameObject);
+			UnityEngine.Object.Destroy(keyObj1.transform.parent.gameObject);
 		}
-		if (setActive1.y == -1 && ((bool)((UnityEngine.Object)keyObj2)))
+		if (setActive1.y == -1 && (keyObj2))
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)keyObj2.transform.parent.gameObject);
+			UnityEngine.Object.Destroy(keyObj2.transform.parent.gameObject);
 		}
-		if (setActive1.z == -1 && ((bool)((UnityEngine.Object)keyObj3)))
+		if (setActive1.z == -1 && (keyObj3))
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)keyObj3.transform.parent.gameObject);
+			UnityEngine.Object.Destroy(keyObj3.transform.parent.gameObject);
 		}
 		// Assumes the key still exists; a 1 for a destroyed key throws here because its transform
 		// is read.
@@ -133,25 +133,25 @@ public class scrLockController : MonoBehaviour
 			// whatever AddKey may reparent the key under.
 			gameObject = keyObj1.transform.parent.gameObject;
 			((scrCrusader)GameObject.FindWithTag("Player").GetComponent(typeof(scrCrusader))).AddKey(keyObj1);
-			UnityEngine.Object.Destroy((UnityEngine.Object)gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 		if (setActive1.y == 1)
 		{
 			gameObject = keyObj2.transform.parent.gameObject;
 			((scrCrusader)GameObject.FindWithTag("Player").GetComponent(typeof(scrCrusader))).AddKey(keyObj2);
-			UnityEngine.Object.Destroy((UnityEngine.Object)gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 		if (setActive1.z == 1)
 		{
 			gameObject = keyObj3.transform.parent.gameObject;
 			((scrCrusader)GameObject.FindWithTag("Player").GetComponent(typeof(scrCrusader))).AddKey(keyObj3);
-			UnityEngine.Object.Destroy((UnityEngine.Object)gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 	}
 
 	public virtual Vector3 CheckActive2()
 	{
-		if (((UnityEngine.Object)lockObj1) == null)
+		if (lockObj1 == null)
 		{
 			lockVector.x = -1;
 		}
@@ -159,7 +159,7 @@ public class scrLockController : MonoBehaviour
 		{
 			lockVector.x = 0;
 		}
-		if (((UnityEngine.Object)lockObj2) == null)
+		if (lockObj2 == null)
 		{
 			lockVector.y = -1;
 		}
@@ -167,7 +167,7 @@ public class scrLockController : MonoBehaviour
 		{
 			lockVector.y = 0;
 		}
-		if (((UnityEngine.Object)lockObj3) == null)
+		if (lockObj3 == null)
 		{
 			lockVector.z = -1;
 		}
@@ -183,15 +183,15 @@ public class scrLockController : MonoBehaviour
 		// Destroys the lock object itself, not its parent.
 		if (setActive2.x == -1)
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)lockObj1);
+			UnityEngine.Object.Destroy(lockObj1);
 		}
 		if (setActive2.y == -1)
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)lockObj2);
+			UnityEngine.Object.Destroy(lockObj2);
 		}
 		if (setActive2.z == -1)
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)lockObj3);
+			UnityEngine.Object.Destroy(lockObj3);
 		}
 	}
 

@@ -128,7 +128,7 @@ public class scrPrincess : MonoBehaviour
     public virtual void Update()
     {
         // The player is looked up again only when the reference is missing or destroyed.
-        if (!(bool)playerChar)
+        if (!playerChar)
             playerChar = GameObject.FindWithTag("Player");
         this.playerPos = playerChar.transform.position;
         // Flattening the player position to her own height keeps every distance check horizontal
@@ -173,9 +173,9 @@ public class scrPrincess : MonoBehaviour
                 // Setting -1 keeps hurtTimer non-zero, which blocks both hit handlers; Update only
                 // resets it to 0 while AIPhase != -1.
                 hurtTimer = -1;
-                Destroy((UnityEngine.Object)charController);
-                if ((bool)(UnityEngine.Object)eyes)
-                    Destroy((UnityEngine.Object)eyes);
+                Destroy(charController);
+                if (eyes)
+                    Destroy(eyes);
                 princessRapier.tag = "Untagged";
                 // Only material 0 of rendObj1 is tested to decide whether the fade is finished, so
                 // every faded material must start at the same alpha as that one.
@@ -208,9 +208,9 @@ public class scrPrincess : MonoBehaviour
                 {
                     // Destroy is deferred to the end of the frame, so the torch refill and the
                     // parent destroy below still run after this call.
-                    Destroy((UnityEngine.Object)this.gameObject);
+                    Destroy(this.gameObject);
                     ((scrCrusader)playerChar.GetComponent(typeof (scrCrusader))).torchHealth = 1;
-                    Destroy((UnityEngine.Object)this.transform.parent.gameObject);
+                    Destroy(this.transform.parent.gameObject);
                 }
             }
             // A defeat variant: it fades the same body parts but leaves the rapier, its tag and
@@ -218,9 +218,9 @@ public class scrPrincess : MonoBehaviour
             if (attackPhase == -10)
             {
                 hurtTimer = -1;
-                Destroy((UnityEngine.Object)charController);
-                if ((bool)(UnityEngine.Object)eyes)
-                    Destroy((UnityEngine.Object)eyes);
+                Destroy(charController);
+                if (eyes)
+                    Destroy(eyes);
                 if (!(rendObj1.renderer.materials[0].color.a <= 0))
                 {
                     float fade = -0.01f * Time.deltaTime * 30;
@@ -246,7 +246,7 @@ public class scrPrincess : MonoBehaviour
                     ChangeAlpha(rendObj6, 1, fade);
                 }
                 else
-                    Destroy((UnityEngine.Object)this.gameObject);
+                    Destroy(this.gameObject);
             }
         }
         if (AIPhase == 0)
@@ -807,7 +807,7 @@ public class scrPrincess : MonoBehaviour
                 this.transform.Translate(Vector3.forward * moveSpeed);
             }
             if (!(attackTimer <= 140))
-                Destroy((UnityEngine.Object)this.gameObject);
+                Destroy(this.gameObject);
         }
     }
 
@@ -835,7 +835,7 @@ public class scrPrincess : MonoBehaviour
         for (int count = children.Length; index < count; index++)
         {
             Transform child = (Transform) children[index];
-            if ((bool) (ParticleSystem) child.GetComponent(typeof (ParticleSystem)))
+            if (child.GetComponent(typeof (ParticleSystem)))
             {
                 ((GameObject)
                     Instantiate(glowEyeSparkle3, child.position, child.rotation)).transform.parent =
