@@ -621,7 +621,8 @@ public class scrGoblin : MonoBehaviour
 			go.transform.parent = other.transform;
 			go.transform.localPosition = new Vector3(0, 0.1f, 0);
 		}
-		// A torch hit always forces a backdash and costs a flat 10.
+		// A torch hit forces a backdash and costs a flat 10, except while the goblin still rises from the
+		// ground.
 		if (other.tag == "attackTorch" && hurtTimer == 0 && AIPhase != -1 && AIPhase != 2 && AIPhase != 3)
 		{
 			Backdash();
