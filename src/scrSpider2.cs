@@ -231,8 +231,7 @@ public class scrSpider2 : MonoBehaviour {
 				} else {
 					this.attackTimer -= 1 * Time.deltaTime * 30;
 					if (this.attackTimer < 0) {
-						int randNum = 0;
-						randNum = (int) Mathf.Floor(Random.Range(0, 4));
+						int randNum = (int) Mathf.Floor(Random.Range(0, 4));
 						if (randNum == 0) {
 							this.AIPhase = 1;
 							this.attackPhase = 0;
