@@ -50,9 +50,9 @@ public class scrPlayerPrefsExt : MonoBehaviour
 		xmlw.WriteStartElement("PlayerPos");
 	
 		tempV3 = temp.transform.position;
-		// Vector3.ToString gives "(x, y, z)" with one decimal place, so saved positions and angles
+		// GetVector3Text gives "(x, y, z)" with one decimal place, so saved positions and angles
 		// are rounded, e.g. 12.345 is written as 12.3.
-		xmlw.WriteValue(tempV3.ToString());
+		xmlw.WriteValue(GetVector3Text(tempV3));
 	
 		xmlw.WriteEndElement();
 	
@@ -61,7 +61,7 @@ public class scrPlayerPrefsExt : MonoBehaviour
 		// Local Euler angles are saved rather than a quaternion, so the loaded rotation can differ
 		// in representation from the saved one.
 		tempV3 = temp.transform.localEulerAngles;
-		xmlw.WriteValue(tempV3.ToString());
+		xmlw.WriteValue(GetVector3Text(tempV3));
 	
 		xmlw.WriteEndElement();
 		xmlw.WriteStartElement("PowMod");
@@ -89,7 +89,7 @@ public class scrPlayerPrefsExt : MonoBehaviour
 			// Each element name carries its index, e.g. "SceneArrayA3"; LoadGame only matches
 			// indices 0 to 9, so entries past ten are not restored.
 			xmlw.WriteStartElement("SceneArrayA" + i);
-			xmlw.WriteValue(tempFoo[i].ToString());
+			xmlw.WriteValue(GetVector3Text(tempFoo[i]));
 			xmlw.WriteEndElement();
 		}
 		
@@ -108,7 +108,7 @@ public class scrPlayerPrefsExt : MonoBehaviour
 		for (i = 0; i < tempFoo1.Length; i++)
 		{
 			xmlw.WriteStartElement("SceneArrayB" + i);
-			xmlw.WriteValue(tempFoo1[i].ToString());
+			xmlw.WriteValue(GetVector3Text(tempFoo1[i]));
 			xmlw.WriteEndElement();
 		}
 		
@@ -127,7 +127,7 @@ public class scrPlayerPrefsExt : MonoBehaviour
 		for (i = 0; i < tempFoo2.Length; i++)
 		{
 			xmlw.WriteStartElement("SceneArrayC" + i);
-			xmlw.WriteValue(tempFoo2[i].ToString());
+			xmlw.WriteValue(GetVector3Text(tempFoo2[i]));
 			xmlw.WriteEndElement();
 		}
 		
@@ -146,7 +146,7 @@ public class scrPlayerPrefsExt : MonoBehaviour
 		for (i = 0; i < tempFoo3.Length; i++)
 		{
 			xmlw.WriteStartElement("SceneArrayD" + i);
-			xmlw.WriteValue(tempFoo3[i].ToString());
+			xmlw.WriteValue(GetVector3Text(tempFoo3[i]));
 			xmlw.WriteEndElement();
 		}
 		
@@ -165,7 +165,7 @@ public class scrPlayerPrefsExt : MonoBehaviour
 		for (i = 0; i < tempFoo4.Length; i++)
 		{
 			xmlw.WriteStartElement("SceneArrayE" + i);
-			xmlw.WriteValue(tempFoo4[i].ToString());
+			xmlw.WriteValue(GetVector3Text(tempFoo4[i]));
 			xmlw.WriteEndElement();
 		}
 		
@@ -184,7 +184,7 @@ public class scrPlayerPrefsExt : MonoBehaviour
 		for (i = 0; i < tempFoo5.Length; i++)
 		{
 			xmlw.WriteStartElement("SceneArrayF" + i);
-			xmlw.WriteValue(tempFoo5[i].ToString());
+			xmlw.WriteValue(GetVector3Text(tempFoo5[i]));
 			xmlw.WriteEndElement();
 		}
 		
@@ -396,6 +396,12 @@ public class scrPlayerPrefsExt : MonoBehaviour
 	}
 	
 	
+	// Writes "(x, y, z)" with "." as the decimal separator whatever the locale, as GetVector3 reads it.
+	public virtual string GetVector3Text (Vector3 sourceVector)
+	{
+		return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", sourceVector.x, sourceVector.y, sourceVector.z);
+	}
+	
 	public virtual Vector3 GetVector3 (string sourceString)
 	{
 		// Empty text yields zero instead of failing; any other text must be "(x, y, z)" or the
@@ -407,12 +413,10 @@ public class scrPlayerPrefsExt : MonoBehaviour
 		string newName1 = System.String.Empty;
 		Vector3 newVector = Vector3.zero;
 		string[] tempSplit;
-		// Strips the first and last characters, the parentheses Vector3.ToString adds.
+		// Strips the first and last characters, the parentheses GetVector3Text adds.
 		newName1 = sourceString.Substring(1, sourceString.Length - 2);
 		tempSplit = newName1.Split(","[0]);
-		// Invariant culture matches the "." decimal separator written by ToString, but ToString
-		// itself uses the current culture, so a comma locale produces text that splits into more
-		// than three parts.
+		// Invariant culture matches the "." decimal separator that GetVector3Text writes.
 		newVector.x = float.Parse(tempSplit[0], CultureInfo.InvariantCulture);
 		newVector.y = float.Parse(tempSplit[1], CultureInfo.InvariantCulture);
 		newVector.z = float.Parse(tempSplit[2], CultureInfo.InvariantCulture);

@@ -149,13 +149,13 @@ public class scrSave : MonoBehaviour
         // units above this save point, in the save point's local frame. Reloading therefore always
         // puts the player at the save point, whatever spot they saved from.
         tempV3 = transform.position + transform.rotation * new Vector3(0, 0.1f, 0.5f);
-        xmlWriter.WriteValue(tempV3.ToString());
+        xmlWriter.WriteValue(GetVector3Text(tempV3));
         xmlWriter.WriteEndElement();
         xmlWriter.WriteStartElement("PlayerRot");
         // Only yaw is kept, turned 180 degrees so the reloaded player faces back toward the save
         // point. For example, a save point at yaw 90 gives a saved rotation of (0, 270, 0).
         tempV3 = new Vector3((float)0, (float)(transform.eulerAngles.y+180), (float)0);
-        xmlWriter.WriteValue(tempV3.ToString());
+        xmlWriter.WriteValue(GetVector3Text(tempV3));
         xmlWriter.WriteEndElement();
         xmlWriter.WriteStartElement("PowMod");
         xmlWriter.WriteValue(((scrCrusader)(temp.GetComponent(typeof(scrCrusader)))).powMod);
@@ -176,7 +176,7 @@ public class scrSave : MonoBehaviour
         for (i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)sceneArrayA); i++)
         {
             xmlWriter.WriteStartElement(RuntimeServices.op_Addition("SceneArrayA", i));
-            xmlWriter.WriteValue(sceneArrayA[i].ToString());
+            xmlWriter.WriteValue(GetVector3Text(sceneArrayA[i]));
             xmlWriter.WriteEndElement();
         }
         xmlWriter.WriteEndElement();
@@ -188,7 +188,7 @@ public class scrSave : MonoBehaviour
         for (i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)sceneArrayB); i++)
         {
             xmlWriter.WriteStartElement(RuntimeServices.op_Addition("SceneArrayB", i));
-            xmlWriter.WriteValue(sceneArrayB[i].ToString());
+            xmlWriter.WriteValue(GetVector3Text(sceneArrayB[i]));
             xmlWriter.WriteEndElement();
         }
         xmlWriter.WriteEndElement();
@@ -200,7 +200,7 @@ public class scrSave : MonoBehaviour
         for (i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)sceneArrayC); i++)
         {
             xmlWriter.WriteStartElement(RuntimeServices.op_Addition("SceneArrayC", i));
-            xmlWriter.WriteValue(sceneArrayC[i].ToString());
+            xmlWriter.WriteValue(GetVector3Text(sceneArrayC[i]));
             xmlWriter.WriteEndElement();
         }
         xmlWriter.WriteEndElement();
@@ -211,7 +211,7 @@ public class scrSave : MonoBehaviour
         for (i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)sceneArrayD); i++)
         {
             xmlWriter.WriteStartElement(RuntimeServices.op_Addition("SceneArrayD", i));
-            xmlWriter.WriteValue(sceneArrayD[i].ToString());
+            xmlWriter.WriteValue(GetVector3Text(sceneArrayD[i]));
             xmlWriter.WriteEndElement();
         }
         xmlWriter.WriteEndElement();
@@ -223,7 +223,7 @@ public class scrSave : MonoBehaviour
         for (i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)sceneArrayE); i++)
         {
             xmlWriter.WriteStartElement(RuntimeServices.op_Addition("SceneArrayE", i));
-            xmlWriter.WriteValue(sceneArrayE[i].ToString());
+            xmlWriter.WriteValue(GetVector3Text(sceneArrayE[i]));
             xmlWriter.WriteEndElement();
         }
         xmlWriter.WriteEndElement();
@@ -235,7 +235,7 @@ public class scrSave : MonoBehaviour
         for (i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)sceneArrayF); i++)
         {
             xmlWriter.WriteStartElement(RuntimeServices.op_Addition("SceneArrayF", i));
-            xmlWriter.WriteValue(sceneArrayF[i].ToString());
+            xmlWriter.WriteValue(GetVector3Text(sceneArrayF[i]));
             xmlWriter.WriteEndElement();
         }
         xmlWriter.WriteEndElement();
@@ -407,7 +407,16 @@ public class scrSave : MonoBehaviour
     }
 
     /// <summary>
-    /// This parses the text that Vector3.ToString wrote, in the form "(x, y, z)". It strips the
+    /// This writes a vector as the text GetVector3 reads, "(x, y, z)" with one decimal place and
+    /// "." as the decimal separator whatever the locale.
+    /// </summary>
+    public virtual string GetVector3Text (Vector3 sourceVector)
+    {
+        return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", sourceVector.x, sourceVector.y, sourceVector.z);
+    }
+
+    /// <summary>
+    /// This parses the text that GetVector3Text wrote, in the form "(x, y, z)". It strips the
     /// first and last characters, splits on commas and parses each part, so "(1.0, 2.5, -3.0)"
     /// becomes 1.0, 2.5 and -3.0. An empty string gives Vector3.zero. Any other shape with fewer
     /// than three parts fails on the index.

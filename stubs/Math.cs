@@ -19,7 +19,7 @@ namespace UnityEngine {
 	}
 
 	public struct Vector3 {
-		internal static string F(float f) { return f.ToString("F1", System.Globalization.CultureInfo.InvariantCulture); }
+		internal static string F(float f) { return f.ToString("F1"); }   // in the current culture, as the engine writes it
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }

@@ -186,6 +186,32 @@ public class MenuSaveTests : Scene {
 		Assert.Equal(options, Game().GetOptions());
 	}
 
+	// Under a locale whose decimal separator is a comma, each save writes text that both loads read back.
+	[Fact]
+	public void ASaveMadeUnderACommaLocaleLoadsBack() {
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		System.Globalization.CultureInfo.CurrentCulture = comma;
+		try {
+			GameObject player = World.Palace();
+			Add<scrPlayerPrefsExt>(Obj("DebugSave"));
+			scrSave save = GameObject.Find("SavePoint").GetComponent<scrSave>();
+			Frames(2);
+			save.DoSave();
+			Press("o");
+			Assert.Equal(new Vector3(0, 0.6f, 3.5f), player.transform.position);
+
+			player.transform.position = new Vector3(-2.5f, 0.5f, 3);
+			Press("u");
+			player.transform.position = new Vector3(5, 0.5f, 5);
+			save.DoLoad();
+			Assert.Equal(new Vector3(-2.5f, 0.5f, 3), player.transform.position);
+		} finally {
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
+	}
+
 	// The rules the menu rests on.
 	[Fact]
 	public void SetOptionsPushesEachValueAndTheMenuKeepsThem() {
