@@ -1,5 +1,6 @@
 // Pause and options menu (scrGameController, scrMouseOrbit) and the XML save (scrSave, scrSceneController,
 // scrMapIcons, scrPlayerPrefsExt), driven in the palace World builds.
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -189,10 +190,10 @@ public class MenuSaveTests : Scene {
 	// Under a locale whose decimal separator is a comma, each save writes text that both loads read back.
 	[Fact]
 	public void ASaveMadeUnderACommaLocaleLoadsBack() {
-		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
 		comma.NumberFormat.NumberDecimalSeparator = ",";
-		System.Globalization.CultureInfo.CurrentCulture = comma;
+		CultureInfo.CurrentCulture = comma;
 		try {
 			GameObject player = World.Palace();
 			Add<scrPlayerPrefsExt>(Obj("DebugSave"));
@@ -208,7 +209,7 @@ public class MenuSaveTests : Scene {
 			save.DoLoad();
 			Assert.Equal(new Vector3(-2.5f, 0.5f, 3), player.transform.position);
 		} finally {
-			System.Globalization.CultureInfo.CurrentCulture = culture;
+			CultureInfo.CurrentCulture = culture;
 		}
 	}
 
